@@ -1,0 +1,8 @@
+namespace C_Sharp_Application
+{
+    public enum StatusType
+    { 
+        Text,
+        ProgressBar
+    }
+}
