@@ -34,7 +34,7 @@ namespace SampleAppCommon
 
         public VIT_BRANCH_STATE AudioMeterBranchState { get; set; }
 
-        public void NotifyEngineStateChanged(dlCsharpShell.EntityEventType eventType)
+        public void NotifyEngineStateChanged(EntityEventType eventType)
         {
             if (this.PreviewView != null)
             {

@@ -66,7 +66,7 @@ namespace SampleAppCommon
         {
             get
             {
-                int value = DlHelper.GetComponentParameter(this.ComponentName, this.ComponentStatusProperty);
+                int value = DlHelper.DorsaLista.GetComponentParameter(this.ComponentName, this.ComponentStatusProperty);
                 return (value == int.MinValue) ? DL_DEVICE_STATUS.DEV_UNDEFINED : (DL_DEVICE_STATUS)value;
             }
         }

@@ -394,7 +394,7 @@ namespace SampleAppCommon
 
             isProperlyLoaded = CheckConfiguration();
             StillImageType iType;
-            ImageType = Enum.TryParse(item_cs.GetAttribute("ImageType"), true, out iType) ? iType : ImageType = StillImageType.PNG;
+            ImageType = Enum.TryParse(item_cs.GetAttribute("ImageType"), true, out iType) ? iType : ImageType = KnownImageTypes.FirstOrDefault();
 
             evSnapshotReady = new AutoResetEvent(false);
             capturedFiles = new List<string>();

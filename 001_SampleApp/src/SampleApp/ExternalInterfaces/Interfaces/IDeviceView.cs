@@ -1,0 +1,9 @@
+namespace SampleAppCommon
+{
+    /// <summary>
+    /// The IDeviceView interface.
+    /// </summary>
+    public interface IDeviceView : IUpdateView, IResizeView, IEngineStateNotify
+    {
+    }
+}
