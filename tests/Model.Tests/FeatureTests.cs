@@ -122,12 +122,12 @@ namespace Model.Tests
                 var device = model.CreateDevice();
                 var encoder = device.Channel.Encoders.Single(e => e.Name == "H264");
 
-                encoder.AvgBitRate = 5000;
+                encoder.AvgBitRate = 5000000;
                 encoder.IsCustomFrameRate = true;
 
-                Assert.Equal(5000, encoder.AvgBitRate);
+                Assert.Equal(5000000, encoder.AvgBitRate);
                 Assert.True(encoder.IsCustomFrameRate);
-                Assert.Equal(5000, device.DlHelper.DorsaLista.get_ComponentParameter(encoder.EncoderComponentName, "Bitrate"));
+                Assert.Equal(5000000, device.DlHelper.DorsaLista.get_ComponentParameter(encoder.EncoderComponentName, "Bitrate"));
                 var hevc = device.Channel.Encoders.Single(e => e.Name == "HEVC");
                 Assert.True(hevc.UseResolutionFromList);
                 hevc.SelectedResolution = "1280x720";

@@ -75,6 +75,7 @@ namespace Model.Tests
         {
             public int Updates;
             public IInputView InputView { get; set; }
+            public int Height { get; set; }
             public IInput Input { get; set; }
             public IFeatureObject FeatureObject { get; set; }
             public bool ShowComboBox { get; set; }

@@ -25,7 +25,7 @@ namespace WinFSampleApp
 
         private Xmlconfig config;
 
-        private string DlEnvironment { get { return config.Settings["SolviLiaEnvironment"].Value; } }
+        private string DlEnvironment { get { return config.Settings["DorsaListaEnvironment"].Value; } }
 
         private string RefFileTemplate { get { return config.Settings["ReferenceFileTemplate"].Value; } }
 
@@ -739,7 +739,7 @@ namespace WinFSampleApp
             {
                 isPropertyPageShowing = true;
                 SetAvailablePropertyPageModule();
-                device.DlHelper.SolviLia.ShowPropertyPage();
+                device.DlHelper.DorsaLista.ShowPropertyPage();
                 isPropertyPageShowing = false;
                 SetAvailablePropertyPageModule();
             }
@@ -781,7 +781,7 @@ namespace WinFSampleApp
             this.clsidOSDMenuDevice = device.CLSID;
             SetAvailableOSDMenuModule();
             
-            device.DlHelper.SolviLia.ShowOsdMenu("Device", device.OsdChannels);
+            device.DlHelper.DorsaLista.ShowOsdMenu("Device", device.OsdChannels);
 
             this.clsidOSDMenuDevice = "";
             isOSDMenuShowing = false;
@@ -797,7 +797,7 @@ namespace WinFSampleApp
             if (!Devices.TryGetValue(channelView.Channel.Device.CLSID, out device)) return;
 
             isUpgradePageShowing = true;
-            device.DlHelper.SolviLia.ShowPciUpgradePage("Device");
+            device.DlHelper.DorsaLista.ShowPciUpgradePage("Device");
             isUpgradePageShowing = false;
         }
 
@@ -1061,7 +1061,7 @@ namespace WinFSampleApp
 
             IChannel channel = device.Channel;
             Point point = channel.Preview.GetPointInPreview(e.Location);
-            channel.Device.DlHelper.SolviLia.SetOsdPosition(point.X, point.Y);
+            channel.Device.DlHelper.DorsaLista.SetOsdPosition(point.X, point.Y);
         }
         private void delayUpdateTimer_callback(object state)
         {

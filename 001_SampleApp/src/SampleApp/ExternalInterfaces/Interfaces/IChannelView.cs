@@ -14,5 +14,10 @@ namespace SampleAppCommon
         /// Enables or disables the view.
         /// </summary>
         void SetEnableView(bool isEnable);
+
+        /// <summary>
+        /// Gets the height of the view.
+        /// </summary>
+        int Height { get; }
     }
 }

@@ -71,9 +71,9 @@ namespace SampleAppCommon
         event ExternalPropertyChangedEventHandler ExternalPropertyChanged;
 
         /// <summary>
-        /// Gets a value indicating whether the encoder has multiple audio streams.
+        /// Gets or sets a value indicating whether the encoder has multiple audio streams.
         /// </summary>
-        bool IsMultipleAudio { get; }
+        bool IsMultipleAudio { get; set; }
 
         /// <summary>
         /// Gets or sets the number of audio streams.

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Windows.Forms;
-using SampleAppMF;
 using SampleAppCommon;
 
 namespace WinFSampleApp.Controls
@@ -47,7 +46,7 @@ namespace WinFSampleApp.Controls
             }
 
             bool bEnable = Encoder.IsEditable && Encoder.Channel.Input != null &&
-                Encoder.Channel.Input.VideoInputState.eState == SAVideoInputState.State.SAP_VI_VALID_SIGNAL ? true : false;
+                (SignalState)Encoder.Channel.Input.VideoInputState.eState == SignalState.SIGNAL_OK ? true : false;
 
 
             chbDownScaling.Checked = Encoder.DownScaling;

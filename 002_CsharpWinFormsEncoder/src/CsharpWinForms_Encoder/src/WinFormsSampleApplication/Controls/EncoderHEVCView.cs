@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using SampleAppCommon;
-using LwVideoNative;
 
 namespace WinFSampleApp.Controls
 {
@@ -58,7 +57,7 @@ namespace WinFSampleApp.Controls
                 return;
             }
 
-            var editable = Encoder.IsEditable && Encoder.Channel.Input != null && Encoder.Channel.Input.VideoInputState.eState == AspDeviceState.AspDeviceStateRunning;
+            var editable = Encoder.IsEditable && Encoder.Channel.Input != null && (SignalState)Encoder.Channel.Input.VideoInputState.eState == SignalState.SIGNAL_OK;
 
             this.chbEnableCBR.Checked = Encoder.EnableCBR;
 

@@ -74,7 +74,7 @@ namespace WinFSampleApp.Controls
             }
 
             var channelOccupied = Encoder.Channel.Input != null && Encoder.Channel.Input.VideoInputState.ulWidth <= 720;
-            var editable = Encoder.IsEditable && Encoder.Channel.Input != null && Encoder.Channel.Input.VideoInputState.eState == LwVideoNative.AspDeviceState.AspDeviceStateRunning;
+            var editable = Encoder.IsEditable && Encoder.Channel.Input != null && (SignalState)Encoder.Channel.Input.VideoInputState.eState == SignalState.SIGNAL_OK;
 
             this.chbDownScaling.Checked = Encoder.DownScaling || Encoder.IsDownScaleOnly;
 
