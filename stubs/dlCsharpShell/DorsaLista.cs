@@ -383,11 +383,9 @@ namespace dlCsharpShell
         public bool Start(int flags, string branchName)
         {
             var branch = FindBranch(branchName);
-            if (branch == null) return false;
+            if (branch == null || !WriteFiles(branch)) return false;
             branch.State = VIT_BRANCH_STATE.BS_STARTED;
             Post(DL_EVENT_ENUM.DL_EVENT_BRANCH_STARTED, branchName);
-
-            if (!WriteFiles(branch)) return false;
 
             foreach (var streamer in ComponentsOf(branch, "User"))
             {
@@ -444,7 +442,7 @@ namespace dlCsharpShell
         }
 
         /// <summary>
-        /// Creates a new file at the path of each file writer of the branch.
+        /// Creates a new file at the path of each file writer of the branch; false if one cannot be written.
         /// </summary>
         private bool WriteFiles(Branch branch)
         {
@@ -459,8 +457,6 @@ namespace dlCsharpShell
             }
             catch (Exception)
             {
-                branch.State = VIT_BRANCH_STATE.BS_FAILED;
-                Post(DL_EVENT_ENUM.DL_EVENT_BRANCH_ERROR, branch.Name);
                 return false;
             }
         }

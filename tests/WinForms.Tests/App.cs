@@ -1,0 +1,156 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using WinFSampleApp;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace WinForms.Tests
+{
+    /// <summary>
+    /// Starts the program as a user does, with -f and config.xml in its own folder (the current directory),
+    /// on a thread of its own, and reaches its controls by name.
+    /// </summary>
+    public sealed class App : IDisposable
+    {
+        public readonly string Folder;
+        public MainWindow Window;
+        private readonly string previousDirectory;
+        private readonly Thread thread;
+        private readonly long logStart;
+
+        public App(Action<string> prepare = null)
+        {
+            Folder = Path.Combine(Path.GetTempPath(), "winforms-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Folder);
+            foreach (var file in new[] { "config.xml", "ReferenceTemplate.xml" })
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file), Path.Combine(Folder, file));
+            if (prepare != null) prepare(Path.Combine(Folder, "config.xml"));
+            previousDirectory = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Folder;
+            logStart = File.Exists(LogFile) ? new FileInfo(LogFile).Length : 0;
+
+            var args = new[] { "-f", Path.Combine(Folder, "config.xml") };
+            thread = new Thread(() => typeof(MainWindow).Assembly.EntryPoint.Invoke(null, new object[] { args }));
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            WaitFor(() => (Window = Application.OpenForms.OfType<MainWindow>().FirstOrDefault()) != null && Window.IsHandleCreated && Ui(() => Window.Text.EndsWith(" bit")));
+            Assert.NotNull(Window);
+        }
+
+        public static string LogFile
+        {
+            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SampleApp.log"); }
+        }
+
+        /// <summary>
+        /// The log lines written since the program started.
+        /// </summary>
+        public string Log
+        {
+            get
+            {
+                using (var stream = new FileStream(LogFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                {
+                    stream.Seek(logStart, SeekOrigin.Begin);
+                    return new StreamReader(stream).ReadToEnd();
+                }
+            }
+        }
+
+        public T Ui<T>(Func<T> function)
+        {
+            return (T)Window.Invoke(function);
+        }
+
+        public void Ui(Action action)
+        {
+            Window.Invoke(action);
+        }
+
+        /// <summary>
+        /// Runs an action on the window's thread without waiting for it (for actions that open a modal window).
+        /// </summary>
+        public void Post(Action action)
+        {
+            Window.BeginInvoke(action);
+        }
+
+        public T Find<T>(string name, Control root = null) where T : Control
+        {
+            return Ui(() => Descendants(root ?? Window).OfType<T>().FirstOrDefault(c => c.Name == name));
+        }
+
+        /// <summary>
+        /// Gets the text of a control.
+        /// </summary>
+        public string Text(string name, Control root = null)
+        {
+            var control = Find<Control>(name, root);
+            return Ui(() => control.Text);
+        }
+
+        public T View<T>(Func<T, bool> match = null) where T : Control
+        {
+            return Ui(() => Descendants(Window).OfType<T>().FirstOrDefault(v => match == null || match(v)));
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control root)
+        {
+            foreach (Control child in root.Controls)
+            {
+                yield return child;
+                foreach (var grandChild in Descendants(child)) yield return grandChild;
+            }
+        }
+
+        /// <summary>
+        /// Gets an open window other than the main window by its title.
+        /// </summary>
+        public Form OpenWindow(string title)
+        {
+            return Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == title && f.Visible));
+        }
+
+        /// <summary>
+        /// Sets a text and leaves the control, as a user who types and tabs on does.
+        /// </summary>
+        public void Type(Control control, string text)
+        {
+            Ui(() =>
+            {
+                control.Text = text;
+                typeof(Control).GetMethod("OnLeave", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+            });
+        }
+
+        public void Click(Control button)
+        {
+            Ui(() => ((Button)button).PerformClick());
+        }
+
+        public static bool WaitFor(Func<bool> condition, int milliseconds = 10000)
+        {
+            for (int i = 0; i < milliseconds / 20; i++)
+            {
+                if (condition()) return true;
+                Thread.Sleep(20);
+            }
+            return condition();
+        }
+
+        public void Dispose()
+        {
+            if (thread.IsAlive)
+            {
+                Post(() => Window.Close());
+                thread.Join(20000);
+            }
+            Environment.CurrentDirectory = previousDirectory;
+            try { Directory.Delete(Folder, true); } catch (IOException) { }
+        }
+    }
+}
