@@ -101,14 +101,14 @@ namespace C_Sharp_Application
                     byte[] bitmapBytesRev = new byte[numBytes];
                     for ( int r = 0; r < bitmapData.Height; r++ ) // .Height is the number of rows
                     {
-                        Array.Copy( bitmapBytes, ( r * bitmapData.Stride ), bitmapBytesRev, ( ( bitmapData.Height - r - 1 ) * bitmapData.Width * 3 ), bitmapData.Width * 3 );
+                        Array.Copy( bitmapBytes, ( r * bitmapData.Stride ), bitmapBytesRev, ( ( bitmapData.Height - r - 1 ) * bitmapData.Stride ), bitmapData.Stride );
                     }
                     bitmap.UnlockBits( bitmapData );
 
                     // load the bitmap to the OSD buffer: unmanaged code in OSDControl.OCX
                     if ( osdHd1Interface != null )
                     {
-                        osdHd1Interface.DrawRgbA( bitmap.Width, bitmap.Height, ( Array ) bitmapBytes, x, y );
+                        osdHd1Interface.DrawRgbA( bitmap.Width, bitmap.Height, ( Array ) bitmapBytesRev, x, y );
                     }
                 }
             }

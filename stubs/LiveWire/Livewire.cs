@@ -229,7 +229,7 @@ namespace LivewireCSharpShell
         }
 
         /// <summary>
-        /// Starts the branches; with a duration, each records that many seconds a segment, segments times.
+        /// Starts the idle branches; with a duration, each records that many seconds a segment, segments times.
         /// </summary>
         public void start(string[] branches, int segments, int duration, int notifToken, int notifValue)
         {
@@ -237,7 +237,12 @@ namespace LivewireCSharpShell
             {
                 foreach (var name in branches)
                 {
-                    var branch = Idle(name);
+                    var branch = Named(name);
+                    if (branch.State != VIT_BRANCH_STATE.VIT_BRANCH_IDLE)
+                    {
+                        Log(name + ": already " + branch.State);
+                        continue;
+                    }
                     branch.Segments = segments;
                     branch.Duration = duration;
                     branch.Images = 0;
