@@ -12,7 +12,7 @@
 // with the value given when it ends. While initialized the device sends, every 100 ms, the input timecode,
 // the audio levels of the profile and the timecode of each running recording. Every call is written to the
 // event log that the advised sink hears. Callbacks come on the thread that advised or registered, through
-// its message loop. The preview window shows colour bars, the input timecode and the running OSD layers.
+// its message loop and a window of the library's on that thread. The preview window shows colour bars, the input timecode and the running OSD layers.
 // settings and show_debugPropertyPage open plain modal windows. No hardware is driven.
 using System;
 using System.Collections.Generic;
@@ -21,7 +21,6 @@ using System.Drawing.Imaging;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Linq;
@@ -60,9 +59,11 @@ namespace LivewireCSharpShell
         private class Subscriber
         {
             public IBaseSubscriber Target;
-            public SynchronizationContext Context;
+            public Control Window;
         }
 
+        [ThreadStatic]
+        private static Control callbackWindow;
         private readonly object sync = new object();
         private readonly List<string> log = new List<string>();
         private Dictionary<string, Component> components;
@@ -73,9 +74,8 @@ namespace LivewireCSharpShell
         private double inputTime;
         private System.Threading.Timer clock;
         private IEventLogNotifyRemote sink;
-        private SynchronizationContext sinkContext;
+        private Control sinkThread;
         private Control previewWindow;
-        private SynchronizationContext previewContext;
         private Component previewComponent;
 
         public bool initialize(string xmlProfilePath)
@@ -148,7 +148,7 @@ namespace LivewireCSharpShell
             lock (sync)
             {
                 this.sink = sink;
-                sinkContext = SynchronizationContext.Current ?? new SynchronizationContext();
+                sinkThread = ThisThread();
                 foreach (var component in Components())
                     foreach (var e in component.Events) Send(GenEventLog, e.Value | component.Parameters[e.Key], component.Name + "\\" + e.Key);
             }
@@ -167,7 +167,7 @@ namespace LivewireCSharpShell
             lock (sync)
             {
                 Map();
-                subscribers[nextToken] = new Subscriber { Target = subscriber, Context = SynchronizationContext.Current ?? new SynchronizationContext() };
+                subscribers[nextToken] = new Subscriber { Target = subscriber, Window = ThisThread() };
                 return nextToken++;
             }
         }
@@ -314,7 +314,6 @@ namespace LivewireCSharpShell
                 previewComponent = Find(component);
                 if (previewWindow != null) previewWindow.Paint -= PaintPreview;
                 previewWindow = Control.FromHandle(hwnd);
-                previewContext = SynchronizationContext.Current ?? new SynchronizationContext();
                 if (previewWindow != null) previewWindow.Paint += PaintPreview;
             }
             Log(component + ": preview window " + hwnd);
@@ -459,7 +458,7 @@ namespace LivewireCSharpShell
             if (branch.Token != 0 && subscribers.TryGetValue(branch.Token, out subscriber))
             {
                 int value = branch.Value;
-                Post(subscriber.Context, () => subscriber.Target.Notify(value));
+                Post(subscriber.Window, () => subscriber.Target.Notify(value));
             }
         }
 
@@ -544,7 +543,7 @@ namespace LivewireCSharpShell
                 Send(GenEventLog, 0x120000 | (audioLeft & 0xFFFF), "audio left");
                 Send(GenEventLog, 0x110000 | (audioRight & 0xFFFF), "audio right");
                 var window = previewWindow;
-                if (window != null) Post(previewContext, () => { if (!window.IsDisposed) window.Invalidate(); });
+                if (window != null) Post(window, window.Invalidate);
             }
         }
 
@@ -599,19 +598,35 @@ namespace LivewireCSharpShell
             var target = sink;
             if (target == null) return;
             var entry = new VIT_EVENT_LOG_ENTRY { lType = type, hrHresult = code, wcText = (text + "\0").Select(c => (ushort)c).ToArray() };
-            Post(sinkContext, () => target.Notify(ref entry));
+            Post(sinkThread, () => target.Notify(ref entry));
         }
 
-        private static void Post(SynchronizationContext context, Action action)
+        /// <summary>
+        /// Runs an action on the thread of a control, through its message loop.
+        /// </summary>
+        private static void Post(Control thread, Action action)
         {
             try
             {
-                context.Post(_ => action(), null);
+                if (!thread.IsDisposed) thread.BeginInvoke(action);
             }
             catch (InvalidOperationException)
             {
-                // the thread's message loop has ended
+                // the thread's window is gone
             }
+        }
+
+        /// <summary>
+        /// A window of the calling thread, through which callbacks reach it.
+        /// </summary>
+        private static Control ThisThread()
+        {
+            if (callbackWindow == null || callbackWindow.IsDisposed)
+            {
+                callbackWindow = new Control();
+                callbackWindow.CreateControl();
+            }
+            return callbackWindow;
         }
 
         private static int Number(string text)
