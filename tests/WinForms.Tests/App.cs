@@ -3,7 +3,9 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using SampleAppCommon;
 using WinFSampleApp;
+using WinFSampleApp.Controls;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -37,7 +39,8 @@ namespace WinForms.Tests
             thread = new Thread(() => typeof(MainWindow).Assembly.EntryPoint.Invoke(null, new object[] { args }));
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
-            WaitFor(() => (Window = Application.OpenForms.OfType<MainWindow>().FirstOrDefault()) != null && Window.IsHandleCreated && Ui(() => Window.Text.EndsWith(" bit")));
+            // the window belongs to its thread once InvokeRequired answers so (a moment after its handle exists)
+            WaitFor(() => (Window = Application.OpenForms.OfType<MainWindow>().FirstOrDefault()) != null && Window.InvokeRequired && Ui(() => Window.Text.EndsWith(" bit")));
             Assert.NotNull(Window);
         }
 
@@ -132,6 +135,38 @@ namespace WinForms.Tests
             Ui(() => ((Button)button).PerformClick());
         }
 
+        /// <summary>
+        /// Gets the channel view, with the channel tab and one of its feature tabs selected.
+        /// </summary>
+        public ChannelView Channel(string featureTab = null)
+        {
+            var view = View<ChannelView>();
+            Ui(() =>
+            {
+                var main = Find<TabControl>("tabCntrlMain");
+                main.SelectedTab = main.TabPages.Cast<TabPage>().First(p => p.Text == "Channel 1");
+                var tabs = Find<TabControl>("tabChannel", view);
+                if (featureTab != null) tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().First(p => p.Text == featureTab);
+            });
+            return view;
+        }
+
+        /// <summary>
+        /// Gets the view of a storage, streamer or grabber by the feature's name.
+        /// </summary>
+        public T Feature<T>(string name) where T : Control, IFeatureObjectView
+        {
+            return View<T>(v => v.FeatureObject.Name == name);
+        }
+
+        /// <summary>
+        /// Waits until a control shows a text.
+        /// </summary>
+        public bool WaitText(string name, Control root, Func<string, bool> condition)
+        {
+            return WaitFor(() => condition(Text(name, root)));
+        }
+
         public static bool WaitFor(Func<bool> condition, int milliseconds = 10000)
         {
             for (int i = 0; i < milliseconds / 20; i++)
@@ -140,6 +175,15 @@ namespace WinForms.Tests
                 Thread.Sleep(20);
             }
             return condition();
+        }
+
+        /// <summary>
+        /// Closes the main window and waits until the program ends.
+        /// </summary>
+        public bool Close()
+        {
+            Post(() => Window.Close());
+            return thread.Join(20000);
         }
 
         public void Dispose()

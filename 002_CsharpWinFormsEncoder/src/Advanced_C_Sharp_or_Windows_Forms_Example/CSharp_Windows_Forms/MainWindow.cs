@@ -656,7 +656,7 @@ namespace WinFSampleApp
                     window_s["Height"].intValue = this.Height;
 
                     // store configuration for grabbers
-                    foreach (IDevice dev in Devices.Values)
+                    foreach (IDevice dev in Devices.Values.Where(d => d.IsConfigured))
                     {
                         foreach (IGrabber grab in dev.Channel.FeatureContainers.SelectMany(obj => obj.FeatureObjects).OfType<IGrabber>())
                         {
