@@ -9,7 +9,6 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using C_Sharp_Application;
 using LiveWireLib;
-using LivewireCSharpShell;
 using Microsoft.Win32;
 using Xunit;
 
@@ -33,7 +32,7 @@ namespace LightApp.Tests
                 Assert.Equal(new[] { "OSD HD1", "OSD HD2" }, app.Ui(() => osdBranches.Items.Cast<string>().ToArray()));
                 Assert.Equal("Grab", app.Text("grabBranchCmb"));
                 Assert.True(app.Ui(() => app.Find<Button>("streamerStartBtn").Enabled));
-                Assert.True(Livewire(app).isInitialized());
+                Assert.True(app.Library.isInitialized());
             }
         }
 
@@ -57,7 +56,7 @@ namespace LightApp.Tests
                 var page = app.ClickToOpen("PropertiesBtn");
                 Assert.Equal("LiveWire properties", app.Ui(() => page.Text));
                 Assert.Contains("    AutoSynch = 1", app.Lines(page));
-                app.Ui(() => page.Close());
+                app.Dismiss(page);
             }
         }
 
@@ -69,7 +68,7 @@ namespace LightApp.Tests
                 var page = app.Open(() => app.SystemCommand(257));
                 Assert.Equal("LiveWire debug", app.Ui(() => page.Text));
                 Assert.Contains(app.Lines(page), line => line.EndsWith("initialized with ActiveProfile.xml"));
-                app.Ui(() => page.Close());
+                app.Dismiss(page);
             }
         }
 
@@ -80,7 +79,7 @@ namespace LightApp.Tests
             {
                 app.Click("AutoDetectionBtn");
                 Assert.Equal("AutoSync Off", app.Text("AutoDetectionBtn"));
-                Assert.Equal(0, Livewire(app).get_parameterValue("Device\\HD Input", "AutoSynch"));
+                Assert.Equal(0, app.Library.get_parameterValue("Device\\HD Input", "AutoSynch"));
                 app.Click("AutoDetectionBtn");
                 Assert.Equal("AutoSync On", app.Text("AutoDetectionBtn"));
             }
@@ -151,7 +150,7 @@ namespace LightApp.Tests
                 Assert.False(app.Ui(() => app.Find<CheckBox>("osdChk").Checked));
                 app.Ui(() => branches.SelectedIndex = 0);
                 Assert.True(app.Ui(() => app.Find<CheckBox>("osdChk").Checked));
-                Assert.Equal(VIT_BRANCH_STATE.VIT_BRANCH_RUNNING, Livewire(app).get_branchState("OSD HD1"));
+                Assert.Equal(VIT_BRANCH_STATE.VIT_BRANCH_RUNNING, app.Library.get_branchState("OSD HD1"));
             }
         }
 
@@ -251,9 +250,9 @@ namespace LightApp.Tests
             using (var app = new Light())
             {
                 app.Click("streamerStartBtn");
-                Assert.Equal(VIT_BRANCH_STATE.VIT_BRANCH_RUNNING, Livewire(app).get_branchState("Streamer"));
+                Assert.Equal(VIT_BRANCH_STATE.VIT_BRANCH_RUNNING, app.Library.get_branchState("Streamer"));
                 app.Click("streamerStopBtn");
-                Assert.Equal(VIT_BRANCH_STATE.VIT_BRANCH_IDLE, Livewire(app).get_branchState("Streamer"));
+                Assert.Equal(VIT_BRANCH_STATE.VIT_BRANCH_IDLE, app.Library.get_branchState("Streamer"));
             }
         }
 
@@ -327,11 +326,6 @@ namespace LightApp.Tests
                 Assert.Equal("saved.mpg", app.Text("captureFilenameTxt"));
                 Assert.Equal("4", app.Text("grabNbTxt"));
             }
-        }
-
-        private static Livewire Livewire(Light app)
-        {
-            return (Livewire)typeof(mainWindow).GetField("m_livewire", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(app.Window);
         }
     }
 }

@@ -25,6 +25,14 @@ namespace LightApp.Tests
         public mainWindow Window;
         private readonly string previousDirectory;
         private readonly Thread thread;
+        private readonly Func<Exception> failure;
+        private volatile bool opened;
+
+        static Light()
+        {
+            // each test's program has a UI thread of its own; Mono's X input method support does not bear that
+            Environment.SetEnvironmentVariable("MONO_WINFORMS_XIM_STYLE", "disabled");
+        }
 
         /// <param name="prepare">edits the files of the folder before the start</param>
         /// <param name="keepSettings">starts with the settings the last run saved</param>
@@ -52,9 +60,26 @@ namespace LightApp.Tests
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
-            WaitFor(() => (Window = Application.OpenForms.OfType<mainWindow>().FirstOrDefault()) != null || failure != null);
-            Assert.Null(failure);
-            if (wait) WaitFor(() => Ui(() => Window.Visible));
+            this.failure = () => failure;
+            if (wait) WaitForWindow();
+        }
+
+        /// <summary>
+        /// Waits until the window shows.
+        /// </summary>
+        public void WaitForWindow()
+        {
+            WaitFor(() => (Window = Application.OpenForms.OfType<mainWindow>().FirstOrDefault()) != null || failure() != null);
+            Assert.Null(failure());
+            WaitFor(() => Ui(() => Window.Visible));
+        }
+
+        /// <summary>
+        /// The program's library.
+        /// </summary>
+        public LivewireCSharpShell.Livewire Library
+        {
+            get { return (LivewireCSharpShell.Livewire)typeof(mainWindow).GetField("m_livewire", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Window); }
         }
 
         public string File(string name)
@@ -125,10 +150,15 @@ namespace LightApp.Tests
         public Form Open(Action action)
         {
             var before = Ui(() => Application.OpenForms.Cast<Form>().ToList());
-            Window.BeginInvoke(action);
-            Form opened = null;
-            WaitFor(() => (opened = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => !before.Contains(f) && f.Visible))) != null);
-            return opened;
+            opened = true;
+            Window.BeginInvoke((Action)(() =>
+            {
+                action();
+                opened = false;
+            }));
+            Form modal = null;
+            WaitFor(() => (modal = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => !before.Contains(f) && f.Visible))) != null);
+            return modal;
         }
 
         public void Check(string name, bool value)
@@ -150,9 +180,27 @@ namespace LightApp.Tests
         /// </summary>
         public string Answer(Form messageBox)
         {
-            var text = Ui(() => (string)messageBox.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(messageBox));
-            Ui(() => messageBox.Close());
+            var text = (string)messageBox.Invoke((Func<object>)(() => messageBox.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(messageBox)));
+            messageBox.Invoke((Action)(() => messageBox.AcceptButton.PerformClick()));
+            Closed(messageBox);
             return text;
+        }
+
+        /// <summary>
+        /// Closes a modal window of the library with its button, and waits until it is gone.
+        /// </summary>
+        public void Dismiss(Form page)
+        {
+            Ui(() => page.AcceptButton.PerformClick());
+            Closed(page);
+        }
+
+        /// <summary>
+        /// Waits until a modal window is gone and the action that opened it has returned.
+        /// </summary>
+        private void Closed(Form modal)
+        {
+            WaitFor(() => !modal.Visible && !opened);
         }
 
         /// <summary>
@@ -221,7 +269,7 @@ namespace LightApp.Tests
         public void Close()
         {
             if (thread.IsAlive) Ui(() => Window.Close());
-            thread.Join(10000);
+            Assert.True(thread.Join(10000), "the program goes on after its window closed");
         }
 
         public void Dispose()
