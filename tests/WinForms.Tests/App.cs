@@ -125,7 +125,9 @@ namespace WinForms.Tests
         {
             Ui(() =>
             {
-                control.Text = text;
+                var number = control as NumericUpDown;
+                if (number != null) number.Value = decimal.Parse(text);
+                else control.Text = text;
                 typeof(Control).GetMethod("OnLeave", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
             });
         }

@@ -1,0 +1,93 @@
+using System.Linq;
+using System.Windows.Forms;
+using SampleAppCommon;
+using WinFSampleApp.Controls;
+using Xunit;
+
+namespace WinForms.Tests
+{
+    public class ChannelTests
+    {
+        [Fact]
+        public void PreviewAndAudioMeterTurnOnAndOff()
+        {
+            using (var app = new App())
+            {
+                app.Click(app.Find<Button>("btnShowPreview"));
+                var channel = app.Channel();
+                Assert.True(app.WaitText("lblPreviewBranchState", channel, text => text == "Started"));
+                Assert.True(app.Ui(() => channel.Channel.Preview.PreviewActive));
+
+                app.Ui(() => app.Find<CheckBox>("chbAudioMeter", channel).Checked = true);
+                Assert.True(app.WaitText("lblAudioMeterBranchState", channel, text => text == "Started"));
+
+                app.Ui(() => app.Find<CheckBox>("chbPreview", channel).Checked = false);
+                Assert.True(app.WaitText("lblPreviewBranchState", channel, text => text == "Stopped"));
+                Assert.True(app.WaitText("lblAudioMeterBranchState", channel, text => text == "Stopped"));
+            }
+        }
+
+        [Fact]
+        public void ChoosingAnInputSwitchesTheProfileAndShowsItsSignal()
+        {
+            using (var app = new App())
+            {
+                var channel = app.Channel();
+                app.Ui(() =>
+                {
+                    var inputs = app.Find<ComboBox>("cbInputList", channel);
+                    inputs.SelectedItem = inputs.Items.Cast<object>().Single(i => i.ToString() == "HDMI");
+                });
+
+                Assert.Equal("HDMI", app.Ui(() => channel.Channel.Device.DlHelper.GetProfile("Input")));
+                Assert.True(app.WaitText("tbPictureWidth", channel, text => text == "1280"));
+                Assert.Equal("720", app.Text("tbPictureHeight", channel));
+                Assert.Equal("60", app.Text("tbFrameRate", channel));
+                Assert.Equal("Progressive", app.Text("tbInputMode", channel));
+                Assert.Equal("AC3", app.Text("tbAudioType", channel));
+                Assert.Equal("Plugged", app.Text("lblInputState", channel));
+            }
+        }
+
+        [Theory]
+        [InlineData("Recording", typeof(EncoderView))]
+        [InlineData("HEVC Recording", typeof(EncoderHEVCView))]
+        [InlineData("Proxy Recording", typeof(EncoderTwinPEGView))]
+        public void FeatureTabShowsItsEncoder(string tab, System.Type view)
+        {
+            using (var app = new App())
+            {
+                var channel = app.Channel(tab);
+
+                Assert.IsType(view, app.Ui(() => app.Find<TabControl>("tabEncoder", channel).SelectedTab.Controls[0]));
+            }
+        }
+
+        [Theory]
+        [InlineData("Recording", "MP4")]
+        [InlineData("HEVC Recording", "HEVC")]
+        [InlineData("Proxy Recording", "Proxy")]
+        public void EncoderSettingIsWrittenAndReadBackAndRefusedWhileRecording(string tab, string storageName)
+        {
+            using (var app = new App())
+            {
+                var channel = app.Channel(tab);
+                var encoderView = app.Ui(() => app.Find<TabControl>("tabEncoder", channel).SelectedTab.Controls[0]);
+                var bitrate = app.Find<NumericUpDown>("edtEncoderBitrate", encoderView);
+                Assert.True(App.WaitFor(() => app.Ui(() => bitrate.Enabled)));
+
+                app.Type(bitrate, "3000000");
+
+                var encoder = ((IEncoderView)encoderView).Encoder;
+                Assert.Equal(3000000, encoder.Channel.Device.DlHelper.DorsaLista.get_ComponentParameter(encoder.EncoderComponentName, "Bitrate"));
+                Assert.Equal(3000000, encoder.AvgBitRate);
+
+                var storage = app.Feature<StorageView>(storageName);
+                app.Click(app.Find<Button>("btnStart", storage));
+                Assert.True(App.WaitFor(() => !app.Ui(() => bitrate.Enabled)));
+                app.Click(app.Find<Button>("btnStop", storage));
+                Assert.True(App.WaitFor(() => app.Ui(() => bitrate.Enabled)));
+            }
+        }
+    }
+}
