@@ -195,6 +195,8 @@ namespace WinForms.Tests
                 Post(() => Window.Close());
                 thread.Join(20000);
             }
+            // the program runs once per process: its window's handler of the model's static error event goes with it
+            DlError.WriteErrorMessage -= (ErrorMessageEventHandler)Delegate.CreateDelegate(typeof(ErrorMessageEventHandler), Window, "WriteErrorMessage");
             Environment.CurrentDirectory = previousDirectory;
             try { Directory.Delete(Folder, true); } catch (IOException) { }
         }
