@@ -15,7 +15,7 @@ namespace dlCsharpShell
         VIT_BRANCH_NONE = BS_UNDEFINED,
         VIT_BRANCH_UNINIT = BS_UNDEFINED,
 
-        // stopped, idle: ready to be started and configured
+        // stopped, idle: ready to be started and configured (the WPF channel view lets the input change in VIT_BRANCH_STATE_RUN)
         BS_STOPPED = 1,
         VIT_BRANCH_STOPPED = BS_STOPPED,
         VIT_BRANCH_STOP = BS_STOPPED,
@@ -23,6 +23,7 @@ namespace dlCsharpShell
         VIT_BRANCH_CREATED = BS_STOPPED,
         VIT_BRANCH_IDLE = BS_STOPPED,
         VIT_BRANCH_STATE_STOPPED = BS_STOPPED,
+        VIT_BRANCH_STATE_RUN = BS_STOPPED,
         VIT_BRANCH_FINISHED_GRABBING = BS_STOPPED,
         BRANCH_IDLE = BS_STOPPED,
         VBS_DEACTIVATED = BS_STOPPED,
@@ -39,7 +40,6 @@ namespace dlCsharpShell
         VIT_BRANCH_RUNNING = BS_STARTED,
         VIT_BRANCH_STARTED = BS_STARTED,
         VIT_BRANCH_BUSY = BS_STARTED,
-        VIT_BRANCH_STATE_RUN = BS_STARTED,
         BRANCH_BUSY_ON = BS_STARTED,
         VBS_ACTIVATED = BS_STARTED,
         VIT_BS_ON = BS_STARTED,
