@@ -45,11 +45,12 @@ namespace WpfSampleApp.Controls
 				return;
 			}
 
-			bool isActive = Encoder.IsEditable && Encoder.Channel.Input != null && Encoder.Channel.Input.VideoInputState.eState == EStateType.ST_ACTIVE;
+			bool isActive = Encoder.IsEditable && Encoder.Channel.Input != null && (SignalState)Encoder.Channel.Input.VideoInputState.eState == SignalState.SIGNAL_OK;
 			lblRunning.Visibility = Encoder.IsEditable ? Visibility.Collapsed : Visibility.Visible;
 
 			edtEncoderBitrate.Text = Encoder.AvgBitRate.ToString();
 
+			chbEnableCBR.IsChecked = Encoder.EnableCBR;
 			chbEnableCBR.IsEnabled = isActive;
 			chbEnableCBR.Visibility = Encoder.UseCBR ? Visibility.Visible : Visibility.Collapsed;
 

@@ -65,7 +65,7 @@ namespace WpfSampleApp.Controls
 
 			bool isEncodable = Encoder.Channel.Input != null && Encoder.Channel.Input.VideoInputState.ulWidth <= 720;
 
-			bool isActive = Encoder.IsEditable && Encoder.Channel.Input != null && Encoder.Channel.Input.VideoInputState.eState == EStateType.ST_ACTIVE;
+			bool isActive = Encoder.IsEditable && Encoder.Channel.Input != null && (SignalState)Encoder.Channel.Input.VideoInputState.eState == SignalState.SIGNAL_OK;
 			lblRunning.Visibility = Encoder.IsEditable ? Visibility.Collapsed : Visibility.Visible;
 
 			chbDownScaling.IsChecked = Encoder.DownScaling || Encoder.IsDownScaleOnly;

@@ -56,7 +56,7 @@ namespace WpfSampleApp.Controls
             bool was_signal = 
                 Encoder.IsEditable && 
                 Encoder.Channel.Input != null && 
-                Encoder.Channel.Input.VideoInputState.eState == eVIDEO_INPUT_STATE.VIDEO_INPUT_STABLE;
+                (SignalState)Encoder.Channel.Input.VideoInputState.eState == SignalState.SIGNAL_OK;
             
             lblRunning.Visibility = Encoder.IsEditable ? Visibility.Collapsed : Visibility.Visible;
             lblAutoSelectedValue.Visibility = Encoder.IsEditable ? Visibility.Visible : Visibility.Collapsed;

@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Microsoft.Win32;
 using SampleAppCommon;
-using dlSignalIO;
 
 namespace WpfSampleApp.Controls
 {

@@ -224,6 +224,7 @@ namespace WpfSampleApp.Controls
         {
             return Convert.ToInt32(ActualHeight);
         }
+        int IChannelView.Height { get { return GetHeight(); } }
 
         /// <summary>
         /// Set IsEnable value about this view.
