@@ -63,7 +63,6 @@ namespace WpfSampleApp {
             } catch (System.Exception ex) {
                 TraceClient.TraceHelper.Write(TraceClient.TraceInfoLevel.ERROR, ex.Message);
                 System.Windows.MessageBox.Show(ex.Message, "Configuration error", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
-                return;
             }
             SampleAppCommon.DlError.WriteErrorMessage += new SampleAppCommon.ErrorMessageEventHandler(WriteErrorMessage);
             Devices = new System.Collections.Generic.Dictionary<string, SampleAppCommon.IDevice>();
@@ -267,7 +266,7 @@ namespace WpfSampleApp {
                 rect.SetValue(System.Windows.Controls.Grid.RowProperty, System.Windows.DependencyProperty.UnsetValue);
                 rect.SetValue(System.Windows.Controls.Grid.ColumnProperty, System.Windows.DependencyProperty.UnsetValue);
                 if (rectsForIgnore.Contains(rect)) continue;
-                if (Devices.TryGetValue(rect.Tag as string ?? "", out SampleAppCommon.IDevice device)) {
+                if (Devices.TryGetValue(rect.Tag as string ?? "", out SampleAppCommon.IDevice device) && device.IsConfigured) {
                     if (device.DeviceStatus == dlCsharpShell.DL_DEVICE_STATUS.DL_DEVICE_STATUS_RUNNING && device.Channel.Preview.PreviewActive && !device.Channel.Preview.PreviewPaused) device.Channel.Preview.PreviewPaused = true;
                 }
             }
@@ -597,7 +596,7 @@ namespace WpfSampleApp {
                     windowSize["Left"].intValue = System.Convert.ToInt32(Left);
                     windowSize["Width"].intValue = System.Convert.ToInt32(Width);
                     windowSize["Height"].intValue = System.Convert.ToInt32(Height);
-                    foreach (SampleAppCommon.IDevice device in Devices.Values) {
+                    foreach (SampleAppCommon.IDevice device in Devices.Values.Where(d => d.IsConfigured)) {
                         foreach (SampleAppCommon.IGrabber grabber in device.Channel.FeatureContainers.SelectMany(obj => obj.FeatureObjects).OfType<SampleAppCommon.IGrabber>()) {
                             grabber.ConfigNode.SetAttribute("ImageType", grabber.ImageType.ToString());
                             foreach (SampleAppCommon.ConfigSetting imgTypeConf in grabber.ConfigNode.GetNamedChildren("ImageType")) {
