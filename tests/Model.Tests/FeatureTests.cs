@@ -62,7 +62,7 @@ namespace Model.Tests
 
                 storage.Start();
                 ModelFixture.WaitFor(() => storage.BranchState == VIT_BRANCH_STATE.VIT_BRANCH_RUNNING);
-                Thread.Sleep(2500);
+                ModelFixture.WaitFor(() => storage.BranchState == VIT_BRANCH_STATE.VIT_BRANCH_STOP);
 
                 Assert.Equal(VIT_BRANCH_STATE.VIT_BRANCH_STOP, storage.BranchState);
                 Assert.Equal(2, Directory.GetFiles(folder).Length);

@@ -5,6 +5,10 @@ using System.Linq;
 using System.Threading;
 using dlCsharpShell;
 using SampleAppCommon;
+using Xunit;
+
+// the model reports errors through a static event: one device at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Model.Tests
 {
