@@ -69,7 +69,6 @@ namespace dlCsharpShell
         private string selectedAssembly;
         private int assemblyCursor, segmentCursor, componentCursor;
         private string componentSegment;
-        private EventProcessingDelegate subscriber;
         private BlockingCollection<DL_EVENT_MNG> events;
 
         private string environment;
@@ -548,7 +547,6 @@ namespace dlCsharpShell
             UnsubscribeEvents();
             var queue = new BlockingCollection<DL_EVENT_MNG>();
             events = queue;
-            subscriber = callback;
             new Thread(() =>
             {
                 foreach (var e in queue.GetConsumingEnumerable())
@@ -575,7 +573,6 @@ namespace dlCsharpShell
         {
             if (events != null) events.CompleteAdding();
             events = null;
-            subscriber = null;
         }
 
         private void Post(DL_EVENT_ENUM id, string message, params uint[] data)
