@@ -26,12 +26,15 @@ namespace LightApp.Tests
         private readonly string previousDirectory;
         private readonly Thread thread;
         private readonly Func<Exception> failure;
+        private readonly List<Form> earlier = Application.OpenForms.Cast<Form>().ToList();
         private volatile bool opened;
 
         static Light()
         {
             // each test's program has a UI thread of its own; Mono's X input method support does not bear that
             Environment.SetEnvironmentVariable("MONO_WINFORMS_XIM_STYLE", "disabled");
+            // Mono's file dialog falls back to the desktop folder when the folder it remembers is gone
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Path.GetTempPath());
         }
 
         /// <param name="prepare">edits the files of the folder before the start</param>
@@ -59,6 +62,7 @@ namespace LightApp.Tests
                 }
             });
             thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
             thread.Start();
             this.failure = () => failure;
             if (wait) WaitForWindow();
@@ -69,7 +73,7 @@ namespace LightApp.Tests
         /// </summary>
         public void WaitForWindow()
         {
-            WaitFor(() => (Window = Application.OpenForms.OfType<mainWindow>().FirstOrDefault()) != null || failure() != null);
+            WaitFor(() => (Window = Application.OpenForms.OfType<mainWindow>().FirstOrDefault(w => !earlier.Contains(w))) != null || failure() != null);
             Assert.Null(failure());
             WaitFor(() => Ui(() => Window.Visible));
         }
@@ -87,14 +91,20 @@ namespace LightApp.Tests
             return Path.Combine(Folder, name);
         }
 
+        /// <summary>
+        /// Runs a function on the window's thread; fails if the window does not answer within 10 s.
+        /// </summary>
         public T Ui<T>(Func<T> function)
         {
-            return (T)Window.Invoke(function);
+            if (!Window.InvokeRequired) return function();
+            var call = Window.BeginInvoke(function);
+            Assert.True(call.AsyncWaitHandle.WaitOne(10000), "the window does not answer");
+            return (T)Window.EndInvoke(call);
         }
 
         public void Ui(Action action)
         {
-            Window.Invoke(action);
+            Ui(() => { action(); return true; });
         }
 
         public T Find<T>(string name) where T : Control
@@ -204,9 +214,10 @@ namespace LightApp.Tests
         }
 
         /// <summary>
-        /// Answers a file dialog with a file, as a user who types its name and clicks Open.
+        /// Answers a file dialog with a file, as a user who types its name and clicks Open,
+        /// and waits until the action that opened the dialog has returned, unless told not to.
         /// </summary>
-        public void Choose(Form dialog, string file)
+        public void Choose(Form dialog, string file, bool wait = true)
         {
             Ui(() =>
             {
@@ -214,6 +225,7 @@ namespace LightApp.Tests
                 controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
                 controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
             });
+            if (wait) Closed(dialog);
         }
 
         /// <summary>
@@ -268,7 +280,7 @@ namespace LightApp.Tests
 
         public void Close()
         {
-            if (thread.IsAlive) Ui(() => Window.Close());
+            if (thread.IsAlive) Window.BeginInvoke((Action)(() => Window.Close()));
             Assert.True(thread.Join(10000), "the program goes on after its window closed");
         }
 

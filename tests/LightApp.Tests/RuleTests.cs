@@ -28,7 +28,7 @@ namespace LightApp.Tests
         {
             using (var app = new Light(folder => File.WriteAllText(Path.Combine(folder, "Bad.xml"), "<Profile>")))
             {
-                app.Choose(app.ClickToOpen("xmlBrowseBtn"), app.File("Bad.xml"));
+                app.Choose(app.ClickToOpen("xmlBrowseBtn"), app.File("Bad.xml"), wait: false);
                 Form box = null;
                 Light.WaitFor(() => (box = app.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm"))) != null);
                 Assert.Equal("Error while Initializing", app.Answer(box));

@@ -23,6 +23,13 @@ namespace WinForms.Tests
         private readonly string previousDirectory;
         private readonly Thread thread;
         private readonly long logStart;
+        private readonly System.Collections.Generic.List<Form> earlier = Application.OpenForms.Cast<Form>().ToList();
+
+        static App()
+        {
+            // Mono's file dialog falls back to the desktop folder when the folder it remembers is gone
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Path.GetTempPath());
+        }
 
         public App(Action<string> prepare = null)
         {
@@ -38,9 +45,10 @@ namespace WinForms.Tests
             var args = new[] { "-f", Path.Combine(Folder, "config.xml") };
             thread = new Thread(() => typeof(MainWindow).Assembly.EntryPoint.Invoke(null, new object[] { args }));
             thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
             thread.Start();
             // the window belongs to its thread once InvokeRequired answers so (a moment after its handle exists)
-            WaitFor(() => (Window = Application.OpenForms.OfType<MainWindow>().FirstOrDefault()) != null && Window.InvokeRequired && Ui(() => Window.Text.EndsWith(" bit")));
+            WaitFor(() => (Window = Application.OpenForms.OfType<MainWindow>().FirstOrDefault(w => !earlier.Contains(w))) != null && Window.InvokeRequired && Ui(() => Window.Text.EndsWith(" bit")));
             Assert.NotNull(Window);
         }
 
@@ -64,14 +72,20 @@ namespace WinForms.Tests
             }
         }
 
+        /// <summary>
+        /// Runs a function on the window's thread; fails if the window does not answer within 10 s.
+        /// </summary>
         public T Ui<T>(Func<T> function)
         {
-            return (T)Window.Invoke(function);
+            if (!Window.InvokeRequired) return function();
+            var call = Window.BeginInvoke(function);
+            Assert.True(call.AsyncWaitHandle.WaitOne(10000), "the window does not answer");
+            return (T)Window.EndInvoke(call);
         }
 
         public void Ui(Action action)
         {
-            Window.Invoke(action);
+            Ui(() => { action(); return true; });
         }
 
         /// <summary>
@@ -164,9 +178,9 @@ namespace WinForms.Tests
         /// <summary>
         /// Waits until a control shows a text.
         /// </summary>
-        public bool WaitText(string name, Control root, Func<string, bool> condition)
+        public bool WaitText(string name, Control root, Func<string, bool> condition, int milliseconds = 10000)
         {
-            return WaitFor(() => condition(Text(name, root)));
+            return WaitFor(() => condition(Text(name, root)), milliseconds);
         }
 
         public static bool WaitFor(Func<bool> condition, int milliseconds = 10000)

@@ -50,29 +50,16 @@ namespace WinForms.Tests
         }
 
         [Theory]
-        [InlineData("Recording", typeof(EncoderView))]
-        [InlineData("HEVC Recording", typeof(EncoderHEVCView))]
-        [InlineData("Proxy Recording", typeof(EncoderTwinPEGView))]
-        public void FeatureTabShowsItsEncoder(string tab, System.Type view)
-        {
-            using (var app = new App())
-            {
-                var channel = app.Channel(tab);
-
-                Assert.IsType(view, app.Ui(() => app.Find<TabControl>("tabEncoder", channel).SelectedTab.Controls[0]));
-            }
-        }
-
-        [Theory]
-        [InlineData("Recording", "MP4")]
-        [InlineData("HEVC Recording", "HEVC")]
-        [InlineData("Proxy Recording", "Proxy")]
-        public void EncoderSettingIsWrittenAndReadBackAndRefusedWhileRecording(string tab, string storageName)
+        [InlineData("Recording", typeof(EncoderView), "MP4")]
+        [InlineData("HEVC Recording", typeof(EncoderHEVCView), "HEVC")]
+        [InlineData("Proxy Recording", typeof(EncoderTwinPEGView), "Proxy")]
+        public void FeatureTabShowsItsEncoderWhoseSettingIsWrittenAndReadBackAndRefusedWhileRecording(string tab, System.Type view, string storageName)
         {
             using (var app = new App())
             {
                 var channel = app.Channel(tab);
                 var encoderView = app.Ui(() => app.Find<TabControl>("tabEncoder", channel).SelectedTab.Controls[0]);
+                Assert.IsType(view, encoderView);
                 var bitrate = app.Find<NumericUpDown>("edtEncoderBitrate", encoderView);
                 Assert.True(App.WaitFor(() => app.Ui(() => bitrate.Enabled)));
 

@@ -38,6 +38,28 @@ namespace WinForms.Tests
         }
 
         [Fact]
+        public void AutoSplitTakesItsPartsAndThenStops()
+        {
+            using (var app = new App())
+            {
+                app.Channel("Recording");
+                var storage = app.Feature<StorageView>("TS");
+                var folder = Path.Combine(app.Folder, "parts");
+                app.Type(app.Find<TextBox>("edtPath", storage), Path.Combine(folder, "part.ts"));
+                app.Ui(() => app.Find<CheckBox>("chbAutoSplit", storage).Checked = true);
+                app.Ui(() => app.Find<CheckBox>("chbTakeParts", storage).Checked = true);
+                app.Type(app.Find<NumericUpDown>("edtPartCounter", storage), "2");
+                app.Type(app.Find<NumericUpDown>("edtPartDuration", storage), "10");
+
+                app.Click(app.Find<Button>("btnStart", storage));
+                Assert.True(app.WaitText("lblBranchState", storage, text => text == "Started"));
+                Assert.True(app.WaitText("lblRestCounter", storage, text => text == "Taken 1 of 2", 15000));
+                Assert.True(app.WaitText("lblBranchState", storage, text => text == "Stopped", 15000));
+                Assert.Equal(2, Directory.GetFiles(folder).Length);
+            }
+        }
+
+        [Fact]
         public void StreamingStartsPausesResumesAndStops()
         {
             using (var app = new App())
