@@ -5,7 +5,8 @@
 // component has a parameter with Role="Path" creates a file there when it starts and a new one on split;
 // a branch whose component has a Role="Count" parameter writes that many still images at the path of its
 // writer (the component with Role="LastFile"); a branch whose component has a Role="User" parameter
-// connects only while that user is set. No hardware is driven and nothing is rendered.
+// connects only while that user is set, and tells so a moment after it starts. No hardware is driven and
+// nothing is rendered.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -71,9 +72,6 @@ namespace dlCsharpShell
         private string componentSegment;
         private BlockingCollection<DL_EVENT_MNG> events;
 
-        private string environment;
-        private readonly Dictionary<string, IntPtr> renderSurfaces = new Dictionary<string, IntPtr>();
-        private readonly Dictionary<string, Rectangle> renderRectangles = new Dictionary<string, Rectangle>();
         private Point osdPosition;
         private PageWindow osdPage;
 
@@ -81,7 +79,6 @@ namespace dlCsharpShell
 
         public bool Initialize(string environment)
         {
-            this.environment = environment;
             isInitialized = true;
             return true;
         }
@@ -236,6 +233,7 @@ namespace dlCsharpShell
             var found = segments.FirstOrDefault(s => s.Name == segment);
             if (found == null || !found.Profiles.Contains(profile)) return false;
             found.Profile = profile;
+            PostInputStates();
             return true;
         }
 
@@ -388,12 +386,18 @@ namespace dlCsharpShell
 
             foreach (var streamer in ComponentsOf(branch, "User"))
             {
-                if (string.IsNullOrEmpty(streamer.Parameters.First(p => p.Role == "User").Value))
+                // the connection's outcome follows once the attempt is over
+                ThreadPool.QueueUserWorkItem(_ =>
                 {
-                    branch.State = VIT_BRANCH_STATE.BS_FAILED;
-                    Post(DL_EVENT_ENUM.DL_EVENT_STREAMING_CONNECT_FAILED, streamer.Name, 0u, 1u);
-                }
-                else Post(DL_EVENT_ENUM.DL_EVENT_STREAMING_CONNECTED, streamer.Name);
+                    Thread.Sleep(300);
+                    if (branch.State != VIT_BRANCH_STATE.BS_STARTED) return;
+                    if (string.IsNullOrEmpty(streamer.Parameters.First(p => p.Role == "User").Value))
+                    {
+                        branch.State = VIT_BRANCH_STATE.BS_FAILED;
+                        Post(DL_EVENT_ENUM.DL_EVENT_STREAMING_CONNECT_FAILED, streamer.Name, 0u, 1u);
+                    }
+                    else Post(DL_EVENT_ENUM.DL_EVENT_STREAMING_CONNECTED, streamer.Name);
+                });
             }
 
             StartGrab(branch);
@@ -608,14 +612,11 @@ namespace dlCsharpShell
 
         public bool SetRenderSurface(string component, IntPtr hwnd)
         {
-            if (!components.Any(c => c.Name == component)) return false;
-            renderSurfaces[component] = hwnd;
-            return true;
+            return components.Any(c => c.Name == component);
         }
 
         public void SetRenderSurfaceRect(string component, int x, int y, int width, int height)
         {
-            renderRectangles[component] = new Rectangle(x, y, width, height);
         }
 
         public void SetOsdPosition(int x, int y)
@@ -639,7 +640,7 @@ namespace dlCsharpShell
 
         public void ShowPciUpgradePage(string device)
         {
-            new PageWindow("Upgrade", string.Format("{0}: the firmware is up to date", device)).ShowUntilClosed();
+            new PageWindow("Upgrade", string.Format("Device: {0}", device)).ShowUntilClosed();
         }
 
         #endregion

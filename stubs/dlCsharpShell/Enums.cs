@@ -15,7 +15,7 @@ namespace dlCsharpShell
         VIT_BRANCH_NONE = BS_UNDEFINED,
         VIT_BRANCH_UNINIT = BS_UNDEFINED,
 
-        // stopped, idle: ready to be started and configured (the WPF channel view lets the input change in VIT_BRANCH_STATE_RUN)
+        // stopped, idle: ready to be started and configured
         BS_STOPPED = 1,
         VIT_BRANCH_STOPPED = BS_STOPPED,
         VIT_BRANCH_STOP = BS_STOPPED,
@@ -23,7 +23,6 @@ namespace dlCsharpShell
         VIT_BRANCH_CREATED = BS_STOPPED,
         VIT_BRANCH_IDLE = BS_STOPPED,
         VIT_BRANCH_STATE_STOPPED = BS_STOPPED,
-        VIT_BRANCH_STATE_RUN = BS_STOPPED,
         VIT_BRANCH_FINISHED_GRABBING = BS_STOPPED,
         BRANCH_IDLE = BS_STOPPED,
         VBS_DEACTIVATED = BS_STOPPED,

@@ -1,7 +1,9 @@
 // Stand-in for the vendor's DorsaLista SDK (dlCsharpShell): the window of a property page, the OSD menu
 // or the upgrade page. It shows what the page is about and blocks its caller until it is closed, while the
-// caller's messages go on being processed (clicks on the preview position the OSD meanwhile).
+// caller's messages go on being processed (clicks on the preview position the OSD meanwhile). It ends with
+// the program: when the program's window closes, the program quits.
 using System.Drawing;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -39,16 +41,21 @@ namespace dlCsharpShell
         }
 
         /// <summary>
-        /// Shows the page and returns when it is closed.
+        /// Shows the page and returns when it is closed, or when the program's window closes: then the program quits,
+        /// and its pages end with it.
         /// </summary>
         public void ShowUntilClosed()
         {
+            var program = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is PageWindow) && !f.InvokeRequired && f.Visible);
+            FormClosedEventHandler quit = (sender, e) => Application.ExitThread();
+            if (program != null) program.FormClosed += quit;
             Show();
             while (!IsDisposed && Visible)
             {
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
+            if (program != null) program.FormClosed -= quit;
             Dispose();
         }
     }

@@ -26,7 +26,7 @@ namespace LightApp.Tests
         private readonly string previousDirectory;
         private readonly Thread thread;
         private readonly Func<Exception> failure;
-        private readonly List<Form> earlier = Application.OpenForms.Cast<Form>().ToList();
+        private readonly List<Form> earlier = OpenForms();
         private volatile bool opened;
 
         static Light()
@@ -73,9 +73,26 @@ namespace LightApp.Tests
         /// </summary>
         public void WaitForWindow()
         {
-            WaitFor(() => (Window = Application.OpenForms.OfType<mainWindow>().FirstOrDefault(w => !earlier.Contains(w))) != null || failure() != null);
+            WaitFor(() => (Window = OpenForms().OfType<mainWindow>().FirstOrDefault(w => !earlier.Contains(w))) != null || failure() != null);
             Assert.Null(failure());
             WaitFor(() => Ui(() => Window.Visible));
+        }
+
+        /// <summary>
+        /// The open windows, read while the program's thread may open others.
+        /// </summary>
+        public static List<Form> OpenForms()
+        {
+            while (true)
+            {
+                try
+                {
+                    return Application.OpenForms.Cast<Form>().ToList();
+                }
+                catch (InvalidOperationException)
+                {
+                }
+            }
         }
 
         /// <summary>

@@ -36,7 +36,7 @@ namespace LightApp.Tests
             using (var app = new Light(folder => File.WriteAllText(Path.Combine(folder, "ActiveProfile.xml"), "<Profile>"), wait: false))
             {
                 Form box = null;
-                Light.WaitFor(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")) != null);
+                Light.WaitFor(() => (box = Light.OpenForms().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")) != null);
                 Assert.Equal("Error while Initializing", app.Answer(box));
                 app.WaitForWindow();
                 Assert.Equal("Board ID:", app.Text("BoardIdLbl"));

@@ -23,7 +23,7 @@ namespace WinForms.Tests
         private readonly string previousDirectory;
         private readonly Thread thread;
         private readonly long logStart;
-        private readonly System.Collections.Generic.List<Form> earlier = Application.OpenForms.Cast<Form>().ToList();
+        private readonly System.Collections.Generic.List<Form> earlier = OpenForms();
 
         static App()
         {
@@ -48,8 +48,25 @@ namespace WinForms.Tests
             thread.IsBackground = true;
             thread.Start();
             // the window belongs to its thread once InvokeRequired answers so (a moment after its handle exists)
-            WaitFor(() => (Window = Application.OpenForms.OfType<MainWindow>().FirstOrDefault(w => !earlier.Contains(w))) != null && Window.InvokeRequired && Ui(() => Window.Text.EndsWith(" bit")));
+            WaitFor(() => (Window = OpenForms().OfType<MainWindow>().FirstOrDefault(w => !earlier.Contains(w))) != null && Window.InvokeRequired && Ui(() => Window.Text.EndsWith(" bit")));
             Assert.NotNull(Window);
+        }
+
+        /// <summary>
+        /// The open windows, read while the program's thread may open others.
+        /// </summary>
+        private static System.Collections.Generic.List<Form> OpenForms()
+        {
+            while (true)
+            {
+                try
+                {
+                    return Application.OpenForms.Cast<Form>().ToList();
+                }
+                catch (InvalidOperationException)
+                {
+                }
+            }
         }
 
         public static string LogFile

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using SampleAppCommon;
@@ -33,6 +34,7 @@ namespace WinForms.Tests
             using (var app = new App())
             {
                 var channel = app.Channel();
+                Assert.True(app.WaitText("tbPictureWidth", channel, text => text == "1920"));
                 app.Ui(() =>
                 {
                     var inputs = app.Find<ComboBox>("cbInputList", channel);
@@ -74,6 +76,38 @@ namespace WinForms.Tests
                 Assert.True(App.WaitFor(() => !app.Ui(() => bitrate.Enabled)));
                 app.Click(app.Find<Button>("btnStop", storage));
                 Assert.True(App.WaitFor(() => app.Ui(() => bitrate.Enabled)));
+            }
+        }
+
+        private static Control ProxyView(App app)
+        {
+            var channel = app.Channel("Proxy Recording");
+            return app.Ui(() => app.Find<TabControl>("tabEncoder", channel).SelectedTab.Controls[0]);
+        }
+
+        [Fact]
+        public void ProxyEncodersCustomValuesComeBackAfterARestart()
+        {
+            using (var first = new App())
+            {
+                var proxy = ProxyView(first);
+                Assert.True(App.WaitFor(() => first.Ui(() => first.Find<CheckBox>("chbDownScaling", proxy).Enabled)));
+                first.Ui(() => first.Find<CheckBox>("chbDownScaling", proxy).Checked = true);
+                first.Type(first.Find<NumericUpDown>("edtDownWidth", proxy), "640");
+                first.Type(first.Find<NumericUpDown>("edtDownHeight", proxy), "360");
+                first.Ui(() => first.Find<CheckBox>("chbCustomFrameRate", proxy).Checked = true);
+                first.Type(first.Find<NumericUpDown>("edtCustomFrameRate", proxy), "15");
+                Assert.True(first.Close());
+
+                var values = Path.Combine(first.Folder, "DEV0-proxy-encoder-custom-values.xml");
+                using (var second = new App(config => File.Copy(values, Path.Combine(Path.GetDirectoryName(config), Path.GetFileName(values)))))
+                {
+                    proxy = ProxyView(second);
+                    Assert.True(App.WaitFor(() => second.Ui(() => second.Find<CheckBox>("chbDownScaling", proxy).Checked)));
+                    Assert.Equal(new[] { 640m, 360m, 15m }, second.Ui(() => new[] { "edtDownWidth", "edtDownHeight", "edtCustomFrameRate" }
+                        .Select(name => second.Find<NumericUpDown>(name, proxy).Value).ToArray()));
+                    Assert.True(second.Ui(() => second.Find<CheckBox>("chbCustomFrameRate", proxy).Checked));
+                }
             }
         }
     }

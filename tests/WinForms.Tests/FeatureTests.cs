@@ -66,7 +66,7 @@ namespace WinForms.Tests
             {
                 app.Channel("Streaming");
                 var stream = app.Feature<StreamView>("UDP");
-                app.Type(app.Find<TextBox>("edtAddress", stream), "192.168.1.20");
+                app.Type(app.Find<TextBox>("edtAddress", stream), "127.0.0.5");
 
                 app.Click(app.Find<Button>("btnStart", stream));
                 Assert.True(app.WaitText("lblBranchState", stream, text => text == "Started"));
@@ -77,7 +77,7 @@ namespace WinForms.Tests
                 Assert.True(app.WaitText("lblBranchState", stream, text => text == "Started"));
                 app.Click(app.Find<Button>("btnStop", stream));
                 Assert.True(app.WaitText("lblBranchState", stream, text => text == "Stopped"));
-                Assert.Equal("192.168.1.20", stream.Streamer.StreamAddress);
+                Assert.Equal("127.0.0.5", stream.Streamer.StreamAddress);
 
                 app.Channel("RTSP Server");
                 var rtsp = app.Feature<StreamRTSPView>("RTSP");
@@ -100,6 +100,10 @@ namespace WinForms.Tests
                 Form dialog = null;
                 Assert.True(App.WaitFor(() => (dialog = app.OpenWindow("Connect")) != null));
                 Assert.Contains("Authorization required.", stream.Streamer.StateMessage);
+                // confirmed without a user, the connection fails again and the dialog comes back
+                var first = dialog;
+                first.Invoke((MethodInvoker)(() => ((Button)first.Controls.Find("btnOk", false)[0]).PerformClick()));
+                Assert.True(App.WaitFor(() => (dialog = app.OpenWindow("Connect")) != null && dialog != first));
                 dialog.Invoke((MethodInvoker)(() =>
                 {
                     dialog.Controls.Find("edtUser", false)[0].Text = "operator";

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -43,16 +44,34 @@ namespace WinForms.Tests
             {
                 var other = Path.Combine(app.Folder, "other.xml");
                 File.WriteAllText(other, File.ReadAllText(Path.Combine(app.Folder, "config.xml")).Replace("Capture Card", "Second Card").Replace("DEV0", "DEV2"));
-
-                app.Post(() => app.Find<Button>("btnBrowseAppConfigFile").PerformClick());
-                Form dialog = null;
-                Assert.True(App.WaitFor(() => (dialog = app.OpenWindow("Select xml file for target device")) != null));
-                app.Ui(() =>
+                var empty = Path.Combine(app.Folder, "empty.xml");
+                File.WriteAllText(empty, "<doc />");
+                Action<string> browse = file =>
                 {
-                    dialog.Controls.OfType<ComboBox>().Single(c => c.Text == "").Text = other;
-                    dialog.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
-                });
+                    app.Ui(() => app.Find<TabControl>("tabCntrlMain").SelectedIndex = 0);
+                    app.Post(() => app.Find<Button>("btnBrowseAppConfigFile").PerformClick());
+                    Form dialog = null;
+                    Assert.True(App.WaitFor(() => (dialog = app.OpenWindow("Select xml file for target device")) != null), "open " + file);
+                    app.Ui(() =>
+                    {
+                        dialog.Controls.OfType<ComboBox>().Single(c => c.Text == "").Text = file;
+                        dialog.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+                    });
+                    Assert.True(App.WaitFor(() => app.OpenWindow("Select xml file for target device") == null), "closed " + file);
+                };
 
+                // a file without devices is refused, and the program goes on as it was
+                browse(empty);
+                Assert.True(App.WaitFor(() => app.Log.Contains("No devices defined in configuration file")));
+                app.Channel("Recording");
+                var storage = app.Feature<StorageView>("MP4");
+                app.Click(app.Find<Button>("btnStart", storage));
+                Assert.True(app.WaitText("lblBranchState", storage, text => text == "Started"));
+                app.Click(app.Find<Button>("btnStop", storage));
+                Assert.True(app.WaitText("lblBranchState", storage, text => text == "Stopped"));
+                Assert.Equal("config.xml", app.Text("edtAppConfigFile"));
+
+                browse(other);
                 Assert.True(app.WaitText("gbDevice", null, text => text == "Second Card"));
                 Assert.Equal("other.xml", app.Text("edtAppConfigFile"));
                 Assert.Single(app.Ui(() => app.Find<Panel>("pnlDevices").Controls.OfType<DeviceDashboardView>().ToList()));

@@ -80,7 +80,6 @@ namespace WpfSampleApp {
         #region application initialization
         private void SetConfigurationFile(string fileName)
         {
-            isAppInitialized = false;
             SampleAppCommon.Xmlconfig xmlconfig;
             try {
                 xmlconfig = new SampleAppCommon.Xmlconfig(fileName, false, "doc", false) { CommitOnUnload = true };
@@ -95,6 +94,7 @@ namespace WpfSampleApp {
                 TraceClient.TraceHelper.Error(ex.Message);
                 return;
             }
+            isAppInitialized = false;
             if ((System.IO.Path.GetDirectoryName(fileName) ?? "") == System.IO.Directory.GetCurrentDirectory()) fileName = System.IO.Path.GetFileName(fileName);
             AppConfigFile = fileName;
             edtAppConfigFile.Text = AppConfigFile;
@@ -643,6 +643,7 @@ namespace WpfSampleApp {
             string currDirectory = System.IO.Directory.GetCurrentDirectory();
             if (System.IO.Path.GetDirectoryName(fileName) == currDirectory) fileName = System.IO.Path.GetFileName(fileName);
             SetConfigurationFile(fileName);
+            if (isAppInitialized) StartUIUpdater();
         }
 
         private void ShowPPRequestReceived(object sender, System.EventArgs e)

@@ -183,6 +183,7 @@ namespace SampleAppCommon
                 var chan_cs = device_cs["Channel"];
 
                 this.Channel = new Channel(chan_cs, this);
+                if (IsInitialized) this.Channel.NotifyEngineStateChanged(EntityEventType.Initialize);
             }
             catch (Exception ex)
             {

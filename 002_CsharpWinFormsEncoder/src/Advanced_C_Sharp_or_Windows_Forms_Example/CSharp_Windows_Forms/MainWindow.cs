@@ -71,7 +71,6 @@ namespace WinFSampleApp
         private void SetConfigurationFile(string fileName)
         {
             Cursor.Current = Cursors.WaitCursor;
-            isAppInitialized = false;
             try
             {
                 Xmlconfig newConfig;
@@ -95,6 +94,7 @@ namespace WinFSampleApp
                     TraceClient.TraceHelper.Error( e.Message );
                     return;
                 }
+                isAppInitialized = false;
 
                 // show filename as name only if it located in the same folder as executable
                 if ((Path.GetDirectoryName(fileName) ?? "") == Directory.GetCurrentDirectory())

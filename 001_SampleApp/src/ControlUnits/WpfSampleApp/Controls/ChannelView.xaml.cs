@@ -284,7 +284,7 @@ namespace WpfSampleApp.Controls
             bool enableChangeInput = true;
             foreach (IFeatureObject feature in Channel.FeatureContainers.SelectMany(obj => obj.FeatureObjects))
             {
-                enableChangeInput &= feature.BranchState == dlCsharpShell.VIT_BRANCH_STATE.VIT_BRANCH_STATE_RUN;
+                enableChangeInput &= feature.BranchState == dlCsharpShell.VIT_BRANCH_STATE.VIT_BRANCH_STATE_STOPPED;
 
                 if (!enableChangeInput)
                 {
