@@ -1,12 +1,14 @@
 // Stand-in for the vendor's LiveWire SDK: the OSD layer of one OSD component, also its IOsdControlRemote.
-// Texts, images and bitmaps are loaded into a buffer; an update shows the buffer (at the pan-scan offset)
-// and a flush or reset empties it. What is shown is drawn over the preview and the grabbed stills while a
-// branch of the component runs.
+// Texts, images (bitmaps, and targa images read with Pfim) and bitmaps are loaded into a buffer; an update
+// shows the buffer (at the pan-scan offset) and a flush or reset empties it. What is shown is drawn over the
+// preview and the grabbed stills while a branch of the component runs.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.IO;
 using LiveWireLib;
+using Pfim;
 
 namespace LivewireCSharpShell
 {
@@ -49,11 +51,11 @@ namespace LivewireCSharpShell
         }
 
         /// <summary>
-        /// Loads an image file.
+        /// Loads an image file: a bitmap, or a true-colour targa image.
         /// </summary>
         public void LoadImage(string file, int x, int y, int alpha)
         {
-            var image = new Bitmap(file);
+            var image = string.Equals(Path.GetExtension(file), ".tga", StringComparison.OrdinalIgnoreCase) ? ReadTarga(file) : new Bitmap(file);
             var attributes = new ImageAttributes();
             attributes.SetColorMatrix(new ColorMatrix { Matrix33 = alpha / 255f });
             Load("image " + file + " at " + x + "," + y, g =>
@@ -138,6 +140,30 @@ namespace LivewireCSharpShell
         {
             lock (this) loaded.Add(new Item { What = what, Draw = draw });
             log(name + ": loaded " + what);
+        }
+
+        /// <summary>
+        /// Reads a true-colour targa image (uncompressed or run-length coded, either row order), which GDI+ cannot read.
+        /// </summary>
+        private static Bitmap ReadTarga(string file)
+        {
+            var targa = Targa.Create(File.ReadAllBytes(file), new PfimConfig());
+            if (targa.Format != Pfim.ImageFormat.Rgb24 && targa.Format != Pfim.ImageFormat.Rgba32)
+                throw new ArgumentException("not a true-colour targa image: " + file);
+            // the rows come in the file's order: from the bottom up where the origin is at the bottom
+            var bottomUp = targa.Header.Orientation == TargaHeader.TargaOrientation.BottomLeft || targa.Header.Orientation == TargaHeader.TargaOrientation.BottomRight;
+            int size = targa.BitsPerPixel / 8;
+            var data = targa.Data;
+            var image = new Bitmap(targa.Width, targa.Height, PixelFormat.Format32bppArgb);
+            for (int row = 0; row < targa.Height; row++)
+            {
+                for (int column = 0; column < targa.Width; column++)
+                {
+                    int i = (bottomUp ? targa.Height - 1 - row : row) * targa.Stride + column * size;
+                    image.SetPixel(column, row, Color.FromArgb(size == 4 ? data[i + 3] : 255, data[i + 2], data[i + 1], data[i]));
+                }
+            }
+            return image;
         }
 
         private static Color ColorOf(int bgr)

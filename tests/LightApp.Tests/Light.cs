@@ -231,7 +231,7 @@ namespace LightApp.Tests
         }
 
         /// <summary>
-        /// Answers a file dialog with a file, as a user who types its name and clicks Open,
+        /// Answers a file dialog with a file, as a user who picks its type, types its name and clicks Open,
         /// and waits until the action that opened the dialog has returned, unless told not to.
         /// </summary>
         public void Choose(Form dialog, string file, bool wait = true)
@@ -239,6 +239,8 @@ namespace LightApp.Tests
             Ui(() =>
             {
                 var controls = Descendants(dialog).ToList();
+                var type = controls.OfType<ComboBox>().SelectMany(c => c.Items.Cast<object>()).FirstOrDefault(t => t.ToString().Contains("*" + Path.GetExtension(file)));
+                if (type != null) controls.OfType<ComboBox>().First(c => c.Items.Contains(type)).SelectedItem = type;
                 controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
                 controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
             });
