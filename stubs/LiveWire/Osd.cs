@@ -143,15 +143,14 @@ namespace LivewireCSharpShell
         }
 
         /// <summary>
-        /// Reads a true-colour targa image (uncompressed or run-length coded, either row order), which GDI+ cannot read.
+        /// Reads a true-colour targa image (uncompressed or run-length coded, either row order: Pfim gives the rows from the
+        /// top), which GDI+ cannot read.
         /// </summary>
         private static Bitmap ReadTarga(string file)
         {
             var targa = Targa.Create(File.ReadAllBytes(file), new PfimConfig());
             if (targa.Format != Pfim.ImageFormat.Rgb24 && targa.Format != Pfim.ImageFormat.Rgba32)
                 throw new ArgumentException("not a true-colour targa image: " + file);
-            // the rows come in the file's order: from the bottom up where the origin is at the bottom
-            var bottomUp = targa.Header.Orientation == TargaHeader.TargaOrientation.BottomLeft || targa.Header.Orientation == TargaHeader.TargaOrientation.BottomRight;
             int size = targa.BitsPerPixel / 8;
             var data = targa.Data;
             var image = new Bitmap(targa.Width, targa.Height, PixelFormat.Format32bppArgb);
@@ -159,7 +158,7 @@ namespace LivewireCSharpShell
             {
                 for (int column = 0; column < targa.Width; column++)
                 {
-                    int i = (bottomUp ? targa.Height - 1 - row : row) * targa.Stride + column * size;
+                    int i = row * targa.Stride + column * size;
                     image.SetPixel(column, row, Color.FromArgb(size == 4 ? data[i + 3] : 255, data[i + 2], data[i + 1], data[i]));
                 }
             }

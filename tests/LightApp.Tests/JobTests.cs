@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -174,7 +175,7 @@ namespace LightApp.Tests
         [Fact]
         public void OsdImageIsShownMovedByPanScanAndClearedByReset()
         {
-            var colour = Color.FromArgb(0, 128, 255);
+            Color colour = Color.FromArgb(0, 128, 255), top = Color.FromArgb(200, 30, 60), bottom = Color.FromArgb(20, 160, 90);
             using (var app = new Light(folder =>
             {
                 using (var image = new Bitmap(40, 40, PixelFormat.Format24bppRgb))
@@ -182,6 +183,12 @@ namespace LightApp.Tests
                     using (var g = Graphics.FromImage(image)) g.Clear(colour);
                     image.Save(Path.Combine(folder, "logo.bmp"), ImageFormat.Bmp);
                 }
+                // a true-colour targa image, uncompressed, its rows from the bottom up: top half and bottom half in two colours
+                var targa = new List<byte> { 0, 0, 2, 0, 0, 0, 0, 0, 0, 0, 0, 0, 40, 0, 40, 0, 24, 0 };
+                for (int row = 39; row >= 0; row--)
+                    for (int column = 0; column < 40; column++)
+                        targa.AddRange(row < 20 ? new[] { top.B, top.G, top.R } : new[] { bottom.B, bottom.G, bottom.R });
+                File.WriteAllBytes(Path.Combine(folder, "logo.tga"), targa.ToArray());
             }))
             {
                 app.Check("osdChk", true);
@@ -195,6 +202,10 @@ namespace LightApp.Tests
                 Assert.Equal(Color.White.ToArgb(), moved.GetPixel(5, 5).ToArgb());
                 app.Click("osdResetbtn");
                 Assert.NotEqual(colour.ToArgb(), app.Grab(1)[0].GetPixel(105, 105).ToArgb());
+                app.Choose(app.ClickToOpen("osdLoadImageBtn"), app.File("logo.tga"));
+                var targaStill = app.Grab(1)[0];
+                Assert.Equal(top.ToArgb(), targaStill.GetPixel(105, 105).ToArgb());
+                Assert.Equal(bottom.ToArgb(), targaStill.GetPixel(105, 135).ToArgb());
             }
         }
 

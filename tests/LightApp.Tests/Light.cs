@@ -236,11 +236,17 @@ namespace LightApp.Tests
         /// </summary>
         public void Choose(Form dialog, string file, bool wait = true)
         {
+            // the dialog lists its folder as it shows and again for another type: the user answers once it has
+            var controls = Ui(() => Descendants(dialog).ToList());
+            Thread.Sleep(1000);
+            var type = Ui(() => controls.OfType<ComboBox>().SelectMany(c => c.Items.Cast<object>()).FirstOrDefault(t => t.ToString().Contains("*" + Path.GetExtension(file))));
+            if (type != null)
+            {
+                Ui(() => controls.OfType<ComboBox>().First(c => c.Items.Contains(type)).SelectedItem = type);
+                Thread.Sleep(1000);
+            }
             Ui(() =>
             {
-                var controls = Descendants(dialog).ToList();
-                var type = controls.OfType<ComboBox>().SelectMany(c => c.Items.Cast<object>()).FirstOrDefault(t => t.ToString().Contains("*" + Path.GetExtension(file)));
-                if (type != null) controls.OfType<ComboBox>().First(c => c.Items.Contains(type)).SelectedItem = type;
                 controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
                 controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
             });
