@@ -51,6 +51,15 @@ namespace WinForms.Tests
             }
         }
 
+        /// <summary>
+        /// Gets the encoder view that a feature tab of the channel shows.
+        /// </summary>
+        private static Control EncoderOf(App app, string tab)
+        {
+            var channel = app.Channel(tab);
+            return app.Ui(() => app.Find<TabControl>("tabEncoder", channel).SelectedTab.Controls[0]);
+        }
+
         [Theory]
         [InlineData("Recording", typeof(EncoderView), "MP4")]
         [InlineData("HEVC Recording", typeof(EncoderHEVCView), "HEVC")]
@@ -59,8 +68,7 @@ namespace WinForms.Tests
         {
             using (var app = new App())
             {
-                var channel = app.Channel(tab);
-                var encoderView = app.Ui(() => app.Find<TabControl>("tabEncoder", channel).SelectedTab.Controls[0]);
+                var encoderView = EncoderOf(app, tab);
                 Assert.IsType(view, encoderView);
                 var bitrate = app.Find<NumericUpDown>("edtEncoderBitrate", encoderView);
                 Assert.True(App.WaitFor(() => app.Ui(() => bitrate.Enabled)));
@@ -79,18 +87,12 @@ namespace WinForms.Tests
             }
         }
 
-        private static Control ProxyView(App app)
-        {
-            var channel = app.Channel("Proxy Recording");
-            return app.Ui(() => app.Find<TabControl>("tabEncoder", channel).SelectedTab.Controls[0]);
-        }
-
         [Fact]
         public void ProxyEncodersCustomValuesComeBackAfterARestart()
         {
             using (var first = new App())
             {
-                var proxy = ProxyView(first);
+                var proxy = EncoderOf(first, "Proxy Recording");
                 Assert.True(App.WaitFor(() => first.Ui(() => first.Find<CheckBox>("chbDownScaling", proxy).Enabled)));
                 first.Ui(() => first.Find<CheckBox>("chbDownScaling", proxy).Checked = true);
                 first.Type(first.Find<NumericUpDown>("edtDownWidth", proxy), "640");
@@ -102,7 +104,7 @@ namespace WinForms.Tests
                 var values = Path.Combine(first.Folder, "DEV0-proxy-encoder-custom-values.xml");
                 using (var second = new App(config => File.Copy(values, Path.Combine(Path.GetDirectoryName(config), Path.GetFileName(values)))))
                 {
-                    proxy = ProxyView(second);
+                    proxy = EncoderOf(second, "Proxy Recording");
                     Assert.True(App.WaitFor(() => second.Ui(() => second.Find<CheckBox>("chbDownScaling", proxy).Checked)));
                     Assert.Equal(new[] { 640m, 360m, 15m }, second.Ui(() => new[] { "edtDownWidth", "edtDownHeight", "edtCustomFrameRate" }
                         .Select(name => second.Find<NumericUpDown>(name, proxy).Value).ToArray()));
