@@ -18,6 +18,12 @@ namespace WinForms.Tests
                 var channel = app.Channel();
                 Assert.True(app.WaitText("lblPreviewBranchState", channel, text => text == "Started"));
                 Assert.True(app.Ui(() => channel.Channel.Preview.PreviewActive));
+                // a paused preview is stopped all the same
+                app.Ui(() => channel.Channel.Preview.PreviewPaused = true);
+                app.Ui(() => channel.Channel.Preview.PreviewActive = false);
+                Assert.False(app.Ui(() => channel.Channel.Preview.PreviewActive));
+                app.Ui(() => channel.Channel.Preview.PreviewActive = true);
+                Assert.True(app.WaitText("lblPreviewBranchState", channel, text => text == "Started"));
 
                 app.Ui(() => app.Find<CheckBox>("chbAudioMeter", channel).Checked = true);
                 Assert.True(app.WaitText("lblAudioMeterBranchState", channel, text => text == "Started"));

@@ -228,13 +228,14 @@ namespace WpfSampleApp {
                 while (!_disposed && uiUpdateViews.Count > 0) {
                     SampleAppCommon.IUpdateView moduleView;
                     lock (uiUpdateViews) {
+                        if (uiUpdateViews.Count == 0) break;
                         moduleView = uiUpdateViews[0];
                         uiUpdateViews.RemoveAt(0);
                     }
                     moduleView.UpdateView();
                 }
             }
-            uiUpdateViews.Clear();
+            lock (uiUpdateViews) uiUpdateViews.Clear();
             TraceClient.TraceHelper.Write(TraceClient.TraceInfoLevel.INFO, "Application UI update thread is stopped.");
         }
         private void ResizeRenderer()

@@ -201,7 +201,7 @@ namespace SampleAppCommon
 
         private void PreviewStopInternal(Preview.PreviwActionType action)
         {
-            if (!this.previewActive || this.previewPaused)
+            if (!this.previewActive || (this.previewPaused && action == Preview.PreviwActionType.Pause))
             {
                 return;
             }
@@ -357,8 +357,8 @@ namespace SampleAppCommon
             {
                 // cursor is outside preview
 
-                locationX = locationX <= textureAreaRightIn ? 0 : originalAreaWidth;
-                locationY = locationY <= textureAreaBottomIn ? 0 : originalAreaHeight;
+                locationX = locationX < textureAreaRightIn ? 0 : originalAreaWidth;
+                locationY = locationY < textureAreaBottomIn ? 0 : originalAreaHeight;
             }
 
             return new Point(locationX, locationY);

@@ -272,7 +272,7 @@ namespace SampleAppCommon
                 case DL_EVENT_ENUM.EVT_AUDIO_DEVICE_STATUS_CHANGED:
                 case DL_EVENT_ENUM.EVT_TIME_DEVICE_STATUS_CHANGED:
                 case DL_EVENT_ENUM.EVT_TRIGGER_DEVICE_STATUS_CHANGED:
-                    DeviceView.RaiseUpdateEvent();
+                    if (DeviceView != null) DeviceView.RaiseUpdateEvent();
                     returnValue = true;
                     break;
                 default:
@@ -284,7 +284,7 @@ namespace SampleAppCommon
             returnValue |= this.Inputs.Values.Aggregate(false, (current, input) => current | input.EventNotify(pEvent));
             
             // notify the Video Channel regardless of any returned value      
-            returnValue |= this.Channel.EventNotify(pEvent);
+            if (this.Channel != null) returnValue |= this.Channel.EventNotify(pEvent);
 
             return returnValue;
         }

@@ -57,8 +57,10 @@ namespace SampleAppCommon
         {
             if (CleanUpOnSave)
             {
-                foreach (var empty in document.Root.Descendants().Reverse().Where(e => !e.HasAttributes && !e.HasElements && string.IsNullOrEmpty(e.Value)).ToList())
-                    empty.Remove();
+                // children come before their parent, so a parent that their removal empties goes too
+                foreach (var element in document.Root.Descendants().Reverse().ToList())
+                    if (!element.HasAttributes && !element.HasElements && string.IsNullOrEmpty(element.Value))
+                        element.Remove();
             }
             document.Save(file);
         }

@@ -433,7 +433,7 @@ namespace SampleAppCommon
                         IInput input = Channel.Input;
                         if (input != null && input.VideoUniqueId == inputState.eUniqueId && input.VideoPort == inputState.eVideoInput && inputState.eState == 2)
                         {
-                            View.RaiseUpdateEvent();
+                            if (View != null) View.RaiseUpdateEvent();
                             result = true;
                         }
                         break;
@@ -566,6 +566,7 @@ namespace SampleAppCommon
 
             if (Channel.Device.DlHelper.PauseBranch(BranchName))
             {
+                splitTimer.Change(-1, -1);
                 TraceHelper.Write(TraceInfoLevel.INFO, string.Format("'{0}' paused", Name));
 
                 if (AfterPause != null)
@@ -605,6 +606,10 @@ namespace SampleAppCommon
 
             if (Channel.Device.DlHelper.ResumeBranch(BranchName))
             {
+                if (AutoSplit)
+                {
+                    splitTimer.Change(SplitPartDuration * 1000, SplitPartDuration * 1000);
+                }
                 TraceHelper.Write(TraceInfoLevel.INFO, string.Format("'{0}' resumed", Name));
 
                 if (AfterResume != null)
@@ -839,7 +844,7 @@ namespace SampleAppCommon
             }
 
             Split();
-            View.RaiseUpdateEvent();
+            if (View != null) View.RaiseUpdateEvent();
         }
 
         private string stateMessage;

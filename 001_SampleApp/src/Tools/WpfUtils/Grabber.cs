@@ -17,8 +17,8 @@ namespace SampleAppCommon
 {
     public class Grabber : IGrabber, IFeatureObject, IEventNotify, IEngineStateNotify
     {
-        private string tmp;
-        private int itmp;
+        [ThreadStatic] private static string tmp;
+        [ThreadStatic] private static int itmp;
         private dlCsharpShell.VIT_BRANCH_STATE vbs;
 
         private readonly Dictionary<StillImageType, string> dictGrabEncoderFrameRateNumeratorProperty;
@@ -218,7 +218,7 @@ namespace SampleAppCommon
             }
             set
             {
-                if (dictStillImageSavePath[ImageType] == value)
+                if (dictStillImageSavePath.TryGetValue(ImageType, out tmp) && tmp == value)
                     return;
 
                 if (Channel.Device.DlHelper.SetComponentParameter(GrabWriterComponentName, GrabWriterPathProperty, value))
@@ -497,13 +497,13 @@ namespace SampleAppCommon
                 Channel.Device.DlHelper.SetComponentParameter(GrabEncoderComponentName, GrabEncoderPicNumberProperty, Convert.ToInt32(number));
             }
 
+            capturedFiles.Clear();
+            restCaptureCounter = GrabPictureCounter = number;
+
             Channel.Device.DlHelper.StartBranch(BranchName);
             View.UpdateView();
 
             var timeout = GrabFrameTimeMs * number + 2500; // increase time to have time for initialization, otherwise low FPS might cause false-positive timeouts
-
-            capturedFiles.Clear();
-            restCaptureCounter = GrabPictureCounter = number;
 
             if (ImageType == StillImageType.JPEG)
             {

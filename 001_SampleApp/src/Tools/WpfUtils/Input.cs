@@ -125,10 +125,11 @@ namespace SampleAppCommon
         public void ReRaiseLastInputEvent()
         {
             int val = Device.DlHelper.DorsaLista[VideoInputComponentName, VideoReraiseEventProperty];
-            if (val == Int32.MinValue) return;
-
-            val = (val != 0) ? 0 : 1;
-            Device.DlHelper.SetComponentParameter(VideoInputComponentName, VideoReraiseEventProperty, val);
+            if (val != Int32.MinValue)
+            {
+                val = (val != 0) ? 0 : 1;
+                Device.DlHelper.SetComponentParameter(VideoInputComponentName, VideoReraiseEventProperty, val);
+            }
 
             val = Device.DlHelper.DorsaLista[AudioInputComponentName, AudioReraiseEventProperty];
             if (val == Int32.MinValue) return;

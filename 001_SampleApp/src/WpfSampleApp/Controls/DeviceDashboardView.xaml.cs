@@ -130,7 +130,7 @@ namespace WpfSampleApp.Controls
             this.lblAssembly.Content = this.Device.CurrentAssembly;
 
             String rfname = this.Device.ReferenceFileName ?? "";
-            if( (Path.GetDirectoryName(rfname) ?? "") == Directory.GetCurrentDirectory() )
+            if( rfname.Length > 0 && (Path.GetDirectoryName(rfname) ?? "") == Directory.GetCurrentDirectory() )
             {
                 rfname = Path.GetFileName(rfname);
             }
@@ -231,7 +231,7 @@ namespace WpfSampleApp.Controls
                     break;
             }
 
-            this.Device.Channel.ChannelView.SetEnableView(isEnabled);
+            if (this.Device.Channel != null) this.Device.Channel.ChannelView.SetEnableView(isEnabled);
         }
 
         private void ResizeComponents()

@@ -109,6 +109,7 @@ namespace WpfSampleApp.Controls
                 return;
             }
 
+            this.lblInputName.Content = this.Input != null ? this.Input.Name : "N/A";
             if (this.Input == null)
             {
                 this.lblInputState.Content = "---";
@@ -193,8 +194,7 @@ namespace WpfSampleApp.Controls
         public void SetInput(IInput input)
         {
             this._input = input;
-            if (input != null) 
-                this.RaiseUpdateEvent();
+            this.RaiseUpdateEvent();
         }
 
         public void PopulateInputList(List<IInput> list)

@@ -133,7 +133,7 @@ namespace WpfSampleApp.Controls
             var initial_dir = ".";
             if (!string.IsNullOrWhiteSpace(cur_path))
             {
-                initial_dir = Path.GetFullPath(Path.GetDirectoryName(cur_path) ?? "");
+                initial_dir = Path.GetDirectoryName(Path.GetFullPath(cur_path)) ?? "";
                 cur_path = Path.GetFileName(cur_path);
                 saveFileDlg.FileName = cur_path;
             }

@@ -144,9 +144,9 @@ namespace SampleAppCommon
 
                     this.CustomFrameRate = tmpF;
 
-                    if (this.isCustomFrameRate && this.maxFrameRate > 0)
+                    if (this.isCustomFrameRate && this.AutomaticFrameRate > 0)
                     {
-                        this.MaxFrameRate = this.maxFrameRate;
+                        this.MaxFrameRate = this.AutomaticFrameRate;
                     }
                 }
 
@@ -167,7 +167,7 @@ namespace SampleAppCommon
             {
                 if (this.customFrameRate != value)
                 {
-                    if (this.customFrameRate > this.maxFrameRate)
+                    if (value > this.maxFrameRate)
                     {
                         value = this.maxFrameRate;
                     }

@@ -189,7 +189,7 @@ namespace WpfSampleApp.Controls
                 catch (ArgumentException exc)
                 {
                     TraceHelper.Write(TraceInfoLevel.TRACE, exc.ToString());
-                    switch (Name)
+                    switch (Storage.Name)
                     {
                         case "TS":
                             defaultExt = "ts";
