@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using dlCsharpShell;
 using WinFSampleApp;
@@ -34,6 +35,18 @@ namespace WinForms.Tests
                 app.Click(app.Find<Button>("btnStop", storage));
                 Assert.True(app.WaitText("lblBranchState", storage, text => text == "Stopped"));
                 Assert.True(app.Ui(() => app.Find<Button>("btnStart", storage).Enabled));
+
+                // a path without a folder is browsed from the current folder
+                app.Type(app.Find<TextBox>("edtPath", storage), "take.mp4");
+                app.Post(() => app.Find<Button>("btnBrowse", storage).PerformClick());
+                Form dialog = null;
+                Assert.True(App.WaitFor(() => (dialog = app.OpenWindow("Select file to save stream")) != null));
+                app.Ui(() =>
+                {
+                    dialog.Controls.OfType<ComboBox>().Single(c => c.Text == "take.mp4").Text = Path.Combine(folder, "chosen.mp4");
+                    dialog.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+                });
+                Assert.True(App.WaitFor(() => app.Text("edtPath", storage) == Path.Combine(folder, "chosen.mp4")));
             }
         }
 
@@ -53,6 +66,11 @@ namespace WinForms.Tests
 
                 app.Click(app.Find<Button>("btnStart", storage));
                 Assert.True(app.WaitText("lblBranchState", storage, text => text == "Started"));
+                // no part is counted while paused
+                app.Click(app.Find<Button>("btnPause", storage));
+                Thread.Sleep(11000);
+                Assert.Equal(2, storage.Storage.SplitRestCounter);
+                app.Click(app.Find<Button>("btnResume", storage));
                 Assert.True(app.WaitText("lblRestCounter", storage, text => text == "Taken 1 of 2", 15000));
                 Assert.True(app.WaitText("lblBranchState", storage, text => text == "Stopped", 15000));
                 Assert.Equal(2, Directory.GetFiles(folder).Length);
@@ -100,6 +118,7 @@ namespace WinForms.Tests
                 Form dialog = null;
                 Assert.True(App.WaitFor(() => (dialog = app.OpenWindow("Connect")) != null));
                 Assert.Contains("Authorization required.", stream.Streamer.StateMessage);
+                Assert.False(app.Ui(() => dialog.InvokeRequired), "the dialog runs on the window's thread");
                 // confirmed without a user, the connection fails again and the dialog comes back
                 var first = dialog;
                 first.Invoke((MethodInvoker)(() => ((Button)first.Controls.Find("btnOk", false)[0]).PerformClick()));

@@ -37,6 +37,7 @@ namespace WinFSampleApp.Controls
                 return;
             }
 
+            lblInputName.Text = null == Input ? "N/A" : Input.Name;
             if ( null == Input )
             {
                 lblInputState.Text = "---";
@@ -154,10 +155,7 @@ namespace WinFSampleApp.Controls
         public void SetInput( IInput input )
         {
             _input = input;
-            if ( input != null )
-            {
-                RaiseUpdateEvent();
-            }
+            RaiseUpdateEvent();
         }
 
         public void PopulateInputList( List<IInput> list )

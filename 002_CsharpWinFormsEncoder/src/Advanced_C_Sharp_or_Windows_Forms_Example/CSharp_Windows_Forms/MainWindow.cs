@@ -318,13 +318,17 @@ namespace WinFSampleApp
                     IUpdateView ucv;
                     lock (uiUpdateViews)
                     {
+                        if (uiUpdateViews.Count == 0) break;
                         ucv = uiUpdateViews[0];
                         uiUpdateViews.RemoveAt(0);
                     }
                     ucv.UpdateView();
                 }
             }
-            uiUpdateViews.Clear();
+            lock (uiUpdateViews)
+            {
+                uiUpdateViews.Clear();
+            }
 
             TraceClient.TraceHelper.Write(TraceClient.TraceInfoLevel.INFO, "Application UI update thread is stopped.");
         }
@@ -411,8 +415,8 @@ namespace WinFSampleApp
             int dh = Convert.ToInt32((pnlPreview.Margin.Left + pnlPreview.Margin.Right) / 2.0);
             int dv = Convert.ToInt32((pnlPreview.Margin.Top + pnlPreview.Margin.Bottom) / 2.0);
 
-            int totalWidth = Convert.ToInt32((pnlPreview.Width - (rows + 2) * dh) / columns);
-            int totalHeight = Convert.ToInt32((pnlPreview.Height - (columns + 2) * dv) / rows);
+            int totalWidth = Convert.ToInt32((pnlPreview.Width - (columns + 2) * dh) / columns);
+            int totalHeight = Convert.ToInt32((pnlPreview.Height - (rows + 2) * dv) / rows);
 
             int videoWidth = totalWidth;
             int videoHeight = Convert.ToInt32(videoWidth / imageAspectRatio);
@@ -546,8 +550,9 @@ namespace WinFSampleApp
                     // Get current user/password
                     device.DlHelper.GetComponentParameter(streamer.StreamingComponentName, streamer.StreamingAuthUserProperty, ref user);
                     device.DlHelper.GetComponentParameter(streamer.StreamingComponentName, streamer.StreamingAuthPassProperty, ref pass);
-                    var authDlg = new ConnectDialog(url.ToString(), user.ToString(), pass.ToString());
-                    if (authDlg.ShowDialog(this) == DialogResult.OK)
+                    // the dialog belongs to the window's thread
+                    var authDlg = (ConnectDialog)Invoke(new Func<ConnectDialog>(() => new ConnectDialog(url.ToString(), user.ToString(), pass.ToString())));
+                    if ((DialogResult)Invoke(new Func<DialogResult>(() => authDlg.ShowDialog(this))) == DialogResult.OK)
                     {
                         user = authDlg.User;
                         pass = authDlg.Password;

@@ -224,7 +224,7 @@ namespace WinFSampleApp.Controls
                 catch (ArgumentException ex)
                 {
                     TraceHelper.Write(TraceInfoLevel.TRACE, ex.ToString());
-                    switch (Name)
+                    switch (Storage.Name)
                     {
                         case "TS":
                             tpl_file = "stream_%d_%t";
@@ -264,7 +264,7 @@ namespace WinFSampleApp.Controls
 
             if (!string.IsNullOrWhiteSpace(name))
             {
-                dir = Path.GetFullPath(Path.GetDirectoryName(name) ?? "");  //dir is full
+                dir = Path.GetDirectoryName(Path.GetFullPath(name)) ?? "";  //dir is full
                 name = Path.GetFileName(name);  //name is only file
                 showDialog.FileName = name;  //default file name including extension
             }
@@ -286,9 +286,10 @@ namespace WinFSampleApp.Controls
 
             #region Get file name
 
-            if (showDialog.ShowDialog() == DialogResult.Cancel) { return; }
+            if (showDialog.ShowDialog() == DialogResult.Cancel) { showDialog.Dispose(); return; }
 
             string fileName = showDialog.FileName;
+            showDialog.Dispose();
 
             string filePath = Path.GetDirectoryName(fileName) ?? "";
             string fileBase = Path.GetFileNameWithoutExtension(fileName) ?? tpl_file;

@@ -240,7 +240,7 @@ namespace WinFSampleApp.Controls
                     break;
             }
 
-            if (this.Device.Channel.ChannelView != null)
+            if (this.Device.Channel != null && this.Device.Channel.ChannelView != null)
             {
                 this.Device.Channel.ChannelView.SetEnableView(enable);
             }
