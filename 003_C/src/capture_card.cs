@@ -104,6 +104,7 @@ namespace C_Sharp_Application
                         Array.Copy( bitmapBytes, ( r * bitmapData.Stride ), bitmapBytesRev, ( ( bitmapData.Height - r - 1 ) * bitmapData.Stride ), bitmapData.Stride );
                     }
                     bitmap.UnlockBits( bitmapData );
+                    for ( int i = 3; i < numBytes; i += 4 ) bitmapBytesRev[i] = ( byte )( bitmapBytesRev[i] * alpha / 255 ); // apply the transparency to each pixel's alpha
 
                     // load the bitmap to the OSD buffer: unmanaged code in OSDControl.OCX
                     if ( osdHd1Interface != null )

@@ -131,12 +131,21 @@ namespace LightApp.Tests
         [Fact]
         public void GrabWritesTheStillsEveryIntervalAndIsNotified()
         {
-            using (var app = new Light())
+            using (var app = new Light(folder =>
+            {
+                File.AppendAllText(Path.Combine(folder, "app.conf"), "\ngrab2: Grab 2\ngrab2storage: Still Storage 2\n");
+                var profile = Path.Combine(folder, "ActiveProfile.xml");
+                File.WriteAllText(profile, File.ReadAllText(profile).Replace("</Profile>", "<Component Name=\"Still Storage 2\" /><Branch Name=\"Grab 2\" Components=\"Still Storage 2\" /></Profile>"));
+            }))
             {
                 var watch = Stopwatch.StartNew();
                 var stills = app.Grab(2, 1);
                 Assert.InRange(watch.ElapsedMilliseconds, 900, 9000);
                 Assert.All(stills, still => Assert.Equal(new Size(720, 480), still.Size));
+                // the other grab branch writes to the same file
+                File.Delete(app.File("still.bmp"));
+                app.Ui(() => app.Find<ComboBox>("grabBranchCmb").Text = "Grab 2");
+                Assert.Single(app.Grab(1));
             }
         }
 
@@ -202,6 +211,11 @@ namespace LightApp.Tests
                 Assert.Equal(Color.White.ToArgb(), moved.GetPixel(5, 5).ToArgb());
                 app.Click("osdResetbtn");
                 Assert.NotEqual(colour.ToArgb(), app.Grab(1)[0].GetPixel(105, 105).ToArgb());
+                // an image at a position that is not a number is not loaded
+                app.Type("OsdXTxt", "left");
+                app.Choose(app.ClickToOpen("osdLoadImageBtn"), app.File("logo.bmp"));
+                Assert.NotEqual(colour.ToArgb(), app.Grab(1)[0].GetPixel(5, 5).ToArgb());
+                app.Type("OsdXTxt", "0");
                 app.Choose(app.ClickToOpen("osdLoadImageBtn"), app.File("logo.tga"));
                 var targaStill = app.Grab(1)[0];
                 Assert.Equal(top.ToArgb(), targaStill.GetPixel(105, 105).ToArgb());
@@ -221,6 +235,11 @@ namespace LightApp.Tests
                 var typed = app.Grab(1)[0];
                 Assert.Equal(TextBack.ToArgb(), typed.GetPixel(11, 19).ToArgb());
                 Assert.Equal(Color.White.ToArgb(), typed.GetPixel(31, 19).ToArgb());
+                // a key typed while the alpha is empty draws nothing
+                app.Type("OsdAlphaTxt", "");
+                app.Ui(() => typeof(Control).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { new KeyPressEventArgs('W') }));
+                Assert.Equal(Color.White.ToArgb(), app.Grab(1)[0].GetPixel(31, 19).ToArgb());
+                app.Type("OsdAlphaTxt", "255");
                 app.Click("LiveOSDTriggerTimerBtn");
                 Light.WaitFor(() => app.Grab(1)[0].GetPixel(31, 19).ToArgb() == TextBack.ToArgb());
                 app.Click("LiveOSDTriggerTimerBtn");
@@ -310,8 +329,10 @@ namespace LightApp.Tests
             using (var app = new Light())
             {
                 app.Click("button1");
-                Assert.Single(Directory.GetFiles(app.Folder, "*Menu*.png"));
-                Assert.Equal(2, Directory.GetFiles(app.Folder, "*Status*.png").Length);
+                app.Click("button1");
+                // its images are kept, each once, in the temporary folder
+                Assert.Empty(Directory.GetFiles(app.Folder, "*.png"));
+                Assert.All(new[] { "Menu.png", "Status0.png", "Status1.png" }, name => Assert.True(File.Exists(Path.Combine(Path.GetTempPath(), name)), name));
                 var title = app.Grab(1)[0].GetPixel(719, 2);
                 Assert.InRange((int)title.R, 90, 130);
                 Assert.Equal(title.R, title.B);

@@ -33,13 +33,20 @@ namespace LightApp.Tests
                 Light.WaitFor(() => (box = app.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm"))) != null);
                 Assert.Equal("Error while Initializing", app.Answer(box));
             }
-            using (var app = new Light(folder => File.WriteAllText(Path.Combine(folder, "ActiveProfile.xml"), "<Profile>"), wait: false))
+            using (var app = new Light(folder =>
+            {
+                File.Copy(Path.Combine(folder, "ActiveProfile.xml"), Path.Combine(folder, "Good.xml"));
+                File.WriteAllText(Path.Combine(folder, "ActiveProfile.xml"), "<Profile>");
+            }, wait: false))
             {
                 Form box = null;
                 Light.WaitFor(() => (box = Light.OpenForms().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")) != null);
                 Assert.Equal("Error while Initializing", app.Answer(box));
                 app.WaitForWindow();
                 Assert.Equal("Board ID:", app.Text("BoardIdLbl"));
+                // a good profile loaded then is notified of its grabs
+                app.Choose(app.ClickToOpen("xmlBrowseBtn"), app.File("Good.xml"));
+                Assert.Single(app.Grab(1));
             }
         }
 

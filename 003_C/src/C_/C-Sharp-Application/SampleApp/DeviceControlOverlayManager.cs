@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing.Drawing2D;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.IO;
 
 namespace C_Sharp_Application
 {
@@ -302,7 +303,7 @@ namespace C_Sharp_Application
 
                 if (menuBitmap != null)
                 {
-                    menuBitmap.Save(@"C:\Temp\Menu" + DateTime.Now.Ticks.ToString() + ".png", ImageFormat.Png);
+                    menuBitmap.Save(Path.Combine(Path.GetTempPath(), "Menu.png"), ImageFormat.Png);
                     captureCard.LoadOSDImageHD1(menuBitmap, widthHD1 - menuBitmap.Width, 0, opaque);
                 }
 
@@ -313,12 +314,12 @@ namespace C_Sharp_Application
                 {
                     if (statusBitmapList[c] != null)
                     {
-                        statusBitmapList[c].Save(@"C:\Temp\Status" + DateTime.Now.Ticks.ToString() + ".png", ImageFormat.Png);
+                        statusBitmapList[c].Save(Path.Combine(Path.GetTempPath(), "Status" + c + ".png"), ImageFormat.Png);
                         captureCard.LoadOSDImageHD1(statusBitmapList[c], positionX, positionY, transparent);
                     }
                     positionX += 256;
 
-                    if (positionX > widthHD1)
+                    if (positionX + 250 > widthHD1)
                     {
                         positionY -= 250;
                         positionX = 3;

@@ -375,7 +375,7 @@ namespace C_Sharp_Application
             
             try
             {
-                m_lCameraFreq = m_livewire.get_parameterValue(m_CameraDetectionComponent, "Input Frequency");
+                m_lCameraFreq = m_livewire.get_parameterValue(m_CameraDetectionComponent, m_InputFrequency);
             }
             catch (Exception)
             {
@@ -2328,7 +2328,7 @@ namespace C_Sharp_Application
 					
 					try
 					{
-						m_lCameraFreq = m_livewire.get_parameterValue("Device", "Input Frequency");
+						m_lCameraFreq = m_livewire.get_parameterValue(m_CameraDetectionComponent, m_InputFrequency);
 					}
 					catch (Exception)
 					{
@@ -2550,17 +2550,17 @@ namespace C_Sharp_Application
 						String[] splitStorageName = grabStorage.Split('(');
 						if (splitStorageName.Length == 1)
 						{
-							if (m_sLastGrabPath != grabFilenameTxt.Text)
+							if (m_sLastGrabPath != grabStorage + grabFilenameTxt.Text)
 							{
-								m_sLastGrabPath = grabFilenameTxt.Text;
+								m_sLastGrabPath = grabStorage + grabFilenameTxt.Text;
 								SetFilename(splitStorageName[0], grabFilenameTxt.Text);
 							}
 						}
 						else
 						{	// component that has both regular storage and the gen3 file parameter.
-							if (m_sLastGrabPath != grabFilenameTxt.Text)
+							if (m_sLastGrabPath != grabStorage + grabFilenameTxt.Text)
 							{
-								m_sLastGrabPath = grabFilenameTxt.Text;
+								m_sLastGrabPath = grabStorage + grabFilenameTxt.Text;
 								m_livewire.set_path(splitStorageName[0], ChgFilenameExt(this.grabFilenameTxt.Text, splitStorageName[1].TrimEnd(')')));
 							}
 						}
@@ -2674,8 +2674,7 @@ namespace C_Sharp_Application
 						m_livewire.advise(this);				
 						
 						// register for interrupt synced notifications
-						if (m_iNotificationToken != 0)
-							m_livewire.register_notification(new Notification(this));	
+						m_iNotificationToken = m_livewire.register_notification(new Notification(this));
 					
 						try
 						{
@@ -2862,6 +2861,9 @@ namespace C_Sharp_Application
 					catch (System.InvalidCastException)
 					{
 					}
+					catch (System.FormatException)
+					{
+					}
 				}
 			}
 		}
@@ -2980,8 +2982,8 @@ namespace C_Sharp_Application
             Microsoft.Win32.Registry.SetValue(m_sRegistryPath, "Grab File Name", grabFilenameTxt.Text);
             Microsoft.Win32.Registry.SetValue(m_sRegistryPath, "Still Image Distance", iStillSegments);
             Microsoft.Win32.Registry.SetValue(m_sRegistryPath, "Still Image Number", iNumStills);
-            Microsoft.Win32.Registry.SetValue(m_sRegistryPath, "Window X", Bounds.Location.X);
-            Microsoft.Win32.Registry.SetValue(m_sRegistryPath, "Window Y", Bounds.Location.Y);
+            Microsoft.Win32.Registry.SetValue(m_sRegistryPath, "Window X", (WindowState == FormWindowState.Minimized ? RestoreBounds : Bounds).Location.X);
+            Microsoft.Win32.Registry.SetValue(m_sRegistryPath, "Window Y", (WindowState == FormWindowState.Minimized ? RestoreBounds : Bounds).Location.Y);
             Microsoft.Win32.Registry.SetValue(m_sRegistryPath, "OSD Bitmap File Name", m_sOsdImage);            
             m_sLastGrabPath = "";
 
@@ -3115,7 +3117,7 @@ namespace C_Sharp_Application
                 {
                     try
                     {
-                        if ((OsdFontTxt.Text != "") && (OsdFontSizeTxt.Text != "") && (OsdFontTxt.Text != ""))
+                        if ((OsdFontTxt.Text != "") && (OsdFontSizeTxt.Text != "") && (OsdAlphaTxt.Text != "") && (OsdBgdAlphaTxt.Text != ""))
                         {
                             int iOsdMode = 0;
                             if (OsdBoldChk.Checked == true)
@@ -3140,6 +3142,9 @@ namespace C_Sharp_Application
                         }
                     }
                     catch (System.InvalidCastException)
+                    {
+                    }
+                    catch (System.FormatException)
                     {
                     }
                 }
