@@ -2544,23 +2544,26 @@ namespace C_Sharp_Application
 							grabStorage = m_grab3_storage;
 						}
 
+						// the path is set again when it or its storage changed
+						string grabTarget = grabStorage + "|" + grabFilenameTxt.Text;
+
 						// handles two cases...
 						// 1. simple component: the path is set as it is.
 						// 2. component(ext): the path is set with its extension replaced by ext.
 						String[] splitStorageName = grabStorage.Split('(');
 						if (splitStorageName.Length == 1)
 						{
-							if (m_sLastGrabPath != grabStorage + grabFilenameTxt.Text)
+							if (m_sLastGrabPath != grabTarget)
 							{
-								m_sLastGrabPath = grabStorage + grabFilenameTxt.Text;
+								m_sLastGrabPath = grabTarget;
 								SetFilename(splitStorageName[0], grabFilenameTxt.Text);
 							}
 						}
 						else
 						{	// component that has both regular storage and the gen3 file parameter.
-							if (m_sLastGrabPath != grabStorage + grabFilenameTxt.Text)
+							if (m_sLastGrabPath != grabTarget)
 							{
-								m_sLastGrabPath = grabStorage + grabFilenameTxt.Text;
+								m_sLastGrabPath = grabTarget;
 								m_livewire.set_path(splitStorageName[0], ChgFilenameExt(this.grabFilenameTxt.Text, splitStorageName[1].TrimEnd(')')));
 							}
 						}
@@ -2982,8 +2985,9 @@ namespace C_Sharp_Application
             Microsoft.Win32.Registry.SetValue(m_sRegistryPath, "Grab File Name", grabFilenameTxt.Text);
             Microsoft.Win32.Registry.SetValue(m_sRegistryPath, "Still Image Distance", iStillSegments);
             Microsoft.Win32.Registry.SetValue(m_sRegistryPath, "Still Image Number", iNumStills);
-            Microsoft.Win32.Registry.SetValue(m_sRegistryPath, "Window X", (WindowState == FormWindowState.Minimized ? RestoreBounds : Bounds).Location.X);
-            Microsoft.Win32.Registry.SetValue(m_sRegistryPath, "Window Y", (WindowState == FormWindowState.Minimized ? RestoreBounds : Bounds).Location.Y);
+            Rectangle windowBounds = WindowState == FormWindowState.Minimized ? RestoreBounds : Bounds;
+            Microsoft.Win32.Registry.SetValue(m_sRegistryPath, "Window X", windowBounds.Location.X);
+            Microsoft.Win32.Registry.SetValue(m_sRegistryPath, "Window Y", windowBounds.Location.Y);
             Microsoft.Win32.Registry.SetValue(m_sRegistryPath, "OSD Bitmap File Name", m_sOsdImage);            
             m_sLastGrabPath = "";
 
