@@ -11,7 +11,7 @@ using SampleAppCommon;
 namespace WpfSampleApp.Controls
 {
     /// <summary>
-    /// Interaction logic for DeviceStateView.xaml
+    /// Interaction logic for DeviceView.xaml
     /// </summary>
     public partial class DeviceView : UserControl, IDeviceView
     {
