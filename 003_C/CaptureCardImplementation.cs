@@ -12,9 +12,9 @@ namespace C_Sharp_Application
         private LivewireCSharpShell.Livewire livewireControl;
         private IOsdControlRemote osdHd1Interface;
 
-        public CaptureCardImplementation( LivewireCSharpShell.Livewire m_livewire )
+        public CaptureCardImplementation( LivewireCSharpShell.Livewire livewire )
         {
-            livewireControl = m_livewire;
+            livewireControl = livewire;
 
             osdHd1Interface = livewireControl.get_OsdControlInterface( "OSD" );
         }
@@ -109,7 +109,7 @@ namespace C_Sharp_Application
                     // load the bitmap to the OSD buffer: unmanaged code in OSDControl.OCX
                     if ( osdHd1Interface != null )
                     {
-                        osdHd1Interface.DrawRgbA( bitmap.Width, bitmap.Height, ( Array ) bitmapBytesRev, x, y );
+                        osdHd1Interface.DrawRgbA( bitmap.Width, bitmap.Height, bitmapBytesRev, x, y );
                     }
                 }
             }

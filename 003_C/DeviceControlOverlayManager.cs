@@ -47,8 +47,8 @@ namespace C_Sharp_Application
 
             Rectangle menuSize = new Rectangle(0, 0, 0, 0);
             Font overlayMenuFont = new Font("Arial", 30, FontStyle.Bold);
-            SolidBrush brush1 = new SolidBrush(Color.FromArgb(241, 117, 29));
-            SolidBrush brush2 = new SolidBrush(Color.FromArgb(200, 200, 200));
+            SolidBrush enabledBrush = new SolidBrush(Color.FromArgb(241, 117, 29));
+            SolidBrush disabledBrush = new SolidBrush(Color.FromArgb(200, 200, 200));
 
             SolidBrush brush;
             int contentPositionX = 10;
@@ -57,9 +57,9 @@ namespace C_Sharp_Application
             for (int c = 0; c < overlayMenu.MenuItems.Count; c++)
             {
                 if (overlayMenu.MenuItems[c].Enabled)
-                    brush = brush1;
+                    brush = enabledBrush;
                 else
-                    brush = brush2;
+                    brush = disabledBrush;
 
                 SizeF contentSize = menuGraphics.MeasureString(overlayMenu.MenuItems[c].Text, overlayMenuFont);
 
@@ -78,8 +78,8 @@ namespace C_Sharp_Application
             }
 
             overlayMenuFont.Dispose();
-            brush1.Dispose();
-            brush2.Dispose();
+            enabledBrush.Dispose();
+            disabledBrush.Dispose();
 
             menuSize.Width += 40;
             menuSize.Height += 35;
@@ -273,15 +273,12 @@ namespace C_Sharp_Application
 
         public bool Initialize()
         {
-            bool success = true;
+            List<string> branchNames = new List<string>();
+            branchNames.Add("OSD HD1");
 
+            captureCard.Start(branchNames, 0, 0);           
 
-            List<string> deckNames = new List<string>();
-            deckNames.Add("OSD HD1");
-
-            captureCard.Start(deckNames, 0, 0);           
-
-            return success;
+            return true;
         }
 
         public bool UpdateOverlay(DeviceControlOverlayMenu overlayMenu, DeviceControlOverlayStatusList statusList)

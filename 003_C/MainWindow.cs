@@ -60,7 +60,7 @@ namespace C_Sharp_Application
         private string m_SDI2CameraName;
         private string m_SD1CameraName;
         private string m_SD2CameraName;
-        private string m_InputFrequency;
+        private string m_InputFrequencyName;
         private string m_sLastGrabPath;
         private object RightAudioLock;
         private object LeftAudioLock;
@@ -73,7 +73,7 @@ namespace C_Sharp_Application
         private int m_iBoardId;
         private int m_iLiveOsdCurrentX;
         private int m_iLiveOsdCurrentY;
-        private System.Random m_LiveOSDRndNumber;
+        private System.Random m_LiveOsdRandom;
 
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.TableLayoutPanel mainPanel;
@@ -375,7 +375,7 @@ namespace C_Sharp_Application
             
             try
             {
-                m_lCameraFreq = m_livewire.get_parameterValue(m_CameraDetectionComponent, m_InputFrequency);
+                m_lCameraFreq = m_livewire.get_parameterValue(m_CameraDetectionComponent, m_InputFrequencyName);
             }
             catch (Exception)
             {
@@ -444,7 +444,7 @@ namespace C_Sharp_Application
             m_SDI2CameraName = "SDI2 Camera";
             m_SD1CameraName = "SD Camera";
             m_SD2CameraName = "SD2 Camera";
-            m_InputFrequency = "Input Frequency";
+            m_InputFrequencyName = "Input Frequency";
             
             m_sLastGrabPath = "";
             RightAudioLock = new Object();
@@ -454,7 +454,7 @@ namespace C_Sharp_Application
             m_hasLCD = "0";
             m_hasStreamer = "0";
             
-            m_LiveOSDRndNumber = new System.Random();
+            m_LiveOsdRandom = new System.Random();
 
             // Read in config file for TestApp
             // Specifying different component names.
@@ -665,7 +665,7 @@ namespace C_Sharp_Application
 
                             case "InputFrequency":
                                 {
-                                    m_InputFrequency = split[1].Trim();
+                                    m_InputFrequencyName = split[1].Trim();
                                 }
                                 break;
 
@@ -788,7 +788,6 @@ namespace C_Sharp_Application
 				int iCaptureDetectionOn = 0;
 				try
 				{
-					iCaptureDetectionOn = 0;
 					iCaptureDetectionOn = m_livewire.get_parameterValue("Device\\HD Input", "AutoSynch");
                     if( iCaptureDetectionOn != 0 )
                     {
@@ -858,8 +857,8 @@ namespace C_Sharp_Application
 		
 		#region Windows Form Designer generated code
 		/// <summary>
-		/// This method is used by the designer to initialize component
-		/// so that it can add components into form in episodic order.
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
 		/// </summary>
 		private void InitializeComponent()
 		{
@@ -2144,9 +2143,7 @@ namespace C_Sharp_Application
 		{
             if (msg.Msg == 0x0112)
             {
-                IntPtr wparam = msg.WParam;
-                int i = wparam.ToInt32();
-                if (i == m_debugPropertyPagesId)
+                if (msg.WParam.ToInt32() == m_debugPropertyPagesId)
                 {
                     m_livewire.show_debugPropertyPage(this.Handle);
                 }
@@ -2184,7 +2181,7 @@ namespace C_Sharp_Application
 
 			if (vitEntry.lType == GEN_EVENT_LOG)	// event log
 			{
-				int iEvent = (int)vitEntry.hrHresult;
+				int iEvent = vitEntry.hrHresult;
 
 				if (iEvent == VIT_OOB_REMOTE1)
 				{
@@ -2271,7 +2268,7 @@ namespace C_Sharp_Application
                         AudioValue = 1;
                     }
 
-                    double Audio = 20*Math.Log10((double)AudioValue / AUDIO_MAX_LEVEL);
+                    double Audio = 20*Math.Log10(AudioValue / AUDIO_MAX_LEVEL);
                    
                     if (speakerConfig == 1)
                     {
@@ -2328,7 +2325,7 @@ namespace C_Sharp_Application
 					
 					try
 					{
-						m_lCameraFreq = m_livewire.get_parameterValue(m_CameraDetectionComponent, m_InputFrequency);
+						m_lCameraFreq = m_livewire.get_parameterValue(m_CameraDetectionComponent, m_InputFrequencyName);
 					}
 					catch (Exception)
 					{
@@ -2353,7 +2350,7 @@ namespace C_Sharp_Application
 		delegate void SetInputTCCallback(string sData);
 		private void SetInputTC(string sData)
 		{
-			if (this.InvokeRequired == true)
+			if (this.InvokeRequired)
 			{
 				SetInputTCCallback d = new SetInputTCCallback(SetInputTC); 
             	BeginInvoke(d, new object[] { sData });				
@@ -2368,7 +2365,7 @@ namespace C_Sharp_Application
 		delegate void SetEncodedTCCallback(string sData);
 		private void SetEncodedTC(string sData)
 		{
-			if (this.InvokeRequired == true)
+			if (this.InvokeRequired)
 			{
 				SetEncodedTCCallback d = new SetEncodedTCCallback(SetEncodedTC); 
             	BeginInvoke(d, new object[] { sData });				
@@ -2632,7 +2629,7 @@ namespace C_Sharp_Application
 		private void previewButton_Click(object sender, System.EventArgs e)
 		{
 			
-			if (Previewchk.Checked == true)
+			if (Previewchk.Checked)
 			{
 				ManagePreview(true);			
 			}
@@ -2733,8 +2730,7 @@ namespace C_Sharp_Application
 				{
 					try
 					{
-						int iCaptureDetectionOn = 0;
-			 			iCaptureDetectionOn = m_livewire.get_parameterValue("Device\\HD Input", "AutoSynch");
+						int iCaptureDetectionOn = m_livewire.get_parameterValue("Device\\HD Input", "AutoSynch");
 						
                         if( iCaptureDetectionOn != 0 )
                         {
@@ -2768,18 +2764,14 @@ namespace C_Sharp_Application
 				{
 					if (osdChk.CheckState == CheckState.Checked)
 					{
-						VIT_BRANCH_STATE val = m_livewire.get_branchState(osdBranchcmb.Text);
-                    
-						if (val == VIT_BRANCH_STATE.VIT_BRANCH_IDLE)
+						if (m_livewire.get_branchState(osdBranchcmb.Text) == VIT_BRANCH_STATE.VIT_BRANCH_IDLE)
 						{
 							m_livewire.start(osdBranchcmb.Text);
 						}
 					}
 					else
 					{
-						VIT_BRANCH_STATE val = m_livewire.get_branchState(osdBranchcmb.Text);
-						
-						if (val == VIT_BRANCH_STATE.VIT_BRANCH_RUNNING)
+						if (m_livewire.get_branchState(osdBranchcmb.Text) == VIT_BRANCH_STATE.VIT_BRANCH_RUNNING)
 						{
 							m_livewire.stop(osdBranchcmb.Text);
 						}
@@ -2797,21 +2789,21 @@ namespace C_Sharp_Application
 					try
 					{
 						int iOsdMode = 0;
-						if (OsdBoldChk.Checked == true)
+						if (OsdBoldChk.Checked)
 						{
 							iOsdMode = 1; // OsdBold
 						}
 						
-						if (OsdItalicChk.Checked == true)
+						if (OsdItalicChk.Checked)
 						{
 							iOsdMode += 2; // OsdItalic
 						}
 						
-						Color c = osdTextTxt.BackColor;
-						int bgdColor = ((c.B << 16) +  (osdTextTxt.BackColor.G << 8) +  (osdTextTxt.BackColor.R));
+						Color backColor = osdTextTxt.BackColor;
+						int bgdColor = ((backColor.B << 16) +  (backColor.G << 8) +  (backColor.R));
 					
-						Color c2 = osdTextTxt.ForeColor;
-						int txtColor = ((c2.B << 16) +  (osdTextTxt.ForeColor.G << 8) +  (osdTextTxt.ForeColor.R));
+						Color foreColor = osdTextTxt.ForeColor;
+						int txtColor = ((foreColor.B << 16) +  (foreColor.G << 8) +  (foreColor.R));
 					
 						m_livewire.load_osdText(m_osd1_component, osdTextTxt.Text, int.Parse(OsdXTxt.Text), int.Parse(OsdYTxt.Text), OsdFontTxt.Text, int.Parse(OsdFontSizeTxt.Text), iOsdMode, txtColor, int.Parse(OsdAlphaTxt.Text), bgdColor, int.Parse(OsdBgdAlphaTxt.Text));
 						
@@ -3028,7 +3020,7 @@ namespace C_Sharp_Application
 
         private void Previewchk_CheckedChanged(object sender, System.EventArgs e)
         {
-            if (Previewchk.Checked == true)
+            if (Previewchk.Checked)
             {
                 ManagePreview(true);
             }
@@ -3124,21 +3116,21 @@ namespace C_Sharp_Application
                         if ((OsdFontTxt.Text != "") && (OsdFontSizeTxt.Text != "") && (OsdAlphaTxt.Text != "") && (OsdBgdAlphaTxt.Text != ""))
                         {
                             int iOsdMode = 0;
-                            if (OsdBoldChk.Checked == true)
+                            if (OsdBoldChk.Checked)
                             {
                                 iOsdMode = 1; // OsdBold
                             }
 
-                            if (OsdItalicChk.Checked == true)
+                            if (OsdItalicChk.Checked)
                             {
                                 iOsdMode += 2; // OsdItalic
                             }
 
-                            Color c = osdTextTxt.BackColor;
-                            int bgdColor = ((c.B << 16) + (osdTextTxt.BackColor.G << 8) + (osdTextTxt.BackColor.R));
+                            Color backColor = osdTextTxt.BackColor;
+                            int bgdColor = ((backColor.B << 16) + (backColor.G << 8) + (backColor.R));
 
-                            Color c2 = osdTextTxt.ForeColor;
-                            int txtColor = ((c2.B << 16) + (osdTextTxt.ForeColor.G << 8) + (osdTextTxt.ForeColor.R));
+                            Color foreColor = osdTextTxt.ForeColor;
+                            int txtColor = ((foreColor.B << 16) + (foreColor.G << 8) + (foreColor.R));
 
                             m_livewire.load_osdText(m_osd1_component, sText, iX, iY, OsdFontTxt.Text, int.Parse(OsdFontSizeTxt.Text), iOsdMode, txtColor, int.Parse(OsdAlphaTxt.Text), bgdColor, int.Parse(OsdBgdAlphaTxt.Text));
 
@@ -3205,7 +3197,7 @@ namespace C_Sharp_Application
             }
             else
             {
-                if (osdChk.Checked == true)
+                if (osdChk.Checked)
                 {
                     if (UpdateLiveOsdPosition())
                     {
@@ -3225,7 +3217,7 @@ namespace C_Sharp_Application
 
         private void button1_Click_1(object sender, System.EventArgs e)
         {
-            if (LiveOsdTimer.Enabled == false)
+            if (!LiveOsdTimer.Enabled)
             {
                 LiveOsdTimer.Enabled = true;
             }
@@ -3238,13 +3230,13 @@ namespace C_Sharp_Application
 
         private void LiveOsdTimer_Tick(object sender, System.EventArgs e)
         {
-            if (osdChk.Checked == true)
+            if (osdChk.Checked)
             {
                 if (UpdateLiveOsdPosition())
                 {
                     ResetLiveOsd();
                 }
-                int iOsdStr = m_LiveOSDRndNumber.Next(m_iCaptureNotificationValue);
+                int iOsdStr = m_LiveOsdRandom.Next(10);
 
                 PrintOSDChar(iOsdStr.ToString(), m_iLiveOsdCurrentX, m_iLiveOsdCurrentY);
             }
@@ -3268,9 +3260,7 @@ namespace C_Sharp_Application
             {
                 if (m_livewire.isInitialized())
                 {
-                    VIT_BRANCH_STATE val = m_livewire.get_branchState(osdBranchcmb.Text);
-
-                    if (val == VIT_BRANCH_STATE.VIT_BRANCH_RUNNING)
+                    if (m_livewire.get_branchState(osdBranchcmb.Text) == VIT_BRANCH_STATE.VIT_BRANCH_RUNNING)
                     {
                        m_livewire.stop(osdBranchcmb.Text);
                        System.Threading.Thread.Sleep(100);

@@ -15,13 +15,13 @@ namespace C_Sharp_Application
         {
             Console.WriteLine("Notify( " + value + " )");
 
-            if(value == 11) //grab done
+            if(value == mainWindow.m_iGrab2NotificationValue) //grab done
             {
                 Console.WriteLine("Notify => " + "grab Done");
                 m_app.m_bGrab2NotificationDone = true;
             }
 
-            if(value == 10) // capture done
+            if(value == mainWindow.m_iCaptureNotificationValue) // capture done
             {
                 Console.WriteLine("Notify => " + "Capture Done");
                 m_app.m_bCaptureNotificationDone = true;
