@@ -226,7 +226,7 @@ namespace WinFSampleApp.Controls
 
             var proxyEncoder = (ProxyEncoder)slaveEncoderView.Encoder;
 
-            proxyEncoder.SetDependendProperties(((InputView == null) || (InputView.Input.VideoInputState.eState != 2u)) ? null : masterEncoder);
+            proxyEncoder.SetDependentProperties(((InputView == null) || (InputView.Input.VideoInputState.eState != 2u)) ? null : masterEncoder);
         }
         private void SetEnableChangeInput()
         {

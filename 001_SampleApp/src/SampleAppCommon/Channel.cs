@@ -101,7 +101,7 @@ namespace SampleAppCommon
             foreach (ConfigSetting tab_cs in channel_cs.GetNamedChildren("Tabs/Tab"))
             {
                 // Check if all FeatureContainers for current Tab are initialized successfully
-                bool requiedFeatureLoaded = true;
+                bool requiredFeatureLoaded = true;
 
                 string featureTabName = tab_cs.GetAttribute("Name");
                 string featureTabTitle = tab_cs.GetAttribute("Title");
@@ -127,8 +127,8 @@ namespace SampleAppCommon
                         if (evtObject != null) evtObject.BeforeStart += this.branchEventObject_BeforeStart;
 
                         // check if required feature object are loaded successfully
-                        requiedFeatureLoaded &= featureObject.IsProperlyLoaded;
-                        if (requiedFeatureLoaded == false) break;
+                        requiredFeatureLoaded &= featureObject.IsProperlyLoaded;
+                        if (!requiredFeatureLoaded) break;
 
                         BranchEncoderDependency[featureObject.BranchName] = encoderName;
 
@@ -138,7 +138,7 @@ namespace SampleAppCommon
                 }
 
                 // check if all FeatureContainers for current Tab are initialized successfully.
-                if (requiedFeatureLoaded) FeatureContainers.Add(featureObjectContainer);
+                if (requiredFeatureLoaded) FeatureContainers.Add(featureObjectContainer);
             }
         }
 
@@ -234,7 +234,7 @@ namespace SampleAppCommon
                 if (pEvent.uEventId == DL_EVENT_ENUM.EVT_VIDEO_INPUT_SIGNAL_CHANGE)
                 {
                     var mainEncoder = Encoders.FirstOrDefault(p => p.Name == enc.MainEncoderName);
-                    enc.SetDependendProperties(mainEncoder);
+                    enc.SetDependentProperties(mainEncoder);
                 }
             }
 
@@ -320,12 +320,12 @@ namespace SampleAppCommon
                 IEncoder mainEncoder = this.Encoders.FirstOrDefault(p => p.Name == slaveEncoder.MainEncoderName);
                 if (mainEncoder == null) return;
 
-                int encWitdh = slaveEncoder.DownScaling ? slaveEncoder.DownScalingWidth : slaveEncoder.AutomaticWidth;
-                if (this.Device.DlHelper.SetComponentParameter(slaveEncoder.EncoderComponentName, slaveEncoder.EncodingWidthProperty, encWitdh))
+                int encWidth = slaveEncoder.DownScaling ? slaveEncoder.DownScalingWidth : slaveEncoder.AutomaticWidth;
+                if (this.Device.DlHelper.SetComponentParameter(slaveEncoder.EncoderComponentName, slaveEncoder.EncodingWidthProperty, encWidth))
                 {
-                    TraceHelper.Write(TraceInfoLevel.INFO, string.Format("Set '{0}'={1} for encoder '{2}'", slaveEncoder.EncodingWidthProperty, encWitdh, this.Name));
+                    TraceHelper.Write(TraceInfoLevel.INFO, string.Format("Set '{0}'={1} for encoder '{2}'", slaveEncoder.EncodingWidthProperty, encWidth, this.Name));
                 }
-                else TraceHelper.Write(TraceInfoLevel.ERROR, string.Format("Error on setting '{0}'={1} for encoder '{2}'", slaveEncoder.EncodingWidthProperty, encWitdh, this.Name));
+                else TraceHelper.Write(TraceInfoLevel.ERROR, string.Format("Error on setting '{0}'={1} for encoder '{2}'", slaveEncoder.EncodingWidthProperty, encWidth, this.Name));
 
                 int encHeight = slaveEncoder.DownScaling ? slaveEncoder.DownScalingHeight : slaveEncoder.AutomaticHeight;
                 if (this.Device.DlHelper.SetComponentParameter(slaveEncoder.EncoderComponentName, slaveEncoder.EncodingHeightProperty, encHeight))
@@ -341,9 +341,9 @@ namespace SampleAppCommon
                 if (this.Device.DlHelper.SetComponentParameter(slaveEncoder.EncoderComponentName, slaveEncoder.EncodingFrameRateNumeratorProperty, numerator))
                     TraceHelper.Write(TraceInfoLevel.INFO, string.Format("Set '{0}'={1} (FrameRate: {2:F2}) for encoder '{3}'", slaveEncoder.EncodingFrameRateNumeratorProperty, numerator, encFrmRate, this.Name));
                 else TraceHelper.Write(TraceInfoLevel.ERROR, string.Format("Error on setting '{0}'={1} (FrameRate: {2:F2}) for encoder '{3}'", slaveEncoder.EncodingFrameRateNumeratorProperty, numerator, encFrmRate, this.Name));
-                if (this.Device.DlHelper.SetComponentParameter(slaveEncoder.EncoderComponentName, slaveEncoder.EncodingFrameRateDenomenatorProperty, denominator))
-                    TraceHelper.Write(TraceInfoLevel.INFO, string.Format("Set '{0}'={1} (FrameRate: {2:F2}) for encoder '{3}'", slaveEncoder.EncodingFrameRateDenomenatorProperty, denominator, encFrmRate, this.Name));
-                else TraceHelper.Write(TraceInfoLevel.ERROR, string.Format("Error on setting '{0}'={1} (FrameRate: {2:F2}) for encoder '{3}'", slaveEncoder.EncodingFrameRateDenomenatorProperty, denominator, encFrmRate, this.Name));
+                if (this.Device.DlHelper.SetComponentParameter(slaveEncoder.EncoderComponentName, slaveEncoder.EncodingFrameRateDenominatorProperty, denominator))
+                    TraceHelper.Write(TraceInfoLevel.INFO, string.Format("Set '{0}'={1} (FrameRate: {2:F2}) for encoder '{3}'", slaveEncoder.EncodingFrameRateDenominatorProperty, denominator, encFrmRate, this.Name));
+                else TraceHelper.Write(TraceInfoLevel.ERROR, string.Format("Error on setting '{0}'={1} (FrameRate: {2:F2}) for encoder '{3}'", slaveEncoder.EncodingFrameRateDenominatorProperty, denominator, encFrmRate, this.Name));
                 
                 bool isCurrentEncoderInterlaced = true;
                 object propertyValue = "";

@@ -127,26 +127,26 @@ namespace SampleAppCommon
                     if (!File.Exists(refFileTemplate))
                         throw new Exception(string.Format("No template of reference file found: '{0}'", refFileTemplate));
 
-                    using (var tmp_cfg = new Xmlconfig(refFileTemplate, false, "doc", false))
+                    using (var templateConfig = new Xmlconfig(refFileTemplate, false, "doc", false))
                     {
                         // we need to dispose the object at first to avoid any locks on the file!!!
-                        tmp_cfg.CommitOnUnload = false;
+                        templateConfig.CommitOnUnload = false;
 
-                        var devCtrlXmlCS = tmp_cfg.Settings["ComponentsSection"].GetNamedChildren("Component").FirstOrDefault(cs => cs.GetAttribute("Name") == "DeviceControl");
+                        var devCtrlXmlCS = templateConfig.Settings["ComponentsSection"].GetNamedChildren("Component").FirstOrDefault(cs => cs.GetAttribute("Name") == "DeviceControl");
                         if (devCtrlXmlCS == null)
                             throw new Exception("Template reference XML, 'ComponentsSection' does not contain any 'Component' node with Name='DeviceControl'");
                         var dlCId = string.Format(@"CID_CVM4_C9_Control_{0:X1}", DeviceIdx);
                         if (dlCId.EndsWith("_0")) dlCId = dlCId.Substring(0, dlCId.Length - 2);
                         devCtrlXmlCS.SetAttribute("DLCID", dlCId);
 
-                        var assemblyXmlCS = tmp_cfg.Settings["AssemblySection"].GetNamedChildren("Assembly").FirstOrDefault();
+                        var assemblyXmlCS = templateConfig.Settings["AssemblySection"].GetNamedChildren("Assembly").FirstOrDefault();
                         if (assemblyXmlCS == null)
                             throw new Exception("Template reference XML, 'AssemblySection' does not contain any 'Assembly' nodes");
                         assemblyXmlCS.SetAttribute("Name", Name);
 
-                        tmp_cfg.Settings["AssemblyContainerSection/SelectedAssembly"].SetAttribute("Name", Name);
+                        templateConfig.Settings["AssemblyContainerSection/SelectedAssembly"].SetAttribute("Name", Name);
 
-                        tmp_cfg.Save(ReferenceFileName);                        
+                        templateConfig.Save(ReferenceFileName);                        
                     }
                 }
 

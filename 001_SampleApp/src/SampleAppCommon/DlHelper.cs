@@ -447,7 +447,7 @@ namespace SampleAppCommon
 	        return result;
         }
 
-        public bool CheckComponentExistance(string name)
+        public bool CheckComponentExistence(string name)
         {
             if (!IsAssemblyContainerInitialized || string.IsNullOrWhiteSpace(name))
                 return false;
@@ -462,7 +462,7 @@ namespace SampleAppCommon
             return false;
         }
 
-        public bool CheckBranchExistance(string name)
+        public bool CheckBranchExistence(string name)
         {
             if (!IsAssemblyContainerInitialized || string.IsNullOrWhiteSpace(name))
                 return false;

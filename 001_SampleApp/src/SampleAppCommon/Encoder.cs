@@ -53,7 +53,7 @@ namespace SampleAppCommon
         public string EncodingResolutionCustomValue { get; private set; }
         public string EncodingFrameRateProperty { get; private set; }
         public string EncodingFrameRateNumeratorProperty { get; private set; }
-        public string EncodingFrameRateDenomenatorProperty { get; private set; }
+        public string EncodingFrameRateDenominatorProperty { get; private set; }
         public string EncodingFrameRateFullValue { get; private set; }
         public string EncodingFrameRateCustomValue { get; private set; }
         public string EncodingScanProperty { get; private set; }
@@ -275,7 +275,7 @@ namespace SampleAppCommon
         {
             get
             {
-                return (maxDownscalingWidth);
+                return maxDownscalingWidth;
             }
             set
             {
@@ -293,7 +293,7 @@ namespace SampleAppCommon
         {
             get
             {
-                return Convert.ToInt32(maxDownscalingHeight);
+                return maxDownscalingHeight;
             }
             set
             {
@@ -310,7 +310,7 @@ namespace SampleAppCommon
         {
             get
             {
-                return (minDownscalingWidth);
+                return minDownscalingWidth;
             }
             set
             {
@@ -328,7 +328,7 @@ namespace SampleAppCommon
         {
             get
             {
-                return Convert.ToInt32(minDownscalingHeight);
+                return minDownscalingHeight;
             }
             set
             {
@@ -425,10 +425,10 @@ namespace SampleAppCommon
                     else
                         TraceHelper.Write(TraceInfoLevel.ERROR, String.Format("Error on setting '{0}'={1} (FrameRate: {2:F2}) for encoder '{3}'", EncodingFrameRateNumeratorProperty, value, num, Name));
 
-                    if (Channel.Device.DlHelper.SetComponentParameter(EncoderComponentName, EncodingFrameRateDenomenatorProperty, den))
-                        TraceHelper.Write(TraceInfoLevel.INFO, String.Format("Set '{0}'={1} (FrameRate: {2:F2}) for encoder '{3}'", EncodingFrameRateDenomenatorProperty, value, den, Name));
+                    if (Channel.Device.DlHelper.SetComponentParameter(EncoderComponentName, EncodingFrameRateDenominatorProperty, den))
+                        TraceHelper.Write(TraceInfoLevel.INFO, String.Format("Set '{0}'={1} (FrameRate: {2:F2}) for encoder '{3}'", EncodingFrameRateDenominatorProperty, value, den, Name));
                     else
-                        TraceHelper.Write(TraceInfoLevel.ERROR, String.Format("Error on setting '{0}'={1} (FrameRate: {2:F2}) for encoder '{3}'", EncodingFrameRateDenomenatorProperty, value, den, Name));
+                        TraceHelper.Write(TraceInfoLevel.ERROR, String.Format("Error on setting '{0}'={1} (FrameRate: {2:F2}) for encoder '{3}'", EncodingFrameRateDenominatorProperty, value, den, Name));
 
                     // reload values
                     LoadCustomFrameRate();
@@ -540,8 +540,8 @@ namespace SampleAppCommon
             minDownscalingHeight = 240;
             selectedResolution = "";
             isCustomFrameRate = false;
-            customFrameRate = (decimal)60.0;
-            maxFrameRate = (decimal)60.0;
+            customFrameRate = 60m;
+            maxFrameRate = 60m;
             scanMode = "";
             isProperlyLoaded = false;
             isEditable = false;
@@ -593,7 +593,7 @@ namespace SampleAppCommon
 
             EncodingFrameRateProperty = encoder_cs.GetAttribute("FpsParam");
             EncodingFrameRateNumeratorProperty = encoder_cs.GetAttribute("FpsNumParam");
-            EncodingFrameRateDenomenatorProperty = encoder_cs.GetAttribute("FpsDenParam");
+            EncodingFrameRateDenominatorProperty = encoder_cs.GetAttribute("FpsDenParam");
             EncodingFrameRateFullValue = encoder_cs.GetAttribute("FpsFull");
             EncodingFrameRateCustomValue = encoder_cs.GetAttribute("FpsCustom");
             EncodingScanProperty = encoder_cs.GetAttribute("ScanParam");
@@ -604,7 +604,7 @@ namespace SampleAppCommon
             isEditable = true;
 
             // check for validity
-            isProperlyLoaded = Channel.Device.DlHelper.CheckComponentExistance(EncoderComponentName);
+            isProperlyLoaded = Channel.Device.DlHelper.CheckComponentExistence(EncoderComponentName);
             if (!isProperlyLoaded)
             {
                 TraceHelper.Write(TraceInfoLevel.ERROR, String.IsNullOrWhiteSpace(EncoderComponentName) ?
@@ -701,7 +701,7 @@ namespace SampleAppCommon
             if (Channel.Device.DlHelper.GetComponentParameter(EncoderComponentName, this.EncodingFrameRateNumeratorProperty, ref outVal) && (int)outVal >= 0)
                 num = (int)outVal;
 
-            if (Channel.Device.DlHelper.GetComponentParameter(EncoderComponentName, this.EncodingFrameRateDenomenatorProperty, ref outVal) && (int)outVal >= 0)
+            if (Channel.Device.DlHelper.GetComponentParameter(EncoderComponentName, this.EncodingFrameRateDenominatorProperty, ref outVal) && (int)outVal >= 0)
                 den = (int)outVal;
 
             customFrameRate = num > 0 && den > 0 ? Convert.ToDecimal(num) / den : 0.0m;
@@ -714,20 +714,19 @@ namespace SampleAppCommon
             if (Channel.Device.DlHelper.GetComponentParameter(EncoderComponentName, this.EncodingScanProperty, ref outVal))
             {
                 scanMode = outVal as string ?? "";
-                return;
             }
         }
 
         public virtual bool EventNotify(DL_EVENT_MNG pEvent)
         {
-            bool flag = true;
+            bool result = true;
 
             switch (pEvent.uEventId)
             {
                 case DL_EVENT_ENUM.EVENT_BRANCH_STARTED:
                 case DL_EVENT_ENUM.EVENT_BRANCH_STOPPED:
 
-                    foreach (var feature in Channel.FeatureContainers.SelectMany(obj => obj.FeatureObjects))
+                    foreach (var feature in Channel.FeatureContainers.SelectMany(container => container.FeatureObjects))
                         if (feature.BranchName == pEvent.strMsg && feature.EncoderKey == Name)
                             refCounter += (pEvent.uEventId == DL_EVENT_ENUM.EVENT_BRANCH_STARTED ? 1 : -1);
 
@@ -751,13 +750,11 @@ namespace SampleAppCommon
                             int minCropResHeight = isPal ? 288 : 240;
                             int maxCropResHeight = inputState.ulWidth > 1280 ? 720 : isPal ? 576 : 480;
 
-                            MaxDownScalingWidth = Convert.ToInt32(maxCropRes);
-                            MaxDownScalingHeight = Convert.ToInt32(maxCropResHeight);
-                            MinDownScalingWidth = Convert.ToInt32(minCropRes);
-                            MinDownScalingHeight = Convert.ToInt32(minCropResHeight);
+                            MaxDownScalingWidth = maxCropRes;
+                            MaxDownScalingHeight = maxCropResHeight;
+                            MinDownScalingWidth = minCropRes;
+                            MinDownScalingHeight = minCropResHeight;
                         }
-
-                        flag = true;
                     }
 
                     // raise event
@@ -767,7 +764,7 @@ namespace SampleAppCommon
                     break;
             }
 
-            return flag;
+            return result;
         }
         #endregion # Methods
     }

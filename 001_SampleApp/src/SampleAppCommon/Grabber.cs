@@ -8,25 +8,23 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using TraceClient;
-using Convert = System.Convert;
-using ERROR_EVENT_ARGS = dlCsharpShell.DL_EVENT_MNG;
+using DL_EVENT_MNG = dlCsharpShell.DL_EVENT_MNG;
 using DL_EVENT_ENUM = dlCsharpShell.DL_EVENT_ENUM;
-#pragma warning disable 108
 
 namespace SampleAppCommon
 {
     public class Grabber : IGrabber, IFeatureObject, IEventNotify, IEngineStateNotify
     {
-        [ThreadStatic] private static string tmp;
-        [ThreadStatic] private static int itmp;
-        private dlCsharpShell.VIT_BRANCH_STATE vbs;
+        [ThreadStatic] private static string scratchString;
+        [ThreadStatic] private static int scratchInt;
+        private dlCsharpShell.VIT_BRANCH_STATE scratchBranchState;
 
         private readonly Dictionary<StillImageType, string> dictGrabEncoderFrameRateNumeratorProperty;
         private string GrabEncoderFrameRateNumeratorProperty
         {
             get
             {
-                return (dictGrabEncoderFrameRateNumeratorProperty.TryGetValue(ImageType, out tmp)) ? tmp : "";
+                return (dictGrabEncoderFrameRateNumeratorProperty.TryGetValue(ImageType, out scratchString)) ? scratchString : "";
             }
             set
             {
@@ -39,7 +37,7 @@ namespace SampleAppCommon
         {
             get
             {
-                return (dictGrabEncoderFrameRateDenominatorProperty.TryGetValue(ImageType, out tmp)) ? tmp : "";
+                return (dictGrabEncoderFrameRateDenominatorProperty.TryGetValue(ImageType, out scratchString)) ? scratchString : "";
             }
             set
             {
@@ -52,7 +50,7 @@ namespace SampleAppCommon
         {
             get
             {
-                return (dictGrabEncoderImageDistanceProperty.TryGetValue(ImageType, out tmp)) ? tmp : "";
+                return (dictGrabEncoderImageDistanceProperty.TryGetValue(ImageType, out scratchString)) ? scratchString : "";
             }
             set
             {
@@ -72,7 +70,7 @@ namespace SampleAppCommon
         {
             get
             {
-                return (dictGrabEncoderComponentName.TryGetValue(ImageType, out tmp)) ? tmp : "";
+                return (dictGrabEncoderComponentName.TryGetValue(ImageType, out scratchString)) ? scratchString : "";
             }
             private set
             {
@@ -85,7 +83,7 @@ namespace SampleAppCommon
         {
             get
             {
-                return (dictGrabEncoderPicNumberProperty.TryGetValue(ImageType, out tmp)) ? tmp : "";
+                return (dictGrabEncoderPicNumberProperty.TryGetValue(ImageType, out scratchString)) ? scratchString : "";
             }
             private set
             {
@@ -98,7 +96,7 @@ namespace SampleAppCommon
         {
             get
             {
-                return (dictGrabWriterComponentName.TryGetValue(ImageType, out tmp)) ? tmp : "";
+                return (dictGrabWriterComponentName.TryGetValue(ImageType, out scratchString)) ? scratchString : "";
             }
             private set
             {
@@ -111,7 +109,7 @@ namespace SampleAppCommon
         {
             get
             {
-                return (dictGrabWriterPathProperty.TryGetValue(ImageType, out tmp)) ? tmp : "";
+                return (dictGrabWriterPathProperty.TryGetValue(ImageType, out scratchString)) ? scratchString : "";
             }
             private set
             {
@@ -124,7 +122,7 @@ namespace SampleAppCommon
         {
             get
             {
-                return (dictGrabWriterLastFileProperty.TryGetValue(ImageType, out tmp)) ? tmp : "";
+                return (dictGrabWriterLastFileProperty.TryGetValue(ImageType, out scratchString)) ? scratchString : "";
             }
             private set
             {
@@ -137,7 +135,7 @@ namespace SampleAppCommon
         {
             get
             {
-                return (dictGrabWriterDefaultPathValue.TryGetValue(ImageType, out tmp)) ? tmp : "";
+                return (dictGrabWriterDefaultPathValue.TryGetValue(ImageType, out scratchString)) ? scratchString : "";
             }
             private set
             {
@@ -150,7 +148,7 @@ namespace SampleAppCommon
         {
             get
             {
-                return (dictGrabWriterFilterExtensionValue.TryGetValue(ImageType, out tmp)) ? tmp : "";
+                return (dictGrabWriterFilterExtensionValue.TryGetValue(ImageType, out scratchString)) ? scratchString : "";
             }
             private set
             {
@@ -163,7 +161,7 @@ namespace SampleAppCommon
         {
             get
             {
-                return (dictGrabWriterDefaultNumPictures.TryGetValue(ImageType, out itmp)) ? itmp : 1;
+                return (dictGrabWriterDefaultNumPictures.TryGetValue(ImageType, out scratchInt)) ? scratchInt : 1;
             }
             set
             {
@@ -176,7 +174,7 @@ namespace SampleAppCommon
         {
             get
             {
-                return (dictBranchName.TryGetValue(ImageType, out tmp)) ? tmp : "";
+                return (dictBranchName.TryGetValue(ImageType, out scratchString)) ? scratchString : "";
             }
             private set
             {
@@ -189,7 +187,7 @@ namespace SampleAppCommon
         {
             get
             {
-                return (dictBranchState.TryGetValue(ImageType, out vbs)) ? vbs : unchecked((dlCsharpShell.VIT_BRANCH_STATE)(-1));
+                return (dictBranchState.TryGetValue(ImageType, out scratchBranchState)) ? scratchBranchState : (dlCsharpShell.VIT_BRANCH_STATE)(-1);
             }
             set
             {
@@ -214,11 +212,11 @@ namespace SampleAppCommon
         {
             get
             {
-                return (dictStillImageSavePath.TryGetValue(ImageType, out tmp)) ? tmp : GrabWriterDefaultPathValue;
+                return (dictStillImageSavePath.TryGetValue(ImageType, out scratchString)) ? scratchString : GrabWriterDefaultPathValue;
             }
             set
             {
-                if (dictStillImageSavePath.TryGetValue(ImageType, out tmp) && tmp == value)
+                if (dictStillImageSavePath.TryGetValue(ImageType, out scratchString) && scratchString == value)
                     return;
 
                 if (Channel.Device.DlHelper.SetComponentParameter(GrabWriterComponentName, GrabWriterPathProperty, value))
@@ -385,7 +383,7 @@ namespace SampleAppCommon
                     GrabWriterPathProperty = incrementalWriterCs.GetAttribute("PathParam");
                     GrabWriterLastFileProperty = incrementalWriterCs.GetAttribute("LastFileParam");
                     GrabWriterDefaultPathValue = incrementalWriterCs.GetAttribute("DefaultPath");
-                    GrabPictureCounter = int.TryParse(incrementalWriterCs.GetAttribute("DefaultCount"), out itmp) ? itmp: 1;
+                    GrabPictureCounter = int.TryParse(incrementalWriterCs.GetAttribute("DefaultCount"), out scratchInt) ? scratchInt: 1;
                     GrabWriterFilterExtensionValue = incrementalWriterCs.GetAttribute("FileExtension");
                     BranchName = branchCs.GetAttribute("Name");
                     BranchState = Channel.Device.DlHelper.GetBranchState(BranchName);
@@ -394,7 +392,7 @@ namespace SampleAppCommon
 
             isProperlyLoaded = CheckConfiguration();
             StillImageType iType;
-            ImageType = Enum.TryParse(item_cs.GetAttribute("ImageType"), true, out iType) ? iType : ImageType = KnownImageTypes.FirstOrDefault();
+            ImageType = Enum.TryParse(item_cs.GetAttribute("ImageType"), true, out iType) ? iType : KnownImageTypes.FirstOrDefault();
 
             evSnapshotReady = new AutoResetEvent(false);
             capturedFiles = new List<string>();
@@ -412,7 +410,7 @@ namespace SampleAppCommon
 
             Task.Factory.StartNew(() =>
               {
-                  DoSyncronousGrab(number);
+                  DoSynchronousGrab(number);
               });
         }
 
@@ -482,7 +480,7 @@ namespace SampleAppCommon
                 evSnapshotReady.Set();
         }
 
-        private void DoSyncronousGrab(int number)
+        private void DoSynchronousGrab(int number)
         {
             IsGrabCompleted = false;
             IsGrabError = false;
@@ -494,7 +492,7 @@ namespace SampleAppCommon
             }
             if (ImageType == StillImageType.BMP)
             {
-                Channel.Device.DlHelper.SetComponentParameter(GrabEncoderComponentName, GrabEncoderPicNumberProperty, Convert.ToInt32(number));
+                Channel.Device.DlHelper.SetComponentParameter(GrabEncoderComponentName, GrabEncoderPicNumberProperty, number);
             }
 
             capturedFiles.Clear();
@@ -507,14 +505,14 @@ namespace SampleAppCommon
 
             if (ImageType == StillImageType.JPEG)
             {
-                Channel.Device.DlHelper.SetComponentParameter(GrabEncoderComponentName, GrabEncoderPicNumberProperty, Convert.ToInt32(number));
+                Channel.Device.DlHelper.SetComponentParameter(GrabEncoderComponentName, GrabEncoderPicNumberProperty, number);
             }
 
             if (!evSnapshotReady.WaitOne(timeout))
             {
-                var st = string.Format("Timeot {0} second is expired while snapshots grabbing. Operation cancelled.", Convert.ToInt32(timeout / 1000));
-                TraceHelper.Write(TraceInfoLevel.ERROR, st);
-                DlError.NotifyAboutError(st);
+                var message = string.Format("Timeot {0} second is expired while snapshots grabbing. Operation cancelled.", timeout / 1000);
+                TraceHelper.Write(TraceInfoLevel.ERROR, message);
+                DlError.NotifyAboutError(message);
                 IsGrabError = true;
             }
 
@@ -540,14 +538,14 @@ namespace SampleAppCommon
                 ImageType = imgType;
                 TraceHelper.Write(TraceInfoLevel.INFO, string.Format("Check consistence of properties for '{0}' image type", ImageType));
 
-                ret = Channel.Device.DlHelper.CheckBranchExistance(BranchName);
+                ret = Channel.Device.DlHelper.CheckBranchExistence(BranchName);
                 if (!ret)
                 {
                     TraceHelper.Write(TraceInfoLevel.ERROR, string.IsNullOrWhiteSpace(BranchName) ? "Unable initialize Grabber: Node 'Branch', attribute 'Name' is empty or does not exist." : string.Format("Unable initialize Grabber: Branch '{0}' is not found in current assembly.", BranchName));
                     break;
                 }
 
-                ret = Channel.Device.DlHelper.CheckComponentExistance(GrabEncoderComponentName);
+                ret = Channel.Device.DlHelper.CheckComponentExistence(GrabEncoderComponentName);
                 if (!ret)
                 {
                     TraceHelper.Write(TraceInfoLevel.ERROR, string.IsNullOrWhiteSpace(GrabEncoderComponentName) ? "Unable initialize Grabber: Node 'GrabEncoder', attribute 'Component' is empty or does not exist." : string.Format("Unable initialize Grabber: Node 'GrabEncoder', component '{0}' is not found in current assembly.", GrabEncoderComponentName));
@@ -587,7 +585,7 @@ namespace SampleAppCommon
                     }
                 }
 
-                ret = Channel.Device.DlHelper.CheckComponentExistance(GrabWriterComponentName);
+                ret = Channel.Device.DlHelper.CheckComponentExistence(GrabWriterComponentName);
                 if (!ret)
                 {
                     TraceHelper.Write(TraceInfoLevel.ERROR, string.IsNullOrWhiteSpace(GrabWriterComponentName) ? "Unable initialize Grabber: Node 'IncrementalFileWriter', attribute 'Component' is empty or does not exist." : string.Format("Unable initialize Grabber: Node 'IncrementalFileWriter', component '{0}' is not found in current assembly.", GrabWriterComponentName));
@@ -614,13 +612,11 @@ namespace SampleAppCommon
             return ret;
         }
 
-        public bool EventNotify(ERROR_EVENT_ARGS pEvent)
+        public bool EventNotify(DL_EVENT_MNG pEvent)
         {
             var result = false;
 
-            var eVentId = pEvent.uEventId;
-
-            switch (eVentId)
+            switch (pEvent.uEventId)
             {
                 case DL_EVENT_ENUM.DL_EVENTID_ERROR:
                     if (pEvent.strMsg == GrabWriterComponentName)

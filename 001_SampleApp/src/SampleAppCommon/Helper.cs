@@ -62,16 +62,16 @@ namespace SampleAppCommon
         {
             var num = Convert.ToInt32(1000 * dFps + 0.5m); // dNumerator
             var den = 1000; // dDenominator
-            int L, M = num;
+            int divisor, gcd = num;
             do
             {
-                L = den;
-                den = M % L;
-                M = L;
+                divisor = den;
+                den = gcd % divisor;
+                gcd = divisor;
             } while (den > 0);
 
-            numerator = num / M;
-            denominator = 1000 / M;
+            numerator = num / gcd;
+            denominator = 1000 / gcd;
         }
     }
 

@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using dlCsharpShell;
 using TraceClient;
-using ERROR_EVENT_ARGS = dlCsharpShell.DL_EVENT_MNG;
-using DL_EVENT_ENUM = dlCsharpShell.DL_EVENT_ENUM;
 
 namespace SampleAppCommon
 {
@@ -52,32 +50,30 @@ namespace SampleAppCommon
             ActivateProfileSegment = input_cs.GetAttribute("ActivateSegment");
             ActivateProfile = input_cs.GetAttribute("ActivateProfile");
 
-            var @uint = 0u;
+            var parsedValue = 0u;
 
             var audioCs = input_cs["Audio"];
-            if(uint.TryParse(audioCs.GetAttribute("UniqueId"), out @uint))
-                AudioUniqueId = @uint;
-            if (uint.TryParse(audioCs.GetAttribute("Port"), out @uint))
-                AudioPort = @uint;
+            if(uint.TryParse(audioCs.GetAttribute("UniqueId"), out parsedValue))
+                AudioUniqueId = parsedValue;
+            if (uint.TryParse(audioCs.GetAttribute("Port"), out parsedValue))
+                AudioPort = parsedValue;
             AudioInputComponentName = audioCs.GetAttribute("InputComponent");
             AudioReraiseEventProperty = audioCs.GetAttribute("ReraiseEventProperty");
 
             var videoCs = input_cs["Video"];
-            if (uint.TryParse(videoCs.GetAttribute("UniqueId"), out @uint))
-                VideoUniqueId = @uint;
-            if (uint.TryParse(videoCs.GetAttribute("Port"), out @uint))
-                VideoPort = @uint;
+            if (uint.TryParse(videoCs.GetAttribute("UniqueId"), out parsedValue))
+                VideoUniqueId = parsedValue;
+            if (uint.TryParse(videoCs.GetAttribute("Port"), out parsedValue))
+                VideoPort = parsedValue;
             VideoInputComponentName = videoCs.GetAttribute("InputComponent");
             VideoReraiseEventProperty = videoCs.GetAttribute("ReraiseEventProperty");
         }
 
-        public bool EventNotify(ERROR_EVENT_ARGS pEvent)
+        public bool EventNotify(DL_EVENT_MNG pEvent)
         {
             var result = false;
 
-            var eVentId = pEvent.uEventId;
-
-            switch (eVentId)
+            switch (pEvent.uEventId)
             {
                 case DL_EVENT_ENUM.DL_EVENTID_VIDEO_INPUT_STATE:
                     var vi_state = pEvent.stInputState;

@@ -46,7 +46,7 @@ namespace SampleAppCommon
 
         #region Members
 
-        private enum PreviwActionType
+        private enum PreviewActionType
         {
             Activate,
             Pause
@@ -62,11 +62,11 @@ namespace SampleAppCommon
             {
                 if (value)
                 {
-                    this.PreviewPlayInternal(Preview.PreviwActionType.Activate);
+                    this.PreviewPlayInternal(PreviewActionType.Activate);
                 }
                 else
                 {
-                    this.PreviewStopInternal(Preview.PreviwActionType.Activate);
+                    this.PreviewStopInternal(PreviewActionType.Activate);
                 }
             }
         }
@@ -78,11 +78,11 @@ namespace SampleAppCommon
             {
                 if (value)
                 {
-                    this.PreviewStopInternal(Preview.PreviwActionType.Pause);
+                    this.PreviewStopInternal(PreviewActionType.Pause);
                 }
                 else
                 {
-                    this.PreviewPlayInternal(Preview.PreviwActionType.Pause);
+                    this.PreviewPlayInternal(PreviewActionType.Pause);
                 }
             }
         }
@@ -140,27 +140,27 @@ namespace SampleAppCommon
 
         public void PreviewPlay()
         {
-            this.PreviewPlayInternal(Preview.PreviwActionType.Activate);
+            this.PreviewPlayInternal(PreviewActionType.Activate);
         }
 
         public void PreviewStop()
         {
-            this.PreviewStopInternal(Preview.PreviwActionType.Activate);
+            this.PreviewStopInternal(PreviewActionType.Activate);
         }
 
-        private void PreviewPlayInternal(Preview.PreviwActionType action)
+        private void PreviewPlayInternal(PreviewActionType action)
         {
             if (this.previewActive && !this.previewPaused)
             {
                 return;
             }
 
-            if (!this.previewActive && action == Preview.PreviwActionType.Pause)
+            if (!this.previewActive && action == PreviewActionType.Pause)
             {
                 return;
             }
 
-            TraceHelper.Write(TraceInfoLevel.TRACE, (action == Preview.PreviwActionType.Activate) ? "PreviewStart()" : "PreviewResume()");
+            TraceHelper.Write(TraceInfoLevel.TRACE, (action == PreviewActionType.Activate) ? "PreviewStart()" : "PreviewResume()");
 
             if (string.IsNullOrEmpty(this.PreviewComponentName) || string.IsNullOrEmpty(this.PreviewBranchName))
             {
@@ -182,7 +182,7 @@ namespace SampleAppCommon
             }
             else
             {
-                if (action == Preview.PreviwActionType.Activate && this.PreviewStarted != null)
+                if (action == PreviewActionType.Activate && this.PreviewStarted != null)
                 {
                     this.PreviewStarted(this, new EventArgs());
                 }
@@ -190,7 +190,7 @@ namespace SampleAppCommon
 
             if (bRes)
             {
-                if (action == Preview.PreviwActionType.Activate)
+                if (action == PreviewActionType.Activate)
                 {
                     this.previewActive = true;
                 }
@@ -199,14 +199,14 @@ namespace SampleAppCommon
             }
         }
 
-        private void PreviewStopInternal(Preview.PreviwActionType action)
+        private void PreviewStopInternal(PreviewActionType action)
         {
-            if (!this.previewActive || (this.previewPaused && action == Preview.PreviwActionType.Pause))
+            if (!this.previewActive || (this.previewPaused && action == PreviewActionType.Pause))
             {
                 return;
             }
 
-            TraceHelper.Write(TraceInfoLevel.TRACE, (action == Preview.PreviwActionType.Activate) ? "PreviewStop()" : "PreviewPause()");
+            TraceHelper.Write(TraceInfoLevel.TRACE, (action == PreviewActionType.Activate) ? "PreviewStop()" : "PreviewPause()");
 
             if (string.IsNullOrEmpty(this.PreviewComponentName) || string.IsNullOrEmpty(this.PreviewBranchName))
             {
@@ -228,7 +228,7 @@ namespace SampleAppCommon
             }
             else
             {
-                if (action == Preview.PreviwActionType.Activate && this.PreviewStopped != null)
+                if (action == PreviewActionType.Activate && this.PreviewStopped != null)
                 {
                     this.PreviewStopped(this, new EventArgs());
                 }
@@ -236,7 +236,7 @@ namespace SampleAppCommon
 
             if (bRes)
             {
-                if (action == Preview.PreviwActionType.Activate)
+                if (action == PreviewActionType.Activate)
                 {
                     this.previewActive = false;
                     this.previewPaused = false;
@@ -372,11 +372,11 @@ namespace SampleAppCommon
             int yPos;
             int ySpan;
 
-            if (this.Channel.Input.VideoInputState.ulHeight >= (uint)1080)
+            if (this.Channel.Input.VideoInputState.ulHeight >= 1080)
             {
                 xPos = 8;
 
-                if (this.Channel.Input.VideoInputState.ulIsInterlaced == (uint)1)
+                if (this.Channel.Input.VideoInputState.ulIsInterlaced == 1)
                 {
                     yPos = 8;
                     ySpan = 18;
@@ -387,7 +387,7 @@ namespace SampleAppCommon
                     ySpan = 36;
                 }
             }
-            else if (this.Channel.Input.VideoInputState.ulHeight >= (uint)720)
+            else if (this.Channel.Input.VideoInputState.ulHeight >= 720)
             {
                 xPos = 10;
                 yPos = 20;
@@ -400,8 +400,8 @@ namespace SampleAppCommon
                 ySpan = 18;
             }
 
-            foreach (IStatusMonitor sm in this.Channel.FeatureContainers.SelectMany<IFeatureContainer, IFeatureObject>(
-                obj => obj.FeatureObjects).OfType<IStatusMonitor>())
+            foreach (IStatusMonitor sm in this.Channel.FeatureContainers.SelectMany(
+                container => container.FeatureObjects).OfType<IStatusMonitor>())
             {
                 if (this.AutoArrange)
                 {

@@ -43,14 +43,14 @@ namespace SampleAppCommon
                 if (this.downScaling)
                 {
                     // There was no implicit update of Values, so do implicitly
-                    int tmpW = this.downScalingWidth;
-                    int tmpH = this.downScalingHeight;
+                    int width = this.downScalingWidth;
+                    int height = this.downScalingHeight;
 
                     this.downScalingWidth = 0;
                     this.downScalingHeight = 0;
 
-                    this.DownScalingWidth = tmpW;
-                    this.DownScalingHeight = tmpH;
+                    this.DownScalingWidth = width;
+                    this.DownScalingHeight = height;
 
                     if (this.downScaling && this.AutomaticWidth > 0 && this.AutomaticHeight > 0)
                     {
@@ -138,11 +138,11 @@ namespace SampleAppCommon
                 if (this.isCustomFrameRate)
                 {
                     // There was no implicit update of Values, so do implicitly
-                    decimal tmpF = this.customFrameRate;
+                    decimal frameRate = this.customFrameRate;
 
                     this.customFrameRate = 0;
 
-                    this.CustomFrameRate = tmpF;
+                    this.CustomFrameRate = frameRate;
 
                     if (this.isCustomFrameRate && this.AutomaticFrameRate > 0)
                     {
@@ -260,7 +260,7 @@ namespace SampleAppCommon
         /// Initialize some variables that are also dependent on an other encoder
         /// </summary>
         /// <param name="master">other encoder</param>
-        public void SetDependendProperties(IEncoder master = null)
+        public void SetDependentProperties(IEncoder master = null)
         {
             if (master == null)
             {
@@ -278,13 +278,13 @@ namespace SampleAppCommon
             // for all AVC2 or NVCHD resolutions hdmi input variables are missing.
             // Ok, known from the source formats
             var _inputState = Channel.Input.VideoInputState;
-            int w1 = _inputState.ulWidth > 1280 ? 1280 : _inputState.ulWidth > 720 ? 720 : 544;
-            int h1 = _inputState.ulWidth > 1280 ? 720 : (_inputState.ulFrameRate == 25000 || _inputState.ulFrameRate == 50000) ? 576 : 480;
-            int w2 = _inputState.ulWidth > 1280 ? 352 : 176;
-            int h2 = (_inputState.ulFrameRate == 25000 || _inputState.ulFrameRate == 50000) ? 288 : 240;
+            int maxWidth = _inputState.ulWidth > 1280 ? 1280 : _inputState.ulWidth > 720 ? 720 : 544;
+            int maxHeight = _inputState.ulWidth > 1280 ? 720 : (_inputState.ulFrameRate == 25000 || _inputState.ulFrameRate == 50000) ? 576 : 480;
+            int minWidth = _inputState.ulWidth > 1280 ? 352 : 176;
+            int minHeight = (_inputState.ulFrameRate == 25000 || _inputState.ulFrameRate == 50000) ? 288 : 240;
 
-            AutomaticWidth = Math.Min(w1, (master.DownScaling ? master.DownScalingWidth : master.MaxDownScalingWidth));
-            AutomaticHeight = Math.Min(h1, Math.Min(Convert.ToInt32(Channel.Input.VideoInputState.ulHeight), (master.DownScaling ? master.DownScalingHeight : master.MaxDownScalingHeight)));
+            AutomaticWidth = Math.Min(maxWidth, (master.DownScaling ? master.DownScalingWidth : master.MaxDownScalingWidth));
+            AutomaticHeight = Math.Min(maxHeight, Math.Min(Convert.ToInt32(Channel.Input.VideoInputState.ulHeight), (master.DownScaling ? master.DownScalingHeight : master.MaxDownScalingHeight)));
             int framesPerSecond = Convert.ToInt32(
                     Channel.Input.VideoInputState.ulFrameRate > 30000 ?
                     Channel.Input.VideoInputState.ulFrameRate / 2 :
@@ -303,7 +303,7 @@ namespace SampleAppCommon
                 encoderIsInterlaced = (enc_scan.ToString() == master.EncodingScanInterlacedValue) ||
                                       (enc_scan.ToString() == master.EncodingScanSameAsInputValue && Channel.Input.VideoInputState.ulIsInterlaced != 0);
             }
-            string strProgressive = Channel.Input.VideoInputState.ulIsInterlaced == 0 ||
+            string strScanMode = Channel.Input.VideoInputState.ulIsInterlaced == 0 ||
                                     !encoderIsInterlaced ?
                                     EncodingScanProgressiveValue :
                                     EncodingScanInterlacedValue;
@@ -315,8 +315,8 @@ namespace SampleAppCommon
                 this.MaxDownScalingWidth = this.AutomaticWidth;
                 this.MaxDownScalingHeight = this.AutomaticHeight;
                 // use NVCHD width and height minimums
-                this.MinDownScalingWidth = w2;
-                this.MinDownScalingHeight = h2;
+                this.MinDownScalingWidth = minWidth;
+                this.MinDownScalingHeight = minHeight;
             }
             if (this.AutomaticFrameRate > 0)
             {
@@ -332,10 +332,10 @@ namespace SampleAppCommon
             this.SelectedResolution = (this.MaxDownScalingWidth > 0 &&
                                        this.MaxDownScalingHeight > 0 &&
                                        this.MaxFrameRate > 0 &&
-                                       !String.IsNullOrWhiteSpace(strProgressive)) ?
+                                       !String.IsNullOrWhiteSpace(strScanMode)) ?
                                           String.Format("Automatically selected: {0} x {1} {2} {3}",
-                                                        AutomaticWidth, AutomaticHeight, strProgressive, strFrameRate) :
-                                          String.Format("No video signal");
+                                                        AutomaticWidth, AutomaticHeight, strScanMode, strFrameRate) :
+                                          "No video signal";
         }
 
         #endregion
@@ -479,7 +479,7 @@ namespace SampleAppCommon
             {
                 case DL_EVENT_ENUM.WM_DL_USER_UNLOCK_START:
                 case DL_EVENT_ENUM.WM_DL_USER_LOCK_STOP:
-                    foreach (IFeatureObject featureObject in Channel.FeatureContainers.SelectMany(obj => obj.FeatureObjects))
+                    foreach (IFeatureObject featureObject in Channel.FeatureContainers.SelectMany(container => container.FeatureObjects))
                     {
                         if (featureObject.BranchName == pEvent.strMsg && featureObject.EncoderKey == this.Name)
                         {

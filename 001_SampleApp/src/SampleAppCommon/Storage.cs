@@ -80,7 +80,7 @@ namespace SampleAppCommon
 
         public bool IsMultipleAudio
         {
-            get { return string.IsNullOrWhiteSpace(SlaveStreamsComponentName) == false && string.IsNullOrWhiteSpace(SlaveStreamsBlockMapProperty) == false; }
+            get { return !string.IsNullOrWhiteSpace(SlaveStreamsComponentName) && !string.IsNullOrWhiteSpace(SlaveStreamsBlockMapProperty); }
         }
 
         private int multipleAudioCount;
@@ -101,8 +101,8 @@ namespace SampleAppCommon
                     return;
                 }
                 int newCount = (value < 0) ? 0 : (value > 8 ? 8 : value);
-                int blockMap = nChanelsMap[newCount];
-                if (Channel.Device.DlHelper.SetComponentParameter(SlaveStreamsComponentName, SlaveStreamsBlockMapProperty, blockMap) == true)
+                int blockMap = nChannelsMap[newCount];
+                if (Channel.Device.DlHelper.SetComponentParameter(SlaveStreamsComponentName, SlaveStreamsBlockMapProperty, blockMap))
                 {
                     TraceHelper.Write(TraceInfoLevel.INFO, string.Format("Set '{0}'=0x{1:x4} for storage '{2}'", SlaveStreamsBlockMapProperty, blockMap, Name));
                 }
@@ -110,10 +110,10 @@ namespace SampleAppCommon
                 {
                     TraceHelper.Write(TraceInfoLevel.ERROR, string.Format("Error on setting '{0}'=0x{1:x4} for storage '{2}'", SlaveStreamsBlockMapProperty, blockMap, Name));
                 }
-                if (string.IsNullOrWhiteSpace(SlaveStreamsComponentName) == false && string.IsNullOrWhiteSpace(SlaveStreamsShiftProperty) == false)
+                if (!string.IsNullOrWhiteSpace(SlaveStreamsComponentName) && !string.IsNullOrWhiteSpace(SlaveStreamsShiftProperty))
                 {
                     int slavesShift = (Name.StartsWith("HEVC")) ? 0 : 999;
-                    if (Channel.Device.DlHelper.SetComponentParameter(SlaveStreamsComponentName, SlaveStreamsShiftProperty, slavesShift) == true)
+                    if (Channel.Device.DlHelper.SetComponentParameter(SlaveStreamsComponentName, SlaveStreamsShiftProperty, slavesShift))
                     {
                         TraceHelper.Write(TraceInfoLevel.INFO, string.Format("Set '{0}'={1} for storage '{2}'", SlaveStreamsShiftProperty, slavesShift, Name));
                     }
@@ -126,7 +126,7 @@ namespace SampleAppCommon
             }
         }
 
-        private readonly int[] nChanelsMap = { 0x1ff, 0x1fe, 0x1f9, 0x1f1, 0x1e1, 0x1c1, 0x181, 0x101, 1 };
+        private readonly int[] nChannelsMap = { 0x1ff, 0x1fe, 0x1f9, 0x1f1, 0x1e1, 0x1c1, 0x181, 0x101, 1 };
 
         private String savePath;
         public String SavePath
@@ -141,7 +141,7 @@ namespace SampleAppCommon
                 {
                     return;
                 }
-                if (Channel.Device.DlHelper.SetComponentParameter(FileWriterComponentName, FileWriterPathProperty, value) == true)
+                if (Channel.Device.DlHelper.SetComponentParameter(FileWriterComponentName, FileWriterPathProperty, value))
                 {
                     TraceHelper.Write(TraceInfoLevel.INFO, string.Format("Set '{0}'={1} for storage '{2}'", FileWriterPathProperty, value, Name));
                 }
@@ -169,7 +169,7 @@ namespace SampleAppCommon
                 if (UseCBR && enableCBR != value)
                 {
                     String mode = value ? EncodingModeCBRValue : EncodingModeVBRValue;
-                    if (Channel.Device.DlHelper.SetComponentParameter(MultiplexerComponentName, MultiplexerRCMProperty, mode) == true)
+                    if (Channel.Device.DlHelper.SetComponentParameter(MultiplexerComponentName, MultiplexerRCMProperty, mode))
                     {
                         TraceHelper.Write(TraceInfoLevel.INFO, string.Format("Set '{0}'={1} for storage '{2}'", MultiplexerRCMProperty, mode, Name));
                     }
@@ -246,7 +246,7 @@ namespace SampleAppCommon
                     return;
                 }
                 int nValue = value ? 1 : 0;
-                if (Channel.Device.DlHelper.SetComponentParameter(StatusMonitorComponentName, StatusMonitorProperty, nValue) == true)
+                if (Channel.Device.DlHelper.SetComponentParameter(StatusMonitorComponentName, StatusMonitorProperty, nValue))
                 {
                     TraceHelper.Write(TraceInfoLevel.INFO, string.Format("Set '{0}'={1} for storage '{2}'", StatusMonitorProperty, value, Name));
                 }
@@ -271,7 +271,7 @@ namespace SampleAppCommon
                 {
                     return;
                 }
-                if (Channel.Device.DlHelper.SetComponentParameter(StatusMonitorComponentName, StatusMonitorPositionXProperty, value) == true)
+                if (Channel.Device.DlHelper.SetComponentParameter(StatusMonitorComponentName, StatusMonitorPositionXProperty, value))
                 {
                     TraceHelper.Write(TraceInfoLevel.INFO, string.Format("Set '{0}'={1} for storage '{2}'", StatusMonitorPositionXProperty, value, Name));
                 }
@@ -296,7 +296,7 @@ namespace SampleAppCommon
                 {
                     return;
                 }
-                if (Channel.Device.DlHelper.SetComponentParameter(StatusMonitorComponentName, StatusMonitorPositionYProperty, value) == true)
+                if (Channel.Device.DlHelper.SetComponentParameter(StatusMonitorComponentName, StatusMonitorPositionYProperty, value))
                 {
                     TraceHelper.Write(TraceInfoLevel.INFO, string.Format("Set '{0}'={1} for storage '{2}'", StatusMonitorPositionYProperty, value, Name));
                 }
@@ -355,11 +355,11 @@ namespace SampleAppCommon
                 SwitchAncConf = new SwitchConf(channel.Device.DlHelper, item_cs["SwitchAnc"]);
                 SwitchKlvConf = new SwitchConf(channel.Device.DlHelper, item_cs["SwitchKlv"]);
 
-                if (SwitchAncConf.IsConfigured == false)
+                if (!SwitchAncConf.IsConfigured)
                 {
                     SwitchAncConf = null;
                 }
-                if (SwitchKlvConf.IsConfigured == false)
+                if (!SwitchKlvConf.IsConfigured)
                 {
                     SwitchKlvConf = null;
                 }
@@ -370,7 +370,7 @@ namespace SampleAppCommon
             if (isProperlyLoaded)
             {
                 splitTimer = new Timer(SplitTimer_Tick);
-                splitTimer.Change(-1, -1);
+                splitTimer.Change(Timeout.Infinite, Timeout.Infinite);
                 stopWatch = new Stopwatch();
                 isPaused = false;
                 LoadStorage();
@@ -431,7 +431,7 @@ namespace SampleAppCommon
                     {
                         INPUT_STATE inputState = pEvent.stInputState;
                         IInput input = Channel.Input;
-                        if (input != null && input.VideoUniqueId == inputState.eUniqueId && input.VideoPort == inputState.eVideoInput && inputState.eState == 2)
+                        if (input != null && input.VideoUniqueId == inputState.eUniqueId && input.VideoPort == inputState.eVideoInput && inputState.eState == INPUT_SIGNAL_STATE.INPUT_SIGNAL_FOUND)
                         {
                             if (View != null) View.RaiseUpdateEvent();
                             result = true;
@@ -450,8 +450,7 @@ namespace SampleAppCommon
         public void Start()
         {
             stateMessage = "";
-            string directory = Path.GetDirectoryName(SavePath) ?? "";
-            Helper.CheckIfDirectoryExists(directory);
+            Helper.CheckIfDirectoryExists(Path.GetDirectoryName(SavePath) ?? "");
 
             var beforeArgs = new BeforeBranchEventArgs(this, BranchName);
             if (BeforeStart != null)
@@ -525,7 +524,7 @@ namespace SampleAppCommon
             if (Channel.Device.DlHelper.StopBranch(BranchName))
             {
                 SplitRestCounter = 0;
-                splitTimer.Change(-1, -1);
+                splitTimer.Change(Timeout.Infinite, Timeout.Infinite);
 
                 TraceHelper.Write(TraceInfoLevel.INFO, string.Format("'{0}' stopped", Name));
 
@@ -566,7 +565,7 @@ namespace SampleAppCommon
 
             if (Channel.Device.DlHelper.PauseBranch(BranchName))
             {
-                splitTimer.Change(-1, -1);
+                splitTimer.Change(Timeout.Infinite, Timeout.Infinite);
                 TraceHelper.Write(TraceInfoLevel.INFO, string.Format("'{0}' paused", Name));
 
                 if (AfterPause != null)
@@ -653,7 +652,7 @@ namespace SampleAppCommon
 
         private bool CheckConfiguration()
         {
-            if (Channel.Device.DlHelper.CheckBranchExistance(BranchName) == false)
+            if (!Channel.Device.DlHelper.CheckBranchExistence(BranchName))
             {
                 TraceHelper.Write(
                     TraceInfoLevel.ERROR, string.IsNullOrWhiteSpace(BranchName)
@@ -662,7 +661,7 @@ namespace SampleAppCommon
                 return false;
             }
 
-            if (Channel.Device.DlHelper.CheckComponentExistance(FileWriterComponentName) == false)
+            if (!Channel.Device.DlHelper.CheckComponentExistence(FileWriterComponentName))
             {
                 TraceHelper.Write(
                     TraceInfoLevel.ERROR, string.IsNullOrWhiteSpace(FileWriterComponentName)
@@ -680,7 +679,7 @@ namespace SampleAppCommon
 
             if (UseCBR)
             {
-                if (Channel.Device.DlHelper.CheckComponentExistance(MultiplexerComponentName) == false)
+                if (!Channel.Device.DlHelper.CheckComponentExistence(MultiplexerComponentName))
                 {
                     TraceHelper.Write(
                         TraceInfoLevel.ERROR, string.IsNullOrWhiteSpace(MultiplexerComponentName)
@@ -764,7 +763,7 @@ namespace SampleAppCommon
                     TraceHelper.Write(TraceInfoLevel.INFO, String.Format("Set '{0}' component, '{1}' property as '{2}'", FileWriterComponentName, FileWriterPathProperty, o));
                 }
             }
-            if (noPath == false)
+            if (!noPath)
             {
                 savePath = (string)o;
                 TraceHelper.Write(TraceInfoLevel.TRACE, String.Format("Save path for '{0}' is '{1}'", FileWriterComponentName, savePath));
@@ -804,7 +803,7 @@ namespace SampleAppCommon
             {
                 return;
             }
-            int count = Array.IndexOf(nChanelsMap, o);
+            int count = Array.IndexOf(nChannelsMap, o);
             multipleAudioCount = (count < 0) ? 0 : (count > 8 ? 8 : count);
         }
 

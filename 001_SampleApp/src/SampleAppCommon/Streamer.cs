@@ -45,7 +45,7 @@
         }
       }
       #region Multiple audio
-        private readonly int[] nChanelsMap = new int[] { 0x1FF, 0x1FE, 0x1F9, 0x1F1, 0x1E1, 0x1C1, 0x181, 0x101, 0x001 };
+        private readonly int[] nChannelsMap = new int[] { 0x1FF, 0x1FE, 0x1F9, 0x1F1, 0x1E1, 0x1C1, 0x181, 0x101, 0x001 };
       private int multipleAudioCount;
       public int MultipleAudioCount
       {
@@ -58,18 +58,18 @@
           if (value == multipleAudioCount)
             return;
 
-          int _mc = (value < 0) ? 0 : ((value > 0x8) ? 0x8 : value);
-          int _channelsMap = nChanelsMap[_mc];
+          int _newCount = (value < 0) ? 0 : ((value > 8) ? 8 : value);
+          int _blockMap = nChannelsMap[_newCount];
 
-          if (Channel.Device.DlHelper.SetComponentParameter(SlaveStreamsComponentName, SlaveStreamsBlockMapProperty, _channelsMap))
+          if (Channel.Device.DlHelper.SetComponentParameter(SlaveStreamsComponentName, SlaveStreamsBlockMapProperty, _blockMap))
           {
             TraceClient.TraceHelper.Write(TraceClient.TraceInfoLevel.INFO,
-                                          string.Format("Set '{0}'=0x{1:x4} for streamer '{2}'", SlaveStreamsBlockMapProperty, _channelsMap, Name));
+                                          string.Format("Set '{0}'=0x{1:x4} for streamer '{2}'", SlaveStreamsBlockMapProperty, _blockMap, Name));
           }
           else
           {
             TraceClient.TraceHelper.Write(TraceClient.TraceInfoLevel.ERROR,
-                                          string.Format("Error on setting '{0}'=0x{1:x4} for streamer '{2}'", SlaveStreamsBlockMapProperty, _channelsMap, Name));
+                                          string.Format("Error on setting '{0}'=0x{1:x4} for streamer '{2}'", SlaveStreamsBlockMapProperty, _blockMap, Name));
           }
 
           if (!string.IsNullOrWhiteSpace(SlaveStreamsComponentName) && !string.IsNullOrWhiteSpace(SlaveStreamsShiftProperty))
@@ -132,12 +132,12 @@
           if (streamPort == value)
             return;
 
-          object valInObj = (object) value;
-          int v;
+          object valInObj = value;
+          int port;
 
-          if (Name != "RTMP" && int.TryParse(value, out v))
+          if (Name != "RTMP" && int.TryParse(value, out port))
           {
-            valInObj = v;
+            valInObj = port;
           }
 
           if (Channel.Device.DlHelper.SetComponentParameter(StreamingComponentName, StreamingPortProperty, valInObj))
@@ -555,7 +555,7 @@
 
       private bool CheckConfiguration()
       {
-        if (!Channel.Device.DlHelper.CheckBranchExistance(BranchName))
+        if (!Channel.Device.DlHelper.CheckBranchExistence(BranchName))
         {
           TraceClient.TraceHelper.Write(TraceClient.TraceInfoLevel.ERROR,
             string.IsNullOrWhiteSpace(BranchName) ?
@@ -564,7 +564,7 @@
           return false;
         }
 
-        if (!Channel.Device.DlHelper.CheckComponentExistance(StreamingComponentName))
+        if (!Channel.Device.DlHelper.CheckComponentExistence(StreamingComponentName))
         {
           TraceClient.TraceHelper.Write(TraceClient.TraceInfoLevel.ERROR,
             string.IsNullOrWhiteSpace(StreamingComponentName) ?
@@ -601,7 +601,7 @@
 
         if (UseCBR)
         {
-          if (!Channel.Device.DlHelper.CheckComponentExistance(MultiplexerComponentName))
+          if (!Channel.Device.DlHelper.CheckComponentExistence(MultiplexerComponentName))
           {
             TraceClient.TraceHelper.Write(TraceClient.TraceInfoLevel.ERROR,
               string.IsNullOrWhiteSpace(MultiplexerComponentName) ?
@@ -641,20 +641,20 @@
           return;
 
         object val = "";
-        object val2;
+        object portValue;
         if (this.Name == "RTMP")
-          val2 = "";
+          portValue = "";
         else
-          val2 = 0;
+          portValue = 0;
 
         if (!string.IsNullOrWhiteSpace(StreamingAddressProperty) && Channel.Device.DlHelper.GetComponentParameter(StreamingComponentName, StreamingAddressProperty, ref val))
         {
           streamAddress = val.ToString();
         }
 
-        if (!string.IsNullOrWhiteSpace(StreamingPortProperty) && Channel.Device.DlHelper.GetComponentParameter(StreamingComponentName, StreamingPortProperty, ref val2))
+        if (!string.IsNullOrWhiteSpace(StreamingPortProperty) && Channel.Device.DlHelper.GetComponentParameter(StreamingComponentName, StreamingPortProperty, ref portValue))
         {
-          streamPort = val2.ToString();
+          streamPort = portValue.ToString();
         }
       }
 
@@ -688,8 +688,8 @@
         if (!Channel.Device.DlHelper.GetComponentParameter(SlaveStreamsComponentName, SlaveStreamsBlockMapProperty, ref val))
           return;
 
-        int _index = Array.IndexOf(nChanelsMap, val);
-        multipleAudioCount = (_index < 0) ? 0 : ((_index > 0x8) ? 0x8 : _index);
+        int _index = Array.IndexOf(nChannelsMap, val);
+        multipleAudioCount = (_index < 0) ? 0 : ((_index > 8) ? 8 : _index);
       }
 
       private void LoadStatusMonitor()

@@ -21,7 +21,7 @@ namespace SampleAppCommon
         /// </summary>
         public bool IsConfigured
         {
-            get { return dlHelper.CheckBranchExistance(BranchName); }
+            get { return dlHelper.CheckBranchExistence(BranchName); }
         }
 
         public SwitchConf(DlHelper dlHelper, ConfigSetting switch_cs)

@@ -271,7 +271,7 @@ namespace WpfSampleApp.Controls
 
             // 대장의 값을 이용하여 슬레이브 표시
             var slaveEncoderEngine = (ProxyEncoder)twinView.Encoder;
-            slaveEncoderEngine.SetDependendProperties(InputView != null && InputView.Input.VideoInputState.eState == 2 ? masterEncoder : null);
+            slaveEncoderEngine.SetDependentProperties(InputView != null && InputView.Input.VideoInputState.eState == (uint)SignalState.SIGNAL_OK ? masterEncoder : null);
         }
 
         private void SetEnableChangeInput()

@@ -72,7 +72,6 @@ namespace WpfSampleApp.Controls
             this.lblAssembly.Content = "---";
             this.lblReferenceFile.Content = "---";
 
-            this.isAvailablePreviewModule = false;
             this.isAvailablePreviewModule = true;
         }
         #endregion
@@ -134,24 +133,24 @@ namespace WpfSampleApp.Controls
             {
                 rfname = Path.GetFileName(rfname);
             }
-            int dotpos = rfname.IndexOf('_');
-            if( dotpos >= 0 )
+            int underscoreIndex = rfname.IndexOf('_');
+            if( underscoreIndex >= 0 )
             {
-                rfname = rfname.Substring(0, dotpos) + "__" + rfname.Substring(dotpos+1);
+                rfname = rfname.Substring(0, underscoreIndex) + "__" + rfname.Substring(underscoreIndex+1);
             }
 
             this.lblReferenceFile.Content = rfname;
 
-            Boolean isTransition = isAvailablePropertyPageModule && this.Device.DeviceStatus == DL_DEVICE_STATUS.DL_DEVICE_STATUS_READY;
-            this.btnShowPropertyPage.IsEnabled = isTransition;
-            this.btnShowPropertyPage.Content = (isTransition ) ?
+            Boolean isEnableProperty = isAvailablePropertyPageModule && this.Device.DeviceStatus == DL_DEVICE_STATUS.DL_DEVICE_STATUS_READY;
+            this.btnShowPropertyPage.IsEnabled = isEnableProperty;
+            this.btnShowPropertyPage.Content = (isEnableProperty ) ?
                                                     new Image { Source = new BitmapImage(new Uri("/CSharpWpfSampleApplication;component/Images/edit.png", UriKind.RelativeOrAbsolute)) } :
                                                     new Image { Source = new BitmapImage(new Uri("/CSharpWpfSampleApplication;component/Images/edit-off.png", UriKind.RelativeOrAbsolute)) };
 
 
-            Boolean isPwTransition = isAvailablePreviewModule && this.Device.DeviceStatus == DL_DEVICE_STATUS.DL_DEVICE_STATUS_READY;
-            this.btnShowPreview.IsEnabled = isPwTransition;
-            if (isPwTransition)
+            Boolean isEnablePreview = isAvailablePreviewModule && this.Device.DeviceStatus == DL_DEVICE_STATUS.DL_DEVICE_STATUS_READY;
+            this.btnShowPreview.IsEnabled = isEnablePreview;
+            if (isEnablePreview)
                 this.btnShowPreview.Content = (this.Device.Channel == null || !this.Device.Channel.Preview.PreviewActive) ?
                                                         new Image { Source = new BitmapImage(new Uri("/CSharpWpfSampleApplication;component/Images/GenVideoDoc_16x16_72.png", UriKind.RelativeOrAbsolute)) } :
                                                         new Image { Source = new BitmapImage(new Uri("/CSharpWpfSampleApplication;component/Images/GenVideoDoc_16x16_72_green.png", UriKind.RelativeOrAbsolute)) };
@@ -189,8 +188,7 @@ namespace WpfSampleApp.Controls
             {
                 this.pnlInputs.Children.Clear();
             }
-            var control = (UserControl)inputView;
-            this.pnlInputs.Children.Add(control);
+            this.pnlInputs.Children.Add((UserControl)inputView);
             this.ResizeComponents();
         }
 

@@ -96,14 +96,14 @@ namespace WpfSampleApp.Controls
 
 		private void edtEncoderBitrate_Leave(object sender, RoutedEventArgs e)
 		{
-			int __bitrate;
-			if (!Int32.TryParse(edtEncoderBitrate.Text.Trim(), out __bitrate))
+			int bitrate;
+			if (!Int32.TryParse(edtEncoderBitrate.Text.Trim(), out bitrate))
 			{
 				edtEncoderBitrate.Text = Encoder.AvgBitRate.ToString();
 				return;
 			}
 
-			Encoder.AvgBitRate = __bitrate;
+			Encoder.AvgBitRate = bitrate;
 		}
 
 		private void edtAudioStreamCounter_Leave(object sender, RoutedEventArgs e)

@@ -53,7 +53,7 @@ namespace WpfSampleApp.Controls
                 return;
             }
 
-            bool was_signal = 
+            bool isActive = 
                 Encoder.IsEditable && 
                 Encoder.Channel.Input != null && 
                 (SignalState)Encoder.Channel.Input.VideoInputState.eState == SignalState.SIGNAL_OK;
@@ -128,26 +128,26 @@ namespace WpfSampleApp.Controls
 
             edtEncoderBitrate.Text = Encoder.AvgBitRate.ToString();
 
-            chbDownScaling.IsEnabled = was_signal;
-            edtEncoderBitrate.IsEnabled = was_signal;
+            chbDownScaling.IsEnabled = isActive;
+            edtEncoderBitrate.IsEnabled = isActive;
             edtDownWidth.Text = Encoder.DownScalingWidth.ToString();
             edtDownHeight.Text = Encoder.DownScalingHeight.ToString();
-            edtDownWidth.IsEnabled = was_signal && Encoder.DownScaling;
-            edtDownHeight.IsEnabled = was_signal && Encoder.DownScaling;
+            edtDownWidth.IsEnabled = isActive && Encoder.DownScaling;
+            edtDownHeight.IsEnabled = isActive && Encoder.DownScaling;
 
             // Custom frame rate
 
             chbCustomFrameRate.IsChecked = Encoder.IsCustomFrameRate;
             edtCustomFrameRate.Text = string.Format("{0:F2}", Encoder.CustomFrameRate);
-            chbCustomFrameRate.IsEnabled = was_signal;
-            edtCustomFrameRate.IsEnabled = was_signal && Encoder.IsCustomFrameRate;
+            chbCustomFrameRate.IsEnabled = isActive;
+            edtCustomFrameRate.IsEnabled = isActive && Encoder.IsCustomFrameRate;
 
             // Multiple audio streams
 
             lblAudioStreamCounter.Visibility = Encoder.IsMultipleAudio ? Visibility.Visible : Visibility.Collapsed;
             edtAudioStreamCounter.Visibility = Encoder.IsMultipleAudio ? Visibility.Visible : Visibility.Collapsed;
             edtAudioStreamCounter.Text = Encoder.MultipleAudioCount.ToString();
-            edtAudioStreamCounter.IsEnabled = was_signal;
+            edtAudioStreamCounter.IsEnabled = isActive;
         }
 
         //-----------------------------------------------------------------

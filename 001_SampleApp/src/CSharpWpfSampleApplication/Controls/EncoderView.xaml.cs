@@ -39,11 +39,11 @@ namespace WpfSampleApp.Controls
 				}
 			}
 			
-			Visibility _byDimensionVisibility = encoder.UseResolutionFromList ? Visibility.Collapsed : Visibility.Visible;
-			edtDownWidth.Visibility = _byDimensionVisibility;
-			edtDownHeight.Visibility = _byDimensionVisibility;
-			lblWidth.Visibility = _byDimensionVisibility;
-			lblHeight.Visibility = _byDimensionVisibility;
+			Visibility byDimensionVisibility = encoder.UseResolutionFromList ? Visibility.Collapsed : Visibility.Visible;
+			edtDownWidth.Visibility = byDimensionVisibility;
+			edtDownHeight.Visibility = byDimensionVisibility;
+			lblWidth.Visibility = byDimensionVisibility;
+			lblHeight.Visibility = byDimensionVisibility;
 			
 			lblRunning.Visibility = System.Windows.Visibility.Collapsed;
 		}
@@ -72,30 +72,30 @@ namespace WpfSampleApp.Controls
 
 			if (Encoder.MaxDownScalingWidth > 1)
 			{
-				int __width;
-				if (!Int32.TryParse(edtDownWidth.Text.Trim(), out __width))
+				int width;
+				if (!Int32.TryParse(edtDownWidth.Text.Trim(), out width))
 				{
-					__width = Encoder.MaxDownScalingWidth;
+					width = Encoder.MaxDownScalingWidth;
 				}
-				if (__width > Encoder.MaxDownScalingWidth)
+				if (width > Encoder.MaxDownScalingWidth)
 				{
-					__width = Encoder.MaxDownScalingWidth;
+					width = Encoder.MaxDownScalingWidth;
 				}
-				edtDownWidth.Text = __width.ToString();
+				edtDownWidth.Text = width.ToString();
 			}
 
 			if (Encoder.MaxDownScalingHeight > 1)
 			{
-				int __height;
-				if (!Int32.TryParse(edtDownHeight.Text.Trim(), out __height))
+				int height;
+				if (!Int32.TryParse(edtDownHeight.Text.Trim(), out height))
 				{
-					__height = Encoder.MaxDownScalingHeight;
+					height = Encoder.MaxDownScalingHeight;
 				}
-				if (__height > Encoder.MaxDownScalingHeight)
+				if (height > Encoder.MaxDownScalingHeight)
 				{
-					__height = Encoder.MaxDownScalingHeight;
+					height = Encoder.MaxDownScalingHeight;
 				}
-				edtDownHeight.Text = __height.ToString();
+				edtDownHeight.Text = height.ToString();
 			}
 
 			edtEncoderBitrate.Text = Encoder.AvgBitRate.ToString();

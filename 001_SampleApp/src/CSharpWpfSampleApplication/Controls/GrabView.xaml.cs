@@ -142,12 +142,12 @@ namespace WpfSampleApp.Controls
 
             if (saveFileDlg.ShowDialog() == true)
             {
-                var dir_name = saveFileDlg.FileName;
+                var filePath = saveFileDlg.FileName;
 
                 // Get current directory, file name & extention
-                var directory = Path.GetDirectoryName(dir_name) ?? "";
-                var fileNameOnly = Path.GetFileNameWithoutExtension(dir_name) ?? "snapshot_%0";
-                var extension = Path.GetExtension(dir_name);
+                var directory = Path.GetDirectoryName(filePath) ?? "";
+                var fileNameOnly = Path.GetFileNameWithoutExtension(filePath) ?? "snapshot_%0";
+                var extension = Path.GetExtension(filePath);
 
                 if (!fileNameOnly.Contains("%0"))
                     fileNameOnly += "_%0"; // Add number mask to file name
@@ -155,10 +155,10 @@ namespace WpfSampleApp.Controls
                 if (string.IsNullOrWhiteSpace(extension))
                     extension = ".jpg";
 
-                dir_name = Path.Combine(directory, string.Format("{0}.{1}", fileNameOnly, extension.Trim(new[] {'.'})));
+                filePath = Path.Combine(directory, string.Format("{0}.{1}", fileNameOnly, extension.Trim(new[] {'.'})));
 
                 // Rebuild full file name & full path
-                txtStillImagePath.Text = Grabber.StillImageSavePath = dir_name;
+                txtStillImagePath.Text = Grabber.StillImageSavePath = filePath;
             }
         }
 

@@ -172,7 +172,7 @@ namespace WpfSampleApp.Controls
             }
 
             // Audio info
-            if (Input.AudioInputState.eState == 2)
+            if (Input.AudioInputState.eState == (uint)SignalState.SIGNAL_OK)
             {
                 if (Input.AudioInputState.eFormatType == 0)
                 {

@@ -25,27 +25,27 @@ namespace WpfSampleApp.Controls
 
         #region Public Fields
 
-        public IInput Input { get { return this._input; } }
+        public IInput Input { get { return this.CurrentInput; } }
 
         #endregion
 
-        private IInput __input;
+        private IInput currentInput;
 
         #region Private Property
 
-        private IInput _input 
+        private IInput CurrentInput 
         {
             get
             {
-                return this.__input;
+                return this.currentInput;
             }
             set
             {
-                if (this.__input != value)
+                if (this.currentInput != value)
                 {
-                    this.__input = value;
+                    this.currentInput = value;
                     if (this.InputChanged != null)
-                        this.InputChanged(this.__input, new EventArgs());
+                        this.InputChanged(this.currentInput, new EventArgs());
                 }
             }
         }
@@ -55,19 +55,19 @@ namespace WpfSampleApp.Controls
         public Boolean ShowComboBox
         {
             get { return false; }
-            set { return; }
+            set { }
         }
 
         public Boolean ShowInputName
         {
             get { return true; }
-            set { return; }            
+            set { }            
         }
 
         public Boolean EnableChangeInput
         {
             get { return false; }
-            set { return; }
+            set { }
         }        
         #endregion
 
@@ -88,8 +88,8 @@ namespace WpfSampleApp.Controls
         public InputViewShort(SampleAppCommon.IInput input, List<SampleAppCommon.IInput> list = null)
             : this()
         {
-            this._input = input;
-            this.lblInputName.Content = this._input.Name;
+            this.CurrentInput = input;
+            this.lblInputName.Content = this.CurrentInput.Name;
             this.lblInputState.Content = "---";
         }
         #endregion
@@ -193,7 +193,7 @@ namespace WpfSampleApp.Controls
 
         public void SetInput(IInput input)
         {
-            this._input = input;
+            this.CurrentInput = input;
             this.RaiseUpdateEvent();
         }
 

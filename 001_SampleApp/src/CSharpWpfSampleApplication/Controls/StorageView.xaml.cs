@@ -58,7 +58,7 @@ namespace WpfSampleApp.Controls
             chbEnableCBR.IsChecked = Storage.EnableCBR;
             chbEnableCBR.IsEnabled = Storage.BranchState == VIT_BRANCH_STATE.BRANCH_IDLE;
             edtPath.Text = Storage.SavePath;
-            edtPath.IsReadOnly = !(Storage.BranchState == VIT_BRANCH_STATE.BRANCH_IDLE);
+            edtPath.IsReadOnly = Storage.BranchState != VIT_BRANCH_STATE.BRANCH_IDLE;
             btnBrowse.IsEnabled = Storage.BranchState == VIT_BRANCH_STATE.BRANCH_IDLE;
             edtPartCounter.Text = Storage.SplitPartCounter.ToString();
             edtPartCounter.IsEnabled = Storage.BranchState == VIT_BRANCH_STATE.BRANCH_IDLE;
@@ -147,7 +147,7 @@ namespace WpfSampleApp.Controls
             Storage.SplitPartCounter = i;
         }
 
-        private void etdPartDuration_Leave(object sender, RoutedEventArgs e)
+        private void edtPartDuration_Leave(object sender, RoutedEventArgs e)
         {
             int i;
             if (!int.TryParse(edtPartDuration.Text.Trim(), out i))

@@ -25,7 +25,7 @@ namespace WpfSampleApp {
         readonly System.Threading.AutoResetEvent uiStartUpdate;
 
         System.Threading.Thread uiUpdaterThread;
-        System.Threading.Thread rtmpAutorizationThread;
+        System.Threading.Thread rtmpAuthorizationThread;
 
         readonly System.Threading.Timer delayUpdateTimer;
 
@@ -255,9 +255,9 @@ namespace WpfSampleApp {
                 if (chView == null) return;
                 SampleAppCommon.IChannel channel = chView.Channel;
                 SampleAppCommon.IInput currInput = chView.InputView.Input;
-                int width_ = System.Convert.ToInt32(currInput.VideoInputState.ulWidth);
-                int height_ = System.Convert.ToInt32(currInput.VideoInputState.ulHeight);
-                ratio = (width_ == 0 && height_ == 0) ? 16.0 / 9.0 : System.Convert.ToDouble(width_) / System.Convert.ToDouble(height_);
+                int inputWidth = System.Convert.ToInt32(currInput.VideoInputState.ulWidth);
+                int inputHeight = System.Convert.ToInt32(currInput.VideoInputState.ulHeight);
+                ratio = (inputWidth == 0 && inputHeight == 0) ? 16.0 / 9.0 : System.Convert.ToDouble(inputWidth) / System.Convert.ToDouble(inputHeight);
                 if (Previews.TryGetValue(channel.Device.CLSID, out System.Windows.Shapes.Rectangle rect)) rectsForIgnore[0] = rect;
             }
             gridPreview.RowDefinitions.Clear();
@@ -322,16 +322,16 @@ namespace WpfSampleApp {
                 if (column >= columns) { row++; column = 0; }
             }
             gridPreview.Margin = new System.Windows.Thickness(0, offsetY, 0, 0);
-            System.Threading.Timer rendeerTimer = new System.Threading.Timer((obj) => {
-                InvalidatePrevieArea();
+            System.Threading.Timer renderTimer = new System.Threading.Timer((obj) => {
+                InvalidatePreviewArea();
             });
-            rendeerTimer.Change(100, -1);
+            renderTimer.Change(100, -1);
         }
 
-        private void InvalidatePrevieArea()
+        private void InvalidatePreviewArea()
         {
             if (!CheckAccess()) {
-                Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (System.Threading.ThreadStart)(() => { InvalidatePrevieArea(); }));
+                Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (System.Threading.ThreadStart)(() => { InvalidatePreviewArea(); }));
                 return;
             }
             pnlPreview.InvalidateVisual();
@@ -346,10 +346,10 @@ namespace WpfSampleApp {
                     if (input.InputView != null) input.InputView.ResizeView();
                 }
             }
-            System.Threading.Timer rendeerTimer = new System.Threading.Timer((obj) => {
-                InvalidatePrevieArea();
+            System.Threading.Timer renderTimer = new System.Threading.Timer((obj) => {
+                InvalidatePreviewArea();
             });
-            rendeerTimer.Change(100, -1);
+            renderTimer.Change(100, -1);
         }
         private void RefreshStateOfCurrentAssemblyEntities(SampleAppCommon.IDevice device)
         {
@@ -368,24 +368,24 @@ namespace WpfSampleApp {
             if (eventType == SampleAppCommon.EntityEventType.Initialize) {
                 if (pnlDevices.Children.OfType<System.Windows.Controls.Label>().Any()) pnlDevices.Children.Clear();
                 device.EventNotifyDispatch += new SampleAppCommon.EventDispatcherDelegate(EventNotify);
-                WpfSampleApp.Controls.DeviceDashboardView deviceDasboard = new WpfSampleApp.Controls.DeviceDashboardView(device);
-                deviceDasboard.ShowPPRequest += new System.EventHandler(ShowPPRequestReceived);
-                deviceDasboard.ShowPWRequest += new System.EventHandler(ShowPWRequestReceived);
-                deviceDasboard.ShowOSDRequest += new System.EventHandler(ShowOSDRequestReceived);
-                deviceDasboard.ShowUpgradeRequest += new System.EventHandler(ShowUpgradeRequestReceived);
-                deviceDasboard.UpdateControlView += new System.EventHandler(AddControlUpdate);
-                pnlDevices.Children.Add(deviceDasboard);
-                device.DeviceView = deviceDasboard;
+                WpfSampleApp.Controls.DeviceDashboardView deviceDashboard = new WpfSampleApp.Controls.DeviceDashboardView(device);
+                deviceDashboard.ShowPPRequest += new System.EventHandler(ShowPPRequestReceived);
+                deviceDashboard.ShowPWRequest += new System.EventHandler(ShowPWRequestReceived);
+                deviceDashboard.ShowOSDRequest += new System.EventHandler(ShowOSDRequestReceived);
+                deviceDashboard.ShowUpgradeRequest += new System.EventHandler(ShowUpgradeRequestReceived);
+                deviceDashboard.UpdateControlView += new System.EventHandler(AddControlUpdate);
+                pnlDevices.Children.Add(deviceDashboard);
+                device.DeviceView = deviceDashboard;
             } else if (eventType == SampleAppCommon.EntityEventType.Uninitialize) {
                 device.EventNotifyDispatch -= new SampleAppCommon.EventDispatcherDelegate(EventNotify);
-                WpfSampleApp.Controls.DeviceDashboardView deviceDasboard = pnlDevices.Children.OfType<WpfSampleApp.Controls.DeviceDashboardView>().FirstOrDefault(p => p.Device.CLSID == device.CLSID);
-                if (deviceDasboard != null) {
-                    deviceDasboard.ShowPPRequest -= new System.EventHandler(ShowPPRequestReceived);
-                    deviceDasboard.ShowPWRequest -= new System.EventHandler(ShowPWRequestReceived);
-                    deviceDasboard.ShowOSDRequest -= new System.EventHandler(ShowOSDRequestReceived);
-                    deviceDasboard.ShowUpgradeRequest -= new System.EventHandler(ShowUpgradeRequestReceived);
-                    deviceDasboard.UpdateControlView -= new System.EventHandler(AddControlUpdate);
-                    pnlDevices.Children.Remove(deviceDasboard);
+                WpfSampleApp.Controls.DeviceDashboardView deviceDashboard = pnlDevices.Children.OfType<WpfSampleApp.Controls.DeviceDashboardView>().FirstOrDefault(p => p.Device.CLSID == device.CLSID);
+                if (deviceDashboard != null) {
+                    deviceDashboard.ShowPPRequest -= new System.EventHandler(ShowPPRequestReceived);
+                    deviceDashboard.ShowPWRequest -= new System.EventHandler(ShowPWRequestReceived);
+                    deviceDashboard.ShowOSDRequest -= new System.EventHandler(ShowOSDRequestReceived);
+                    deviceDashboard.ShowUpgradeRequest -= new System.EventHandler(ShowUpgradeRequestReceived);
+                    deviceDashboard.UpdateControlView -= new System.EventHandler(AddControlUpdate);
+                    pnlDevices.Children.Remove(deviceDashboard);
                 }
                 if (pnlDevices.Children.Count == 0) pnlDevices.Children.Add(new System.Windows.Controls.Label() { Content = "No devices defined" });
             }
@@ -469,28 +469,28 @@ namespace WpfSampleApp {
             if (input == null) return;
             if (!Devices.TryGetValue(input.Device.CLSID, out SampleAppCommon.IDevice device)) return;
             if (eventType == SampleAppCommon.EntityEventType.Initialize) {
-                WpfSampleApp.Controls.DeviceDashboardView deviceDasboard = pnlDevices.Children.OfType<WpfSampleApp.Controls.DeviceDashboardView>().FirstOrDefault(p => p.Device.CLSID == input.Device.CLSID);
-                if (deviceDasboard == null) {
-                    deviceDasboard = new WpfSampleApp.Controls.DeviceDashboardView(input.Device);
-                    deviceDasboard.UpdateControlView += new System.EventHandler(AddControlUpdate);
-                    pnlDevices.Children.Add(deviceDasboard);
+                WpfSampleApp.Controls.DeviceDashboardView deviceDashboard = pnlDevices.Children.OfType<WpfSampleApp.Controls.DeviceDashboardView>().FirstOrDefault(p => p.Device.CLSID == input.Device.CLSID);
+                if (deviceDashboard == null) {
+                    deviceDashboard = new WpfSampleApp.Controls.DeviceDashboardView(input.Device);
+                    deviceDashboard.UpdateControlView += new System.EventHandler(AddControlUpdate);
+                    pnlDevices.Children.Add(deviceDashboard);
                 }
-                WpfSampleApp.Controls.InputViewShort inputViewShort = deviceDasboard.pnlInputs.Children.OfType<WpfSampleApp.Controls.InputViewShort>().FirstOrDefault(p => p.Input.Key == input.Key);
+                WpfSampleApp.Controls.InputViewShort inputViewShort = deviceDashboard.pnlInputs.Children.OfType<WpfSampleApp.Controls.InputViewShort>().FirstOrDefault(p => p.Input.Key == input.Key);
                 if (inputViewShort == null) {
                     inputViewShort = new WpfSampleApp.Controls.InputViewShort(input, null);
                     inputViewShort.UpdateControlView += new System.EventHandler(AddControlUpdate);
-                    deviceDasboard.AddInputView(inputViewShort);
-                    deviceDasboard.RaiseUpdateEvent();
+                    deviceDashboard.AddInputView(inputViewShort);
+                    deviceDashboard.RaiseUpdateEvent();
                     input.InputView = inputViewShort;
                 }
             } else if (eventType == SampleAppCommon.EntityEventType.Uninitialize) {
-                WpfSampleApp.Controls.DeviceDashboardView deviceDasboard = pnlDevices.Children.OfType<WpfSampleApp.Controls.DeviceDashboardView>().FirstOrDefault(p => p.Device.CLSID == input.Device.CLSID);
-                if (deviceDasboard != null) {
-                    WpfSampleApp.Controls.InputViewShort inputViewShort = deviceDasboard.pnlInputs.Children.OfType<WpfSampleApp.Controls.InputViewShort>().FirstOrDefault(p => p.Input.Key == input.Key);
+                WpfSampleApp.Controls.DeviceDashboardView deviceDashboard = pnlDevices.Children.OfType<WpfSampleApp.Controls.DeviceDashboardView>().FirstOrDefault(p => p.Device.CLSID == input.Device.CLSID);
+                if (deviceDashboard != null) {
+                    WpfSampleApp.Controls.InputViewShort inputViewShort = deviceDashboard.pnlInputs.Children.OfType<WpfSampleApp.Controls.InputViewShort>().FirstOrDefault(p => p.Input.Key == input.Key);
                     if (inputViewShort != null) {
                         inputViewShort.UpdateControlView -= new System.EventHandler(AddControlUpdate);
-                        deviceDasboard.pnlInputs.Children.Remove(inputViewShort);
-                        deviceDasboard.RaiseUpdateEvent();
+                        deviceDashboard.pnlInputs.Children.Remove(inputViewShort);
+                        deviceDashboard.RaiseUpdateEvent();
                     }
                 }
             }
@@ -513,10 +513,10 @@ namespace WpfSampleApp {
             if (preview == null) return;
             if (Previews.TryGetValue(preview.Channel.Device.CLSID, out System.Windows.Shapes.Rectangle rect)) {
                 rect.Visibility = System.Windows.Visibility.Visible;
-                System.Threading.Timer rendeerTimer = new System.Threading.Timer((obj) => {
-                    InvalidatePrevieArea();
+                System.Threading.Timer renderTimer = new System.Threading.Timer((obj) => {
+                    InvalidatePreviewArea();
                 });
-                rendeerTimer.Change(100, -1);
+                renderTimer.Change(100, -1);
             }
             preview.Channel.Device.DeviceView.RaiseUpdateEvent();
         }
@@ -543,7 +543,7 @@ namespace WpfSampleApp {
             if (!System.IO.Path.IsPathRooted(confFilename)) confFilename = System.IO.Path.Combine(System.IO.Directory.GetCurrentDirectory(), confFilename);
             SetConfigurationFile(confFilename);
 
-            Title = $"{Title} - x{((System.IntPtr.Size * 8))} bit";
+            Title = $"{Title} - x{System.IntPtr.Size * 8} bit";
             if (!isAppInitialized) return;
             SampleAppCommon.ConfigSetting windowSize = config.Settings["Window"];
             int confTop = windowSize["Top"].intValue;
@@ -806,11 +806,11 @@ namespace WpfSampleApp {
                     break;
                 case dlCsharpShell.DL_EVENT_ENUM.DL_EVENT_STREAMING_CONNECT_FAILED: // RTMP Could not connect, automatic reconnect attempt will be done
                     TraceClient.TraceHelper.Write(TraceClient.TraceInfoLevel.TRACE, $"NotifyEvent:{pEvent.uEventId}; Device:'{Device.CLSID}'; Connection failed from '{pEvent.strMsg}'; Next attempt to establish connection in {pEvent.uData[0]} sec.");
-                    if (rtmpAutorizationThread == null || !rtmpAutorizationThread.IsAlive) {
+                    if (rtmpAuthorizationThread == null || !rtmpAuthorizationThread.IsAlive) {
                         streamer = channel.FeatureContainers.SelectMany(obj => obj.FeatureObjects).OfType<SampleAppCommon.Streamer>().FirstOrDefault(p => p.StreamingComponentName == pEvent.strMsg);
                         if (streamer != null) {
-                            rtmpAutorizationThread = new System.Threading.Thread(ProcessAuthorization) { Priority = System.Threading.ThreadPriority.Normal, IsBackground = true };
-                            rtmpAutorizationThread.Start(new object[] { Device, streamer, pEvent.uData[0], pEvent.uData[1] != 0 });
+                            rtmpAuthorizationThread = new System.Threading.Thread(ProcessAuthorization) { Priority = System.Threading.ThreadPriority.Normal, IsBackground = true };
+                            rtmpAuthorizationThread.Start(new object[] { Device, streamer, pEvent.uData[0], pEvent.uData[1] != 0 });
                         }
                     }
                     break;
@@ -834,8 +834,7 @@ namespace WpfSampleApp {
         void ProcessAuthorization(object data)
         {
             TraceClient.TraceHelper.Write(TraceClient.TraceInfoLevel.INFO, "RTMP Authorization thread is started.");
-            System.Type dataType;
-            while ((dataType = data.GetType()).Name.ToLower() == "object[]") {
+            while (data.GetType().Name.ToLower() == "object[]") {
                 object[] args = data as object[];
                 if (args.Length != 4) break;
                 SampleAppCommon.Device device = args[0] as SampleAppCommon.Device;
