@@ -43,7 +43,7 @@ namespace WinFSampleApp
 
         private Thread uiUpdaterThread;
 
-        private Thread rtmpAutorizationThread;
+        private Thread rtmpAuthorizationThread;
 
         private readonly Timer delayUpdateTimer;
 
@@ -65,7 +65,7 @@ namespace WinFSampleApp
             uiUpdateViews = new List<IUpdateView>();
             uiStartUpdate = new AutoResetEvent(false);
             delayUpdateTimer = new Timer(new TimerCallback(delayUpdateTimer_callback));
-            delayUpdateTimer.Change(-1, -1);
+            delayUpdateTimer.Change(Timeout.Infinite, Timeout.Infinite);
         }
 
         private void SetConfigurationFile(string fileName)
@@ -131,7 +131,7 @@ namespace WinFSampleApp
             IList<ConfigSetting> deviceSettings = config.Settings.GetNamedChildren("Device");
             if (deviceSettings == null) return;
 
-            bool isDevClsidDupIssueDeteted = false;
+            bool isDevClsidDupIssueDetected = false;
 
             foreach (ConfigSetting dSetting in deviceSettings)
             {
@@ -139,7 +139,7 @@ namespace WinFSampleApp
                 if (Devices.ContainsKey(newDevice.CLSID))
                 {
                     WriteErrorMessage(String.Format("Device with CLSID='{0}' already registered. Devices with duplicate CLSID are not allowed.", newDevice.CLSID));
-                    isDevClsidDupIssueDeteted = true;
+                    isDevClsidDupIssueDetected = true;
                     newDevice.IsConfigured = false;
                     continue;
                 }
@@ -163,15 +163,15 @@ namespace WinFSampleApp
                 }
             }
 
-            if (isDevClsidDupIssueDeteted)
+            if (isDevClsidDupIssueDetected)
             {
                 WriteErrorMessage("Some of configured devices have identical CLSID. Devices with duplicate CLSID are not allowed.");
             }
-            else if (Devices.Values.Any(p => p.IsConfigured == false))
+            else if (Devices.Values.Any(p => !p.IsConfigured))
             {
                 WriteErrorMessage("Some of devices have error in configuration. See trace log for details.");
             }
-            else if (Devices.Values.Any(d => d.IsInitialized == false))
+            else if (Devices.Values.Any(d => !d.IsInitialized))
             {
                 WriteErrorMessage("Some of devices failed to start. See trace log for details.");
             }
@@ -335,7 +335,7 @@ namespace WinFSampleApp
 
         private void ResizeRenderer()
         {
-            double imageAspectRatio = (double)16 / 9;
+            double imageAspectRatio = 16.0 / 9.0;
 
             Panel[] previewPanels = tabCntrlMain.SelectedTab == tabDashboard
                                     ? Previews.Values.ToArray()
@@ -415,8 +415,8 @@ namespace WinFSampleApp
             int dh = Convert.ToInt32((pnlPreview.Margin.Left + pnlPreview.Margin.Right) / 2.0);
             int dv = Convert.ToInt32((pnlPreview.Margin.Top + pnlPreview.Margin.Bottom) / 2.0);
 
-            int totalWidth = Convert.ToInt32((pnlPreview.Width - (columns + 2) * dh) / columns);
-            int totalHeight = Convert.ToInt32((pnlPreview.Height - (rows + 2) * dv) / rows);
+            int totalWidth = (pnlPreview.Width - (columns + 2) * dh) / columns;
+            int totalHeight = (pnlPreview.Height - (rows + 2) * dv) / rows;
 
             int videoWidth = totalWidth;
             int videoHeight = Convert.ToInt32(videoWidth / imageAspectRatio);
@@ -720,8 +720,7 @@ namespace WinFSampleApp
 
             // show filename as name only if it located in the same folder as executable
             string fileName = dlg.FileName;
-            string executableDir = Directory.GetCurrentDirectory();
-            if (Path.GetDirectoryName(fileName) == executableDir)
+            if (Path.GetDirectoryName(fileName) == Directory.GetCurrentDirectory())
             {
                 fileName = Path.GetFileName(fileName);
             }
@@ -815,7 +814,7 @@ namespace WinFSampleApp
                     uiUpdateViews.Add((IUpdateView)sender);
                 }
             }
-            delayUpdateTimer.Change(100, -1);
+            delayUpdateTimer.Change(100, Timeout.Infinite);
         }
 
         private void GrabCompleted(object sender, EventArgs e)
@@ -1074,7 +1073,7 @@ namespace WinFSampleApp
             {
                 return;
             }
-            delayUpdateTimer.Change(-1, -1);
+            delayUpdateTimer.Change(Timeout.Infinite, Timeout.Infinite);
             uiStartUpdate.Set();
         }
 
@@ -1097,7 +1096,7 @@ namespace WinFSampleApp
                 case DL.DL_EVENT_ENUM.DL_EVT_VLC_EXIT_OK:
                 case DL.DL_EVENT_ENUM.DL_EVT_VLC_EXIT_ERROR:
                 case DL.DL_EVENT_ENUM.DL_EVT_VLC_EXIT_MEDIA_LOST:
-                    DL.VIT_BRANCH_STATE eBS = 0;
+                    DL.VIT_BRANCH_STATE eBS = DL.VIT_BRANCH_STATE.BS_UNDEFINED;
                     switch (pEvent.uEventId)
                     {
                         case DL.DL_EVENT_ENUM.DL_EVT_READY:
@@ -1149,23 +1148,23 @@ namespace WinFSampleApp
                     if (streamer != null && streamer.View is StreamView)
                     {
                         streamer.StateMessage = "";
-                        ((IUpdateView) streamer.View).UpdateView();
+                        streamer.View.UpdateView();
                     }
                     break;
 
                 case DL.DL_EVENT_ENUM.DL_EVT_STREAM_CONNECTION_FAILURE: // Connection Failed
                     TraceClient.TraceHelper.Write(TraceClient.TraceInfoLevel.TRACE, String.Format("NotifyEvent:{0}; Device:'{1}'; Connection failed from '{2}'; Next attempt to establish connection in {3} sec.", pEvent.uEventId, Device.CLSID, pEvent.strMsg, pEvent.uData[0]));
-                    if (rtmpAutorizationThread != null && rtmpAutorizationThread.IsAlive) break;                                          
+                    if (rtmpAuthorizationThread != null && rtmpAuthorizationThread.IsAlive) break;                                          
                         
                     // Run rtmp state monitoring and authorization thread
                     var rtmpstreamer = channel.FeatureContainers.SelectMany(obj => obj.FeatureObjects).OfType<Streamer>().FirstOrDefault(p => p.StreamingComponentName == pEvent.strMsg);
                     if (rtmpstreamer == null) break;
-                    rtmpAutorizationThread = new Thread(ProcessAuthorization)
+                    rtmpAuthorizationThread = new Thread(ProcessAuthorization)
                     {
                         Priority = ThreadPriority.Normal,
                         IsBackground = true
                     };
-                    rtmpAutorizationThread.Start(new object[] { Device, rtmpstreamer, pEvent.uData[0], (pEvent.uData[1] != 0u) });
+                    rtmpAuthorizationThread.Start(new object[] { Device, rtmpstreamer, pEvent.uData[0], (pEvent.uData[1] != 0u) });
                     break; // Connection Failure
 
                 case DL.DL_EVENT_ENUM.DL_EVT_STREAM_ENCODE_FRAMES:

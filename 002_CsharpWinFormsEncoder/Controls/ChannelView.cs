@@ -141,8 +141,7 @@ namespace WinFSampleApp.Controls
             PreviewView.UpdateView();
             InputView.UpdateView();
             SetEnableChangeInput();
-            var orderedTab = 0;
-            var inputHeight = 0;
+            var maxFeatureHeight = 0;
             // Encoder
             foreach (var encoder in Channel.Encoders)
             {
@@ -153,12 +152,12 @@ namespace WinFSampleApp.Controls
             {
                 fo.View.UpdateView();
                 // set height for Tab
-                orderedTab = Math.Max(orderedTab, fo.View.GetHeight());
+                maxFeatureHeight = Math.Max(maxFeatureHeight, fo.View.GetHeight());
             }
 
             // resize form
-            inputHeight = ((Control)InputView).Height + Convert.ToInt32(2 * ((Control)InputView).Top);
-            Height = flowLayoutPanel1.Height + Math.Max(inputHeight, orderedTab) + 9;
+            var inputHeight = ((Control)InputView).Height + 2 * ((Control)InputView).Top;
+            Height = flowLayoutPanel1.Height + Math.Max(inputHeight, maxFeatureHeight) + 9;
         }
 
 
@@ -226,7 +225,7 @@ namespace WinFSampleApp.Controls
 
             var proxyEncoder = (ProxyEncoder)slaveEncoderView.Encoder;
 
-            proxyEncoder.SetDependentProperties(((InputView == null) || (InputView.Input.VideoInputState.eState != 2u)) ? null : masterEncoder);
+            proxyEncoder.SetDependentProperties(((InputView == null) || (InputView.Input.VideoInputState.eState != (uint)SignalState.SIGNAL_OK)) ? null : masterEncoder);
         }
         private void SetEnableChangeInput()
         {

@@ -144,7 +144,7 @@ namespace WinFSampleApp.Controls
             this.btnShowPreview.Enabled = isEnablePreview;
 
             // Shows a different icon for button preview
-            if (isEnablePreview != false)
+            if (isEnablePreview)
             {
                 this.btnShowPreview.Image = Device.Channel != null && Device.Channel.Preview.PreviewActive
                     ? Properties.Resources.GenVideoDoc_16x16_72_green

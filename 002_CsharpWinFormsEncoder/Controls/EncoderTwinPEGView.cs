@@ -46,7 +46,7 @@ namespace WinFSampleApp.Controls
             }
 
             bool bEnable = Encoder.IsEditable && Encoder.Channel.Input != null &&
-                (SignalState)Encoder.Channel.Input.VideoInputState.eState == SignalState.SIGNAL_OK ? true : false;
+                (SignalState)Encoder.Channel.Input.VideoInputState.eState == SignalState.SIGNAL_OK;
 
 
             chbDownScaling.Checked = Encoder.DownScaling;
@@ -106,7 +106,7 @@ namespace WinFSampleApp.Controls
             edtCustomFrameRate.Enabled = bEnable && chbCustomFrameRate.Checked;
 
 
-            int nMaxMuliAudioCount = 1;
+            int nMaxMultiAudioCount = 1;
 
             if ( Encoder.Channel.Input != null )
             {
@@ -114,13 +114,13 @@ namespace WinFSampleApp.Controls
                 {
                     case "SDI":
                     {
-                        nMaxMuliAudioCount = 8;
+                        nMaxMultiAudioCount = 8;
                         break;
                     }
 
                     case "HDMI":
                     {
-                        nMaxMuliAudioCount = 4;
+                        nMaxMultiAudioCount = 4;
                         break;
                     }
                 }
@@ -130,9 +130,9 @@ namespace WinFSampleApp.Controls
             lblAudioStreamCounter.Visible = Encoder.IsMultipleAudio;
             edtAudioStreamCounter.Visible = Encoder.IsMultipleAudio;
             edtAudioStreamCounter.Minimum = 0;
-            edtAudioStreamCounter.Maximum = nMaxMuliAudioCount;
-            edtAudioStreamCounter.Value = Encoder.MultipleAudioCount > nMaxMuliAudioCount ?
-                nMaxMuliAudioCount : Encoder.MultipleAudioCount < 0 ? 0 : Encoder.MultipleAudioCount;
+            edtAudioStreamCounter.Maximum = nMaxMultiAudioCount;
+            edtAudioStreamCounter.Value = Encoder.MultipleAudioCount > nMaxMultiAudioCount ?
+                nMaxMultiAudioCount : Encoder.MultipleAudioCount < 0 ? 0 : Encoder.MultipleAudioCount;
 
             lblRunning.Visible = !Encoder.IsEditable;
             lblRunning.Left = lblAudioStreamCounter.Visible ? edtAudioStreamCounter.Left + edtAudioStreamCounter.Width + 12 : lblAudioStreamCounter.Left;

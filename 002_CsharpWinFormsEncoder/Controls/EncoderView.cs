@@ -73,7 +73,7 @@ namespace WinFSampleApp.Controls
                 return;
             }
 
-            var channelOccupied = Encoder.Channel.Input != null && Encoder.Channel.Input.VideoInputState.ulWidth <= 720;
+            var isEncodable = Encoder.Channel.Input != null && Encoder.Channel.Input.VideoInputState.ulWidth <= 720;
             var editable = Encoder.IsEditable && Encoder.Channel.Input != null && (SignalState)Encoder.Channel.Input.VideoInputState.eState == SignalState.SIGNAL_OK;
 
             this.chbDownScaling.Checked = Encoder.DownScaling || Encoder.IsDownScaleOnly;
@@ -100,11 +100,11 @@ namespace WinFSampleApp.Controls
 
             if (Encoder.UseResolutionFromList)
             {
-                this.chbDownScaling.Enabled = editable && !Encoder.IsDownScaleOnly && channelOccupied;
-                this.edtEncoderBitrate.Enabled = editable && channelOccupied;
+                this.chbDownScaling.Enabled = editable && !Encoder.IsDownScaleOnly && isEncodable;
+                this.edtEncoderBitrate.Enabled = editable && isEncodable;
                 this.cbDownSize.SelectedItem = Encoder.EncodingResolutionValues.Any(p => p == Encoder.SelectedResolution) ? Encoder.SelectedResolution : Encoder.EncodingResolutionValues[0];
-                this.cbDownSize.Enabled = editable && channelOccupied && this.chbDownScaling.Checked;
-                this.lblResolutionWarning.Visible = !channelOccupied;
+                this.cbDownSize.Enabled = editable && isEncodable && this.chbDownScaling.Checked;
+                this.lblResolutionWarning.Visible = !isEncodable;
             }
             else
             {

@@ -162,16 +162,16 @@ namespace WinFSampleApp.Controls
             }
 
             // Default setup
-            var dir = Grabber.StillImageSavePath;
-            var path = ".";
-            if (!string.IsNullOrWhiteSpace(dir))
+            var currentPath = Grabber.StillImageSavePath;
+            var initialDir = ".";
+            if (!string.IsNullOrWhiteSpace(currentPath))
             {
-                var directory = Path.GetDirectoryName(dir);
-                path = string.IsNullOrEmpty(directory) ? "." : Path.GetFullPath(directory);
-                dir = Path.GetFileName(dir);
-                saveFileDialog.FileName = dir;
+                var directory = Path.GetDirectoryName(currentPath);
+                initialDir = string.IsNullOrEmpty(directory) ? "." : Path.GetFullPath(directory);
+                currentPath = Path.GetFileName(currentPath);
+                saveFileDialog.FileName = currentPath;
             }
-            saveFileDialog.InitialDirectory = path == "." ? Path.GetDirectoryName(Assembly.GetEntryAssembly().Location) : path;
+            saveFileDialog.InitialDirectory = initialDir == "." ? Path.GetDirectoryName(Assembly.GetEntryAssembly().Location) : initialDir;
 
             if (saveFileDialog.ShowDialog() == DialogResult.Cancel)
                 return;

@@ -11,25 +11,25 @@ namespace WinFSampleApp.Controls
     public partial class InputView : UserControl, IInputView
     {
         #region Declarations and properties
-        private IInput __input;
+        private IInput currentInput;
         private bool _showComboBox;
         private bool _showInputName;
 
         /// <summary>
         /// Gets the IInput object associated with this control
         /// </summary>
-        public IInput Input { get { return _input; } }
+        public IInput Input { get { return CurrentInput; } }
 
-        private IInput _input
+        private IInput CurrentInput
         {
-            get { return __input; }
+            get { return currentInput; }
             set
             {
-                if (__input == value)
+                if (currentInput == value)
                     return;
 
-                __input = value;
-                if (InputChanged != null) InputChanged(__input, new EventArgs());
+                currentInput = value;
+                if (InputChanged != null) InputChanged(currentInput, new EventArgs());
             }
         }
 
@@ -118,8 +118,8 @@ namespace WinFSampleApp.Controls
         /// </summary>
         public InputView(IInput input, List<IInput> list = null): this()
         {
-            _input = input;
-            lblInputName.Text = _input.Name;
+            CurrentInput = input;
+            lblInputName.Text = CurrentInput.Name;
             lblInputState.Text = "---";
             if (list != null)
             {
@@ -212,7 +212,7 @@ namespace WinFSampleApp.Controls
             }
 
             // Audio Input State
-            if (Input.AudioInputState.eState == 2)
+            if (Input.AudioInputState.eState == (uint)SignalState.SIGNAL_OK)
             {
                 if (Input.AudioInputState.eFormatType == 0)
                     tbAudioType.Text = "PCM";
@@ -263,7 +263,7 @@ namespace WinFSampleApp.Controls
         /// <param name="input">IInput object to associate with this view</param>
         public void SetInput(IInput input)
         {
-            _input = input;
+            CurrentInput = input;
             if (input != null)
             {
                 cbInputList.SelectedItem = input;
@@ -304,11 +304,11 @@ namespace WinFSampleApp.Controls
         {
             if (cbInputList.SelectedItem == null)
                 return;
-            _input = cbInputList.SelectedItem as IInput;
-            if (_input != null)
+            CurrentInput = cbInputList.SelectedItem as IInput;
+            if (CurrentInput != null)
             {
-                _input.Activate();
-                lblInputName.Text = _input.Name;
+                CurrentInput.Activate();
+                lblInputName.Text = CurrentInput.Name;
             }
         }
         #endregion

@@ -7,21 +7,21 @@ namespace WinFSampleApp.Controls
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 
-        private SampleAppCommon.IInput __input;
-        private SampleAppCommon.IInput _input
+        private SampleAppCommon.IInput currentInput;
+        private SampleAppCommon.IInput CurrentInput
         {
             get
             {
-                return __input;
+                return currentInput;
             }
 
             set
             {
-                if (__input == value)
+                if (currentInput == value)
                     return;
-                __input = value;
+                currentInput = value;
                 if (InputChanged != null)
-                    InputChanged(__input, new System.EventArgs());
+                    InputChanged(currentInput, new System.EventArgs());
             }
         }
 
@@ -29,7 +29,7 @@ namespace WinFSampleApp.Controls
         {
             get
             {
-                return _input;
+                return CurrentInput;
             }
         }
 

@@ -20,8 +20,8 @@ namespace WinFSampleApp.Controls
         public InputViewShort( IInput input )
             : this()
         {
-            _input = input;
-            lblInputName.Text = _input.Name;
+            CurrentInput = input;
+            lblInputName.Text = CurrentInput.Name;
             lblInputState.Text = "---";
         }
 
@@ -86,7 +86,7 @@ namespace WinFSampleApp.Controls
         private string BuildInputFormat()
         {
             string audioFormat = "";
-            if ( Input.AudioInputState.eState == 2u )
+            if ( Input.AudioInputState.eState == (uint)SignalState.SIGNAL_OK )
             {
                 if ( Input.AudioInputState.eFormatType == 0u )
                 {
@@ -154,7 +154,7 @@ namespace WinFSampleApp.Controls
 
         public void SetInput( IInput input )
         {
-            _input = input;
+            CurrentInput = input;
             RaiseUpdateEvent();
         }
 

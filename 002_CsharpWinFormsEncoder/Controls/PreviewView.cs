@@ -62,18 +62,18 @@ namespace WinFSampleApp.Controls
 
         private void chbPreview_CheckedChanged( object sender, EventArgs e )
         {
-            if ( ( Channel.Preview.PreviewActive == false ) && chbPreview.Checked )
+            if ( !Channel.Preview.PreviewActive && chbPreview.Checked )
             {
                 Channel.Preview.PreviewActive = true;
             }
-            else if ( ( Channel.Preview.PreviewActive == true ) && ( chbPreview.Checked == false ) )
+            else if ( Channel.Preview.PreviewActive && !chbPreview.Checked )
             {
                 Channel.Preview.PreviewActive = false;
             }
 
-            if ( chbPreview.Checked == true )
+            if ( chbPreview.Checked )
             {
-                if ( AudioMeterPrevActivity == true )
+                if ( AudioMeterPrevActivity )
                 {
                     Channel.Preview.AudioMeterActive = true;
                 }
@@ -81,7 +81,7 @@ namespace WinFSampleApp.Controls
             else
             {
                 AudioMeterPrevActivity = Channel.Preview.AudioMeterActive;
-                if ( Channel.Preview.AudioMeterActive == true )
+                if ( Channel.Preview.AudioMeterActive )
                 {
                     Channel.Preview.AudioMeterActive = false;
                 }
@@ -90,11 +90,11 @@ namespace WinFSampleApp.Controls
 
         private void chbAudioMeter_CheckedChanged( object sender, EventArgs e )
         {
-            if ( ( Channel.Preview.AudioMeterActive == false ) && chbAudioMeter.Checked )
+            if ( !Channel.Preview.AudioMeterActive && chbAudioMeter.Checked )
             {
                 Channel.Preview.AudioMeterActive = true;
             }
-            else if ( ( Channel.Preview.AudioMeterActive == true ) && ( chbAudioMeter.Checked == false ) )
+            else if ( Channel.Preview.AudioMeterActive && !chbAudioMeter.Checked )
             {
                 Channel.Preview.AudioMeterActive = false;
             }

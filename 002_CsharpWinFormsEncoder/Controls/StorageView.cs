@@ -85,13 +85,13 @@ namespace WinFSampleApp.Controls
         /// </summary>
         public void UpdateView()
         {
-            if (InvokeRequired == true)
+            if (InvokeRequired)
             {
                 BeginInvoke(new MethodInvoker(UpdateView));
                 return;
             }
 
-            var isWritable = Convert.ToBoolean(Storage.BranchState == VIT_BRANCH_STATE.VIT_BRANCH_CREATED);
+            var isWritable = Storage.BranchState == VIT_BRANCH_STATE.VIT_BRANCH_CREATED;
 
             chbEnableCBR.Visible = Storage.UseCBR && !Storage.HideCBRInView;
             chbEnableCBR.Checked = Storage.EnableCBR;
@@ -111,11 +111,9 @@ namespace WinFSampleApp.Controls
             chbTakeParts.Checked = Storage.UsePartsCounter;
             chbTakeParts.Enabled = chbAutoSplit.Checked && isWritable;
 
-            var isSimplePayout = (Storage.Channel.Input != null)
-                ? (Storage.Channel.Input.VideoInputState.ulWidth <= 720)
-                : false;
+            var isSdInput = Storage.Channel.Input != null && Storage.Channel.Input.VideoInputState.ulWidth <= 720;
 
-            if (Storage.Name.StartsWith("MPEG") && isSimplePayout == false)
+            if (Storage.Name.StartsWith("MPEG") && !isSdInput)
             {
                 btnStart.Enabled = false;
                 btnStop.Enabled = false;
@@ -132,11 +130,9 @@ namespace WinFSampleApp.Controls
                 btnSplit.Enabled = Storage.BranchState == VIT_BRANCH_STATE.VIT_BRANCH_STARTED;
             }
 
-            string msg = !string.IsNullOrWhiteSpace(Storage.StateMessage)
+            lblBranchState.Text = !string.IsNullOrWhiteSpace(Storage.StateMessage)
                 ? string.Format("{0}; {1}", Storage.Channel.Device.DlHelper.BranchStateName(Storage.BranchState), Storage.StateMessage)
                 : Storage.Channel.Device.DlHelper.BranchStateName(Storage.BranchState);
-
-            lblBranchState.Text = msg;
 
             var canShowTakenParts = Storage.AutoSplit && Storage.UsePartsCounter &&
                  (Storage.BranchState == VIT_BRANCH_STATE.VIT_BRANCH_STARTED || Storage.BranchState == VIT_BRANCH_STATE.VIT_BRANCH_PAUSED);
@@ -192,7 +188,7 @@ namespace WinFSampleApp.Controls
             Storage.SplitPartCounter = Convert.ToInt32(edtPartCounter.Value);
         }
 
-        private void etdPartDuration_Leave(object sender, EventArgs e)
+        private void edtPartDuration_Leave(object sender, EventArgs e)
         {
             Storage.SplitPartDuration = Convert.ToInt32(edtPartDuration.Value);
         }
@@ -209,7 +205,7 @@ namespace WinFSampleApp.Controls
 
         private void btnBrowse_Click(object sender, EventArgs e)
         {
-            SaveFileDialog showDialog;
+            SaveFileDialog saveFileDialog;
 
             var filter = Storage.FileWriterFilterExtensionValue;
             var tpl_file = "";
@@ -219,7 +215,7 @@ namespace WinFSampleApp.Controls
             {
                 try
                 {
-                    showDialog = new SaveFileDialog { Title = "Select file to save stream" };
+                    saveFileDialog = new SaveFileDialog { Title = "Select file to save stream" };
                 }
                 catch (ArgumentException ex)
                 {
@@ -266,30 +262,30 @@ namespace WinFSampleApp.Controls
             {
                 dir = Path.GetDirectoryName(Path.GetFullPath(name)) ?? "";  //dir is full
                 name = Path.GetFileName(name);  //name is only file
-                showDialog.FileName = name;  //default file name including extension
+                saveFileDialog.FileName = name;  //default file name including extension
             }
 
-            showDialog.InitialDirectory = dir == "."
+            saveFileDialog.InitialDirectory = dir == "."
                                               ? Path.GetDirectoryName(Assembly.GetEntryAssembly().Location)
                                               : dir;
 
             try
             {
-                showDialog.Filter = filter;
+                saveFileDialog.Filter = filter;
             }
             catch
             {
-                showDialog.Filter = "All Files (*.*)|*.*";
+                saveFileDialog.Filter = "All Files (*.*)|*.*";
             }
 
             #endregion Define default save dir, file name and filter
 
             #region Get file name
 
-            if (showDialog.ShowDialog() == DialogResult.Cancel) { showDialog.Dispose(); return; }
+            if (saveFileDialog.ShowDialog() == DialogResult.Cancel) { saveFileDialog.Dispose(); return; }
 
-            string fileName = showDialog.FileName;
-            showDialog.Dispose();
+            string fileName = saveFileDialog.FileName;
+            saveFileDialog.Dispose();
 
             string filePath = Path.GetDirectoryName(fileName) ?? "";
             string fileBase = Path.GetFileNameWithoutExtension(fileName) ?? tpl_file;
@@ -404,7 +400,7 @@ namespace WinFSampleApp.Controls
             this.edtPartDuration.TabIndex = 30;
             this.edtPartDuration.TextAlign = HorizontalAlignment.Right;
             this.edtPartDuration.Value = new decimal(new int[] { 10, 0, 0, 0 });
-            this.edtPartDuration.Leave += new EventHandler(this.etdPartDuration_Leave);
+            this.edtPartDuration.Leave += new EventHandler(this.edtPartDuration_Leave);
             // 
             // label1
             // 
